@@ -1,0 +1,12 @@
+namespace DatabaseViewer
+{
+    /// <summary>
+    /// Holds no state; AddRecords does nothing.
+    /// </summary>
+    public class PageParser
+    {
+        public void AddRecords()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SelvoRix
+{
+    public class NoHardwareKeyFoundException:Exception
+    {
+    }
+
+    public class SoftwareLicenseDoesNotMatchHardwareKeyException:Exception
+    {
+    }
+}

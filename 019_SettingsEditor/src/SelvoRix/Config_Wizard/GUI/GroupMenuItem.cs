@@ -1,0 +1,32 @@
+using ComponentFactory.Krypton.Toolkit;
+
+namespace SelvoRix.Config_Wizard.GUI
+{
+    /// <summary>
+    /// Context-menu entry that keeps its action alongside the caption, so the handler can run it
+    /// when the entry is picked.
+    /// </summary>
+    class GroupMenuItem : KryptonContextMenuItem
+    {
+        private ActionActivator ah;
+        public ActionActivator Action
+        {
+            get
+            {
+                return ah;
+            }
+            // Set only in the constructor, so the action stays fixed for the item's lifetime.
+            private set
+            {
+                ah = value;
+            }
+        }
+
+
+        public GroupMenuItem(string text, ActionActivator action)
+        {
+            Text = text;
+            Action = action;
+        }
+    }
+}
