@@ -74,6 +74,11 @@ namespace Selravel.GUI {
         /// points toward the top or the right. Any other value draws nothing.
         /// </summary>
         public virtual void paintThumb(Graphics g, Rectangle knobRect, Orientation orientation, TrackBarThumbState state) {
+            // Without visual styles (Mono) the thumb is drawn as a plain button.
+            if (!TrackBarRenderer.IsSupported) {
+                ControlPaint.DrawButton(g, knobRect, state == TrackBarThumbState.Pressed ? ButtonState.Pushed : ButtonState.Normal);
+                return;
+            }
 
             if (orientation == Orientation.Horizontal) {
 

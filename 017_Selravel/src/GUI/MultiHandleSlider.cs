@@ -317,10 +317,14 @@ namespace Selravel.GUI {
             Rectangle centerLine = GetCenterRectangle(deflated, trackbarThickness);
 
             if (orientation == Orientation.Horizontal) {
-                if (showTrackBar)
+                // Where visual styles are not supported (Mono) the track is a sunken line and no
+                // ticks are drawn.
+                if (showTrackBar && !TrackBarRenderer.IsSupported)
+                    ControlPaint.DrawBorder3D(g, centerLine, Border3DStyle.Sunken);
+                else if (showTrackBar)
                     TrackBarRenderer.DrawHorizontalTrack(g, centerLine);
 
-                if (showTicks) {
+                if (showTicks && TrackBarRenderer.IsSupported) {
                     // The tick band extends twice the track thickness past each edge. With
                     // thickness 2 it starts 4 px before the track and is 2 + 8 = 10 px deep.
                     Rectangle t = new Rectangle(centerLine.X, centerLine.Y - (trackbarThickness * 2),
@@ -334,10 +338,12 @@ namespace Selravel.GUI {
                 }
             } else {
                 //draw trackbar
-                if (showTrackBar)
+                if (showTrackBar && !TrackBarRenderer.IsSupported)
+                    ControlPaint.DrawBorder3D(g, centerLine, Border3DStyle.Sunken);
+                else if (showTrackBar)
                     TrackBarRenderer.DrawVerticalTrack(g, centerLine);
 
-                if (showTicks) {
+                if (showTicks && TrackBarRenderer.IsSupported) {
                     Rectangle t = new Rectangle(centerLine.X - (trackbarThickness * 2), centerLine.Y,
                         centerLine.Width + (trackbarThickness * 4), centerLine.Height);
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Selravel.Util;
+using Shared;
 using Selravel.GUI.Designers;
 using System.Drawing.Drawing2D;
 
