@@ -49,7 +49,7 @@ namespace AudioCodecManager
             lock (this)
             {
                 // Size of the native header structure as passed to ACM.
-                header.cbStruct = (uint)84; //84 bytes
+                header.cbStruct = (uint)Marshal.SizeOf(header); //84 bytes in a 32-bit process
                 header.fdwStatus = 0;
                 // The native header holds raw addresses, so the arrays must not move until
                 // Unprepare.
