@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Net;
 using System.IO;
+using Shared;
 
 namespace AsyncSocket {
     public delegate void OnAsyncSocketEventDel(TCPAsyncSocket asyncSocket);

@@ -10,8 +10,9 @@ using System.Timers;
 namespace AsyncSocket
 {
     /// <summary>
-    /// interfaceIP is the local address that received the datagram, read from the packet
-    /// information and not from the bind address.
+    /// interfaceIP would be the local address that received the datagram, read from the packet
+    /// information; the receive uses ReceiveFromAsync (Mono has no ReceiveMessageFromAsync), which
+    /// gives no packet information, so it is null.
     /// </summary>
     public delegate void OnUDPAsyncSocketReceiveDataDel(UDPAsyncSocket asyncSocket, byte[] data, IPEndPoint remoteEndPoint, IPAddress interfaceIP);
 
@@ -102,6 +103,9 @@ namespace AsyncSocket
             // Needed so ReceiveMessageFromAsync fills ReceiveMessageFromPacketInfo with the local
             // destination address.
             socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.PacketInformation, true);
+            // Mono turns SO_REUSEADDR on for new sockets; with it a tick would bind the port a
+            // second time and replace the live socket every 5 seconds.
+            socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
 
             try
             {
@@ -111,7 +115,7 @@ namespace AsyncSocket
             }
             catch (Exception)
             {
-                socket.Shutdown(SocketShutdown.Both);
+                // An unbound socket is only closed: Shutdown would throw, as it is not connected.
                 socket.Close();
                 socket = null;
             }
@@ -209,10 +213,10 @@ namespace AsyncSocket
         {
             try
             {
-                // ReceiveMessageFromAsync needs an endpoint of the socket's address family; on
-                // completion RemoteEndPoint holds the sender.
+                // ReceiveFromAsync needs an endpoint of the socket's address family; on completion
+                // RemoteEndPoint holds the sender.
                 eventArgs.RemoteEndPoint = receiveEndPoint;
-                willRaiseEvent = this.Socket.ReceiveMessageFromAsync(eventArgs);
+                willRaiseEvent = this.Socket.ReceiveFromAsync(eventArgs);
                 wasOpPerformed = true;
             }
             catch (Exception ex)

@@ -157,6 +157,9 @@ namespace ValneTia.Common
             {
                 CancelTask(); // If a task is currently running, cancel it.
                 toggleValue = true; // Toggle that we're changing the value.
+                // A cancel whose task never reached its wait leaves the event set; clear it so it
+                // does not cancel this timer.
+                resetEvent.Reset();
                 // Each timer gets its own token source; the task keeps that instance, so a later
                 // replacement of the field does not affect it.
                 cancelToken = new CancellationTokenSource();

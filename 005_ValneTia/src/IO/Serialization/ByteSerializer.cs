@@ -18,6 +18,13 @@ namespace ValneTia.IO.Serialization
     }
 
     /// <summary>
+    /// Marker type registered under id 13, the id every enum is written with.
+    /// </summary>
+    public class ENUM_PLACEHOLDER
+    {
+    }
+
+    /// <summary>
     /// Binary encoder. Each value is a little-endian 2-byte type id, when requested, followed by
     /// its payload. Arrays and lists write the element id, a 2-byte count, then the elements
     /// without ids.
@@ -73,7 +80,7 @@ namespace ValneTia.IO.Serialization
             }
         }
 
-        void RegisterType(int uid, Type type1)
+        public void RegisterType(int uid, Type type1)
         {
             RegisterType(uid, type1, null);
         }
@@ -306,18 +313,23 @@ namespace ValneTia.IO.Serialization
             }
             else
             {
+                // A flag byte tells the reader whether an object follows, so a nested null reads
+                // back as null.
                 if (obj == null)
                 {
-                    // Only this branch writes a null marker. The reader has no matching check, so
-                    // a nested null is read back as field data.
-                    ms.Write(BitConverter.GetBytes(GetTypeId(typeof (NULL_PLACEHOLDER))), 0, 2);
+                    ms.WriteByte(0);
                 }
                 else
                 {
-                    // Objects are written as their public fields in GetFields order. The reader
-                    // relies on that same order.
+                    ms.WriteByte(1);
+                    // Objects are written as their public instance fields in GetFields order. The
+                    // reader relies on that same order.
                     foreach (FieldInfo info in type.GetFields())
                     {
+                        if (info.IsStatic || info.IsLiteral)
+                        {
+                            continue;
+                        }
                         object value = info.GetValue(obj);
                         AddToStream(ms, value, info.FieldType, false);
                     }
@@ -462,14 +474,17 @@ namespace ValneTia.IO.Serialization
                 }
                 else
                 {
+                    if (ms.ReadByte() == 0)
+                    {
+                        return null;
+                    }
                     object instance = Activator.CreateInstance(type);
                     foreach (FieldInfo info in type.GetFields())
                     {
-                        // Stops at the first static or const field instead of skipping it, so
-                        // fields after it are not read.
+                        // Static and const fields are skipped, as the writer skips them.
                         if (info.IsStatic || info.IsLiteral)
                         {
-                            break;
+                            continue;
                         }
                         try
                         {
