@@ -27,6 +27,7 @@ namespace DBManagerLib
 
         // a listing of all known pages
         private List<DatabasePage> pages;
+        private int pageCount;
 
         public DatabasePageCollection(DBManager manager, SQLiteDatabaseQuery query)
         {
@@ -139,18 +140,26 @@ namespace DBManagerLib
             // up.
             DateTime startTime = page.FileTime;
             DateTime lowDateTime = DateTime.SpecifyKind(page.DateStart, DateTimeKind.Utc);
-            // Counting starts at the given page's start time, treated as UTC, with the lowest
-            // suffix.
-            query.SetSearchTime(lowDateTime, "00000000", query.EndTime, query.EndTimeAppend);
+            // Counting starts at the given page's start time, treated as UTC, and its suffix.
+            query.SetSearchTime(lowDateTime, page.DateStartAppend, query.EndTime, query.EndTimeAppend);
 
             // Saves the page size. Limit is reduced while counting and restored for each new page.
             var limit = query.Limit;
 
             // search through the databases until we run out of databases or until
             // we have gathered enough info to get to the page index we want (100, 200, 300, etc.)
-            while (startTime < query.EndTime && page.PageIndex < targetPageIndex)
+            // and that page's day has a file
+            while (startTime < query.EndTime && (page.PageIndex < targetPageIndex || !manager.GetDBFile(startTime).FileExists))
             {
                 DBFileAccessor databaseAccessor = manager.GetDBFile(startTime);
+
+                if (!databaseAccessor.FileExists)
+                {
+                    // A day without a file holds no records: the page moves on to the next day.
+                    startTime = startTime.AddDays(1);
+                    page = new DatabasePage(startTime, page.PageIndex, query.StartTime, query.StartTimeAppend, page.TotalRecords);
+                    continue;
+                }
 
                 // we want to skip records to get to the next time interval
                 query.Limit = limit - offset;
@@ -172,33 +181,29 @@ namespace DBManagerLib
 
                 // find out how far we have come
                 offset += offsetInfo.RecordsFound;
-                // Worked number with a page size of 100: finding 50 makes both offset and Limit
-                // 50, so the same-file branch runs. Finding 100 makes offset 100 and Limit 0, so
-                // the next-day branch runs.
                 query.Limit = query.Limit - offsetInfo.RecordsFound;
 
                 // create a new page and update our location (page) info
-                if (offset == query.Limit)
+                if (query.Limit == 0)
                 {
-                    // The next page stays in the same file and starts at the query's current start
-                    // time.
+                    // The page filled up in this file, so the next page starts in the same file
+                    // right after the page's newest record.
                     page = new DatabasePage(startTime,
                                             page.PageIndex + 1,
-                                            query.StartTime,
-                                            query.StartTimeAppend,
+                                            offsetInfo.MaxTimestampUTC.Value,
+                                            offsetInfo.MaxTimestampAppend,
                                             (int)databaseAccessor.Count);
                     offset = 0;
                     query.Limit = limit;
 
-                    // if we have gotten too far, then resort to using the last known timestamp
-                    query.SetSearchTime(page.DateStart, "00000000", query.EndTime, query.EndTimeAppend);
+                    query.SetSearchTime(page.DateStart, page.DateStartAppend, query.EndTime, query.EndTimeAppend);
                 }
                 else
                 {
-                    // The page is recorded against this file, then the walk moves on to the next
-                    // day's file.
-                    page = new DatabasePage(startTime, page.PageIndex + 1, query.StartTime, query.StartTimeAppend, (int)databaseAccessor.Count);
+                    // This file has no more records, so the next page starts in the next day's
+                    // file. A page that found nothing here moves there whole, keeping its index.
                     startTime = startTime.AddDays(1);
+                    page = new DatabasePage(startTime, page.PageIndex + (offsetInfo.RecordsFound == 0 ? 0 : 1), query.StartTime, query.StartTimeAppend, (int)databaseAccessor.Count);
                     offset = 0;
                     query.Limit = limit;
                 }
@@ -293,9 +298,9 @@ namespace DBManagerLib
         {
             get
             {
-                // This is the highest cached page index, not the number of cached entries. After
-                // pages 1 to 101 and 111, it is 111.
-                return GetLastIndex();
+                // Pages are numbered from 1, so this is also the highest page index offered,
+                // cached or not.
+                return pageCount;
             }
         }
 
@@ -305,6 +310,7 @@ namespace DBManagerLib
          */
         public bool AddPage(DatabasePage page)
         {
+            pageCount = Math.Max(pageCount, page.PageIndex);
             if (ShouldAddPage(page))
             {
                 pages.Add(page);

@@ -99,8 +99,7 @@ namespace DBManagerLib
         /// </returns>
         public bool IsRunning()
         {
-            // This returns true once the search has finished, not while it is running.
-            return this.queryComplete;
+            return !this.queryComplete;
         }
 
 
@@ -290,7 +289,7 @@ namespace DBManagerLib
 
             // The lock keeps the handler call and the completion flag together. Note that
             // queryComplete is set only after the handler returns, so handlers still see
-            // IsRunning() as false.
+            // IsRunning() as true.
             lock (queryCompleteLock)
             {
                 /// if someone is interested then post the event ...

@@ -1,4 +1,3 @@
-using Microsoft.Research.Afterburner.Serialization;
 using System.Collections.Generic;
 using System.Reflection;
 using System;

@@ -893,7 +893,7 @@ namespace DBManagerLib
                     int typeIdx = reader.GetOrdinal("type");
                     string type = reader.GetString(typeIdx);
                     string name = reader.GetString(nameIdx);
-                    infoObjs.Add(new ReflectNameInfo(name, type, null, false));
+                    infoObjs.Add(new ReflectNameInfo(name, type, null, false, new object[0]));
                 }
 
                 reader.Close();

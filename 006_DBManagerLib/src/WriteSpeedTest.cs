@@ -63,7 +63,7 @@ namespace DBManagerLib
             {
                 object item = factory.GetItem();
 
-                dbmanager.Insert(DateTime.Now, item);
+                dbmanager.Insert(DateTime.UtcNow, item);
                 count++;
                 total++;
 
