@@ -14,6 +14,7 @@ namespace MototrboProtocols
 	public enum TypeOfService : byte
 	{
 		NormalData = 0,
+		HighSpeedData = NormalData,
 		PriorityData = 1,
 		ImmediateData = 2,
 		UnbufferedData = 128,

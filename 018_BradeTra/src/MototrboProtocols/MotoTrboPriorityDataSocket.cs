@@ -17,6 +17,12 @@ namespace MototrboProtocols
 
 		Socket socket;
 		AsyncSocket.AsyncSocketOp recvAsyncOp;
+		/// <summary>
+		/// Raw sockets need root on Unix and Mono has no ReceiveMessageFromAsync, so there the
+		/// socket is a plain UDP socket on Port: the kernel builds the IP/UDP headers, the TOS byte
+		/// is set per send, and no ICMP messages are seen.
+		/// </summary>
+		static readonly bool udpOnly = Environment.OSVersion.Platform == PlatformID.Unix;
 		int bufferSize;
 		public MotoTrboPriorityDataSocket(int port)
 			: this(port, 65000)
@@ -108,11 +114,12 @@ namespace MototrboProtocols
 		private Socket TryConnnect()
 		{
 			//Create the listening socket...
-			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Raw,    ProtocolType.IP);
+			Socket socket = udpOnly ? new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp)
+				: new Socket(AddressFamily.InterNetwork, SocketType.Raw,    ProtocolType.IP);
 			// PacketInformation is needed because ReceiveMessageFromAsync reports packet
 			// information for each received message.
 			socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.PacketInformation, true);
-			socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AcceptConnection, 1);
+			if (!udpOnly) socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AcceptConnection, 1);
 			IPEndPoint ipLocal = new IPEndPoint(IPAddress.Any, this.Port);
 			//Bind to local IP Address...
 			
@@ -161,10 +168,10 @@ namespace MototrboProtocols
 		{
 			try
 			{
-				// Source must be set before receiving starts; a null Source makes the IPEndPoint
-				// constructor throw, which ends up in OnSocketException.
-				eventArgs.RemoteEndPoint = new IPEndPoint(this.Source, this.Port);
-				willRaiseEvent = this.socket.ReceiveMessageFromAsync(eventArgs);
+				// Receiving starts when the socket is bound, before Source can be set, so a null
+				// Source takes the any-address; the endpoint only gives the address family.
+				eventArgs.RemoteEndPoint = new IPEndPoint(this.Source ?? IPAddress.Any, this.Port);
+				willRaiseEvent = udpOnly ? this.socket.ReceiveFromAsync(eventArgs) : this.socket.ReceiveMessageFromAsync(eventArgs);
 				wasOpPerformed = true;
 			}
 			catch (Exception ex)
@@ -193,7 +200,15 @@ namespace MototrboProtocols
 				Buffer.BlockCopy(eventArgs.Buffer, 0, receivedData, 0, receivedData.Length);
 				try
 				{
-					if (OnReceiveData != null)
+					if (udpOnly)
+					{
+						// The UDP socket hands over the payload alone.
+						if (OnReceiveData != null)
+						{
+							OnReceiveData(this, receivedData, (IPEndPoint)eventArgs.RemoteEndPoint, null);
+						}
+					}
+					else if (OnReceiveData != null)
 					{
 							IPHeader ip_header = null;
 							int payload_len = 0;
@@ -285,7 +300,16 @@ namespace MototrboProtocols
 			byte[] ipdata = iph.GetBytes(udpdata);
 			try
 			{
-				this.socket.SendTo(ipdata, SocketFlags.None, dst);
+				if (udpOnly)
+				{
+					// The TOS byte of the header built above carries the DSCP value.
+					this.socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.TypeOfService, (int)ipdata[1]);
+					this.socket.SendTo(data, SocketFlags.None, dst);
+				}
+				else
+				{
+					this.socket.SendTo(ipdata, SocketFlags.None, dst);
+				}
 			}
 			catch (Exception ex)
 			{

@@ -196,6 +196,12 @@ namespace MototrboProtocols
         }
 
         /// <summary>
+        /// UDP port the radios take requests on. 0, the default, means the port given to Connect,
+        /// as on a radio network; a radio stand-in on this host needs a port of its own.
+        /// </summary>
+        public int RadioPort { get; set; }
+
+        /// <summary>
         /// Disconnectt from network.
         /// </summary>
         public void Disconnect()
@@ -504,7 +510,7 @@ namespace MototrboProtocols
                 // bits, so the body must stay under 256 bytes.
                 reqBytes[1] = (byte)(reqBytes.Length - 2);
 
-                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), port);
+                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), RadioPort != 0 ? RadioPort : port);
                 socket.SendAsync(reqBytes, endpoint);  
             }
 
@@ -547,7 +553,7 @@ namespace MototrboProtocols
                 // the request id after it.
                 reqBytes[1] = (byte)(reqBytes.Length - 2);
 
-                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), port);
+                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), RadioPort != 0 ? RadioPort : port);
                 socket.SendAsync(reqBytes, endpoint);
             }
 
@@ -602,7 +608,7 @@ namespace MototrboProtocols
                 reqBytes[6] = id[1];
                 reqBytes[7] = id[0];
             
-                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), port);
+                IPEndPoint endpoint = new IPEndPoint(IPAddress.Parse(addressStr), RadioPort != 0 ? RadioPort : port);
                 socket.SendAsync(reqBytes, endpoint);
             }
 

@@ -119,6 +119,13 @@ namespace MototrboProtocols
         static private void AddRouteToTable(string network, string mask,
             string destinationIp)
         {
+            // There is no route command on Unix, and a route there needs root: the administrator
+            // adds it (ip route replace <network>/8 via <radio ip>).
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Console.WriteLine("MototrboNetworkConfig: add the route " + network + " mask " + mask + " via " + destinationIp);
+                return;
+            }
             // Any existing route for the network is deleted first, so the ADD installs the new
             // gateway.
             Process.Start("route", "DELETE " + network);

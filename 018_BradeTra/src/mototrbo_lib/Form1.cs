@@ -20,7 +20,7 @@ namespace mototrbo_lib
         }
 
         private void Form1_Load(object sender, EventArgs e) {
-            mototrbo = new XNL_Layer("192.168.2.1");
+            mototrbo = new XNL_Layer(Properties.Settings.Default.RadioIP);
         }
 
         private void button1_Click(object sender, EventArgs e) {

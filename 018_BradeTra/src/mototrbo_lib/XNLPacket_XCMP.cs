@@ -13,6 +13,11 @@ namespace mototrbo_lib
         public XCMP_MESSAGE_TYPE XCMP_MessageType;
         public XCMP_OPCODES      XCMP_OpcodeId;
 
+        /// <summary>
+        /// First byte after the 2-byte XCMP opcode word.
+        /// </summary>
+        protected const int offset = 14;
+
         public XNLPacket_XCMP()
         {
             this.XNL_Protocol_id = XNL_PROTOCOL_ID.XNL_PROTO_XCMP;

@@ -42,6 +42,9 @@ namespace BradeTra.Payload
         public object unserialize(byte[] bytes, uint offset, uint length)
         {
             uint messageOffset = offset;
+            // From here on length is where the message ends in bytes, as offset is a position in
+            // bytes.
+            length += offset;
             AutonomousReport rep = new AutonomousReport();
 
             // unacked count (uintvar)
@@ -52,11 +55,6 @@ namespace BradeTra.Payload
                 throw new SpriteProtocolException("Unable to parse " + typeof(AutonomousReport).Name + " unacked count (uintvar)");
             }
 
-            // length is reduced by the header size, but the loop compares it with an absolute
-            // offset, so the loop bound depends on where offset started.
-            uint headerLen = offset - messageOffset;
-            length -= headerLen;
-            
             // set stuff
             rep.UnackedCount = unackedCount;
             

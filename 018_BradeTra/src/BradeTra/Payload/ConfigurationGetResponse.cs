@@ -105,21 +105,21 @@ namespace BradeTra.Payload
                 parameter = pair;
                 switch(parameter.ParameterID.PrimaryID)
                 {
-                    case (uint)ParamID.PrimaryParams.BundleTimerSecs:
+                    case ParamID.BundleTimer:
                         // The cast assumes this primary ID always parses as an integer pair. A
                         // different pair type throws InvalidCastException.
                         ParamPairInt timerpair = (ParamPairInt)parameter;
                         grp.appData.BundleTimerSecs = timerpair.Value;
                         break;
-                    case (uint)ParamID.PrimaryParams.JobMIDVersion:
+                    case ParamID.ConfigVersion:
                         ParamPairInt versionpair = (ParamPairInt)parameter;
                         grp.appData.ConfigVersion = versionpair.Value;
                         break;
-                    case (uint)ParamID.PrimaryParams.UpdateCount:
+                    case ParamID.ConfigurationUpdateCount:
                         ParamPairInt countpair = (ParamPairInt)parameter;
                         grp.appData.ConfigUpdateCount = countpair.Value;
                         break;
-                    case (uint)ParamID.PrimaryParams.ReportTypeEnabled:
+                    case ParamID.EventEnabled:
                         ParamPairBool boolpair = (ParamPairBool)parameter;
                         // Dictionary.Add throws if the same event and index appear twice in one
                         // reply.
@@ -127,13 +127,13 @@ namespace BradeTra.Payload
                             new EventWithIndex(parameter.ParameterID),
                             boolpair.Value);
                         break;
-                    case (uint)ParamID.PrimaryParams.PeriodicIntervalSecs:
+                    case ParamID.PeriodicTimeInterval:
                         ParamPairInt intervalpair = (ParamPairInt)parameter;
                         grp.appData.PeriodicTimeIntervalSeconds.Add(
                             new EventWithIndex(parameter.ParameterID),
                             intervalpair.Value);
                         break;
-                    case (uint)ParamID.PrimaryParams.TrackingIntervalSecs:
+                    case ParamID.TrackingTimeInterval:
                         ParamPairInt tpair = (ParamPairInt)parameter;
                         // Keyed by the secondary ID only, so a repeated secondary ID throws on
                         // Add.
@@ -141,7 +141,7 @@ namespace BradeTra.Payload
                             parameter.ParameterID.SecondaryID,
                             tpair.Value);
                         break;
-                    case (uint)ParamID.PrimaryParams.TrackingLengthSecs:
+                    case ParamID.TrackingLength:
                         ParamPairInt tlpair = (ParamPairInt)parameter;
                         grp.appData.TrackingLengthSeconds.Add(
                             parameter.ParameterID.SecondaryID,

@@ -18,5 +18,14 @@ namespace mototrbo_lib.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("192.168.2.1")]
+        public string RadioIP {
+            get {
+                return ((string)(this["RadioIP"]));
+            }
+        }
     }
 }
