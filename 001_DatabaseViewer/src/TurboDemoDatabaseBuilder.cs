@@ -277,7 +277,7 @@ namespace DatabaseViewer
                         ushort srcMachineId = (ushort)random.Next(ushort.MaxValue);
                         AudioID audioID = new AudioID(randomUser, srcMachineId, callid);
                         TimeSpan timeSpan = new TimeSpan(0, 0, random.Next(50));
-                        AUDIOEVENT_DIR dir = (random.Next(2) == 0 ? AUDIOEVENT_DIR.AUDIOEVENT_DIR_TO : AUDIOEVENT_DIR.AUDIOEVENT_DIR_WITH);
+                        AUDIOEVENT_DIR dir = (random.Next(2) == 0 ? AUDIOEVENT_DIR.TX_PRIVATE : AUDIOEVENT_DIR.RX_PRIVATE);
                         AudioHistoryEventV2 hist = new AudioHistoryEventV2();
                         hist.timestamp = (DateTime)time;
                         hist.user = randomUser;
@@ -433,7 +433,7 @@ namespace DatabaseViewer
                 ushort srcMachineId = (ushort)random.Next(ushort.MaxValue);
                 AudioID audioID = new AudioID(randomUser, srcMachineId, callid);
                 TimeSpan timeSpan = new TimeSpan(0, 0, random.Next(50));
-                AUDIOEVENT_DIR dir = (random.Next(2) == 0 ? AUDIOEVENT_DIR.AUDIOEVENT_DIR_TO : AUDIOEVENT_DIR.AUDIOEVENT_DIR_WITH);
+                AUDIOEVENT_DIR dir = (random.Next(2) == 0 ? AUDIOEVENT_DIR.TX_PRIVATE : AUDIOEVENT_DIR.RX_PRIVATE);
                 AudioHistoryEventV2 hist = new AudioHistoryEventV2();
                 hist.timestamp = time;
                 hist.user = randomUser;

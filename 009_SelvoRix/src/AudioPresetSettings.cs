@@ -29,7 +29,7 @@ namespace SelvoRix {
         public bool IntercomUsesSelUnselVolume = false;
         public bool IntercomUsesRadioTalkgroupVolume = false;
 
-        public TurboVUi.AudioFormatCompression AudioQuality = TurboVUi.AudioFormatCompression.GSM610;
+        public TurboVUi.AudioFormatCompression AudioQuality = TurboVUi.AudioFormatCompression.MSGSM610;
         public AudioFileSettings(string path)
             : base(path) {
 

@@ -140,7 +140,7 @@ namespace SelvoRix
         private void Client_OnConnect(TurboVUi_Gateway_Client client, LoginReply reply)
         {
 
-            hasConnected = (reply.response == LOGIN_REPLY.LOGIN_SUCCESS_FULL_FEATURE || reply.response == LOGIN_REPLY.LOGIN_SUCCESS_VIEW_ONLY);
+            hasConnected = (reply.response == LOGIN_REPLY.LOGIN_REPLY_OK || reply.response == LOGIN_REPLY.LOGIN_REPLY_VIEW_ONLY);
 
             if (hasConnected)
             {

@@ -34,7 +34,7 @@ namespace SelvoRix
         /// once, when the class is first used, so later changes to the global audio settings do not
         /// reach it.
         /// </summary>
-        private static TurboVUiRecorder recorder = new TurboVUiRecorder(new PCMAudioFormat((ushort)Shared.GlobalAudioSettings.AudioSettings.SamplesPerSecond, (ushort)Shared.GlobalAudioSettings.AudioSettings.BitsPerSample, AudioFormatCompression.PCM), Shared.GlobalAudioSettings.AudioSettings.BufferSize, false);
+        private static TurboVUiRecorder recorder = new TurboVUiRecorder(new PCMAudioFormat((ushort)Shared.GlobalAudioSettings.AudioSettings.SamplesPerSecond, (ushort)Shared.GlobalAudioSettings.AudioSettings.BitsPerSample, AudioFormatCompression.NONE), Shared.GlobalAudioSettings.AudioSettings.BufferSize, false);
 
         private static bool transmitAfterCall = false;
         private static bool waitForFreeChannel = true;

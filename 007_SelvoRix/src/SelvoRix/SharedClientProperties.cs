@@ -319,10 +319,10 @@ namespace SelvoRix
                 isTransmitting = true;
                 this.preAudioData = preAudioData;
 
-                AUDIO_DIRECTION dir = AUDIO_DIRECTION.TRANSMIT;
+                AUDIO_DIRECTION dir = AUDIO_DIRECTION.TRANSMIT_RADIO_DEFAULT;
                 if (intercom)
                 {
-                    dir = AUDIO_DIRECTION.TX_INTERCOM_ONLY;
+                    dir = AUDIO_DIRECTION.INTERCOM;
                 }
                 else
                 {
@@ -330,11 +330,11 @@ namespace SelvoRix
                     // Intercom overrides both.
                     if (user.id == 0)
                     {
-                        dir = AUDIO_DIRECTION.TRANSMIT;
+                        dir = AUDIO_DIRECTION.TRANSMIT_RADIO_DEFAULT;
                     }
                     else
                     {
-                        dir = AUDIO_DIRECTION.TRANSMIT_UNIT;
+                        dir = AUDIO_DIRECTION.TRANSMIT_RADIO_TO;
                     }
                 }
 

@@ -144,7 +144,7 @@ namespace SelvoRix
                 // block.
                 Application.DoEvents();
 
-                TurboVUi_Gateway_Client client = new TurboVUi_Gateway_Client(LICENSE_TYPE.DISPATCH, this.Address, "Test", Password);
+                TurboVUi_Gateway_Client client = new TurboVUi_Gateway_Client(LICENSE_TYPE.LICENSE_TYPE_DISPATCHER, this.Address, "Test", Password);
 
                 client.OnConnect += new OnConnectDel(client_OnConnect);
 
@@ -170,15 +170,15 @@ namespace SelvoRix
             {
                 client.Disconnect();
 
-                if (reply.response == LOGIN_REPLY.TimedOut || reply.response == LOGIN_REPLY.BadRequest)
+                if (reply.response == LOGIN_REPLY.LOGIN_REPLY_NO_RESPONSE || reply.response == LOGIN_REPLY.LOGIN_REPLY_BAD_REQUEST)
                 {
                     statusLabel.Text = "Cannot connect to server.";
                 }
-                else if (reply.response == LOGIN_REPLY.InvalidPassword)
+                else if (reply.response == LOGIN_REPLY.LOGIN_REPLY_INCORRECT_PASSWORD)
                 {
                     statusLabel.Text = "Invalid password.";
                 }
-                else if (reply.response == LOGIN_REPLY.OK || reply.response == LOGIN_REPLY.OKWithWarning)
+                else if (reply.response == LOGIN_REPLY.LOGIN_REPLY_OK || reply.response == LOGIN_REPLY.LOGIN_REPLY_VIEW_ONLY)
                 {
                     statusLabel.Text = "Connection successful";
                 }

@@ -19,7 +19,7 @@ namespace SelvoRix
         
         Stopwatch stopWatch = new Stopwatch();
 
-        RequestAndWaitState lastState = RequestAndWaitState.GotResponse;
+        RequestAndWaitState lastState = RequestAndWaitState.Success;
 
         string normalText = "";
 
@@ -104,7 +104,7 @@ namespace SelvoRix
                     // Countdown rounded to whole seconds, e.g. 4.6 s left shows "(5)".
                     this.TextLine2 = "(" + Math.Round(requester.TimeLeftForRequest.TotalSeconds).ToString() + ")";
                 }
-                else if (lastState == RequestAndWaitState.GotResponse)
+                else if (lastState == RequestAndWaitState.Success)
                 {
                     this.ImageLarge = CommonImages.GetImage(CommonImageEnum.StatusOutOfMatrix);
                     this.TextLine2 = "";
@@ -114,7 +114,7 @@ namespace SelvoRix
                     this.ImageLarge = CommonImages.GetImage(CommonImageEnum.StatusOutOfMatrix);
                     this.TextLine2 = "";
                 }
-                else if (lastState == RequestAndWaitState.BadRequest)
+                else if (lastState == RequestAndWaitState.Canceled)
                 {
                     this.ImageLarge = CommonImages.GetImage(CommonImageEnum.StatusLost);
                     this.TextLine2 = "";

@@ -105,6 +105,7 @@ namespace TurboVUi
             avgSamples[avgSamplePtr] = avg;
             avgSamplePtr = (avgSamplePtr + 1) % avgSamples.Length;
             UpdateAverage();
+            UpdatePeakValue(AverageRaw);
         }
 
         private void UpdatePeakValue(byte val) {

@@ -148,7 +148,7 @@ namespace TurboVUi
                     digitalUserHash[user.id] = value;
                 }
                 else if (user.isAdmin || user.isClient) { 
-                    pcUserHash[(ulong)user.name.GetHashCode()] = value;
+                    pcUserHash[string.IsNullOrEmpty(user.name) ? user.id : (ulong)user.name.GetHashCode()] = value;
                 }
                 else if (user.isMDC) {
                     analogUserHash[(uint)user.id] = value;
