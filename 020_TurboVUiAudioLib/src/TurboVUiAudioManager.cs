@@ -124,9 +124,13 @@ namespace TurboVUiAudioLib
                 ACM_Native.WaveFormatEx sourceFormat = AudioCodecManager.ACM.FormatSuggest(wave, (ushort)ACM_Native.WAVE_FORMAT.GSM610);
 
                 WaveFormat sourceType = new WaveFormat(wave.nSamplesPerSec, wave.wBitsPerSample, wave.nChannels);
-                Gsm610WaveFormat destFormat = new Gsm610WaveFormat(sourceFormat.nAvgBytesPerSec,
-                  (Int32)sourceFormat.nBlockAlign, (Int32)sourceFormat.nSamplesPerSec,
-                  (short)320);
+                // NAudio builds its GSM 6.10 format from the suggested one, which carries the 320
+                // samples per block.
+                Gsm610WaveFormat destFormat;
+                unsafe
+                {
+                  destFormat = (Gsm610WaveFormat)WaveFormat.MarshalFromPtr((IntPtr)(&sourceFormat));
+                }
 
                 // The converter and the file are created as a pair. If either one throws,
                 // recording is skipped for this stream but playback continues.

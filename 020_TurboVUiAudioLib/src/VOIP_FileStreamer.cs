@@ -19,7 +19,7 @@ namespace TurboVUiAudioLib
     {
         public AudioID audioId = new AudioID();
         uint recordingPosition = 0;
-        public FILESTREAMERSTATE state = FILESTREAMERSTATE.FILE_STREAMER_STATE_STOPPED;
+        public FILESTREAMERSTATE state = FILESTREAMERSTATE.IDLE;
         int packetCounter = 0;
         bool IsStreaming = false;
 
@@ -190,18 +190,18 @@ namespace TurboVUiAudioLib
         public void UpdateState()
         {
             // Start!
-            if (IsStreaming == true && state != FILESTREAMERSTATE.FILE_STREAMER_STATE_PLAYING)
+            if (IsStreaming == true && state != FILESTREAMERSTATE.STREAMING)
             {
-                state = FILESTREAMERSTATE.FILE_STREAMER_STATE_PLAYING;
+                state = FILESTREAMERSTATE.STREAMING;
 
                 if (OnFileStreamerStateChange != null)
                     OnFileStreamerStateChange(this, audioId, state);
             }
 
             // Stop Or Done!
-            if (IsStreaming == false && state != FILESTREAMERSTATE.FILE_STREAMER_STATE_STOPPED)
+            if (IsStreaming == false && state != FILESTREAMERSTATE.IDLE)
             {
-                state = FILESTREAMERSTATE.FILE_STREAMER_STATE_STOPPED;
+                state = FILESTREAMERSTATE.IDLE;
 
                 if (OnFileStreamerStateChange != null)
                     OnFileStreamerStateChange(this, audioId, state);
