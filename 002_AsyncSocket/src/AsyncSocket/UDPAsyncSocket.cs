@@ -100,8 +100,8 @@ namespace AsyncSocket
             Socket socket = null;
 
             socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            // Needed so ReceiveMessageFromAsync fills ReceiveMessageFromPacketInfo with the local
-            // destination address.
+            // Packet information (the local destination address) is only given to
+            // ReceiveMessageFromAsync, which the receive no longer uses.
             socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.PacketInformation, true);
             // Mono turns SO_REUSEADDR on for new sockets; with it a tick would bind the port a
             // second time and replace the live socket every 5 seconds.
