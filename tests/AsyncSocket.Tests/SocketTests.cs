@@ -35,17 +35,6 @@ static class Net
         s.Read(bytes, 0, bytes.Length);
         return bytes;
     }
-
-    public static bool WaitFor(Func<bool> condition, int ms = 5000)
-    {
-        var until = DateTime.UtcNow.AddMilliseconds(ms);
-        while (!condition())
-        {
-            if (DateTime.UtcNow > until) return false;
-            Thread.Sleep(20);
-        }
-        return true;
-    }
 }
 
 public class TcpAsyncSocketTests
@@ -85,7 +74,7 @@ public class TcpAsyncSocketTests
             Assert.Equal(data, got.ToArray());
 
             peer.Send(new byte[] { 1, 2, 3 });
-            Assert.True(Net.WaitFor(() => { lock (received) return received.Count == 3; }));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (received) return received.Count == 3; }, 5000));
             lock (received) Assert.Equal(new byte[] { 1, 2, 3 }, received.ToArray());
 
             peer.Close();
@@ -135,7 +124,7 @@ public class UdpAsyncSocketTests
             var to = new IPEndPoint(IPAddress.Loopback, portB);
 
             a.SendAsync(new byte[] { 7, 8, 9 }, to);
-            Assert.True(Net.WaitFor(() => { lock (got) return got.Count == 1; }));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 1; }, 5000));
             Assert.Equal(new byte[] { 7, 8, 9 }, got[0].Item1);
             Assert.Equal(portA, got[0].Item2.Port);
             Assert.Throws<Exception>(() => a.SendAsync(new byte[65001], to));
@@ -144,10 +133,10 @@ public class UdpAsyncSocketTests
             // and leaves that one in place while it holds the port.
             Socket old = b.Socket;
             b.Test_CleanupSocket();
-            Assert.True(Net.WaitFor(() => b.Socket != old, 8000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => b.Socket != old, 8000));
             Socket rebound = b.Socket;
             a.SendAsync(new byte[] { 4 }, to);
-            Assert.True(Net.WaitFor(() => { lock (got) return got.Count == 2; }));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
             Assert.Equal(new byte[] { 4 }, got[1].Item1);
             Thread.Sleep(5500);
             Assert.Same(rebound, b.Socket);

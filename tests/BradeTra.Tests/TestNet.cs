@@ -12,17 +12,6 @@ static class TestNet
             return ((IPEndPoint)probe.Client.LocalEndPoint).Port;
     }
 
-    public static bool WaitFor(Func<bool> condition, int ms = 5000)
-    {
-        Stopwatch sw = Stopwatch.StartNew();
-        while (!condition())
-        {
-            if (sw.ElapsedMilliseconds > ms) return false;
-            Thread.Sleep(20);
-        }
-        return true;
-    }
-
     /// <summary>
     /// A radio's UDP socket on 127.0.0.1 with an ephemeral port.
     /// </summary>

@@ -191,7 +191,7 @@ public class PlayerTests
                 Assert.Equal(registered + 3, manager.Count());
                 Stopwatch watch = Stopwatch.StartNew();
                 recorder.Start();
-                Assert.True(WaitFor(() => segments.Count >= 3, 6000), manager.GetType().Name);
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => segments.Count >= 3, 6000), manager.GetType().Name);
                 // Three 100 ms segments take at least 300 ms of real time.
                 Assert.True(watch.ElapsedMilliseconds >= 290, watch.ElapsedMilliseconds.ToString());
                 recorder.Stop();
@@ -208,17 +208,6 @@ public class PlayerTests
         }
     }
 
-    private static bool WaitFor(Func<bool> condition, int timeoutMs)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!condition())
-        {
-            if (watch.ElapsedMilliseconds > timeoutMs)
-                return false;
-            Thread.Sleep(10);
-        }
-        return true;
-    }
 
     /// <summary>
     /// Counts the callbacks a real manager runs for each position offset.

@@ -98,7 +98,7 @@ public class StreamTests
                     manager.AddToPlaybackStream(aid, new byte[2204], 2);
             }
             Assert.Equal(TimeSpan.FromMilliseconds(599), manager.GetAudioLength(aid));
-            Assert.True(TestAudio.WaitFor(AudioOutputProcessing.IsPlayingAnyAudio, 3000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(AudioOutputProcessing.IsPlayingAnyAudio, 3000));
 
             // Ending the stream lets its queued audio play out before the player reports the end.
             Assert.True(manager.EndAudio(aid));
@@ -164,7 +164,7 @@ public class IdleStreamTests
 
         // The check runs every 10 s; once closed, the file's data length is written and later packets are ignored.
         string file = Path.Combine(dir, aid + ".wav");
-        Assert.True(TestAudio.WaitFor(() => DataLength(file) == 2 * 65, 15000));
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => DataLength(file) == 2 * 65, 15000));
         manager.AddToPlaybackStream(aid, TestAudio.Tone(1280, 11025), 1);
         Assert.Equal(TimeSpan.FromMilliseconds(58), manager.GetAudioLength(aid));
         Assert.Equal(2 * 65, DataLength(file));

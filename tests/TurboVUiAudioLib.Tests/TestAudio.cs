@@ -43,15 +43,4 @@ public class TestAudio : IDisposable
         return data;
     }
 
-    public static bool WaitFor(Func<bool> condition, int timeoutMs)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!condition())
-        {
-            if (watch.ElapsedMilliseconds > timeoutMs)
-                return false;
-            Thread.Sleep(10);
-        }
-        return true;
-    }
 }
