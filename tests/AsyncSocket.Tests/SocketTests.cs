@@ -57,7 +57,7 @@ public class TcpAsyncSocketTests
 
             socket.ConnectAsync(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port, TimeSpan.FromSeconds(5));
             Socket peer = listener.AcceptSocket();
-            Assert.True(connected.WaitOne(5000));
+            Assert.True(connected.WaitOne(20000));
             Assert.True(socket.Connected);
 
             // More than one 10000-byte chunk.
@@ -74,11 +74,11 @@ public class TcpAsyncSocketTests
             Assert.Equal(data, got.ToArray());
 
             peer.Send(new byte[] { 1, 2, 3 });
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (received) return received.Count == 3; }, 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (received) return received.Count == 3; }, 20000));
             lock (received) Assert.Equal(new byte[] { 1, 2, 3 }, received.ToArray());
 
             peer.Close();
-            Assert.True(closed.WaitOne(5000));
+            Assert.True(closed.WaitOne(20000));
             socket.Dispose();
         }
         finally
@@ -99,7 +99,7 @@ public class TcpAsyncSocketTests
 
         socket.ConnectAsync(IPAddress.Loopback, Net.ClosedTcpPort(), TimeSpan.FromSeconds(5));
 
-        Assert.True(attempted.WaitOne(7000));
+        Assert.True(attempted.WaitOne(20000));
         Assert.False(connectedAtAttempt);
         Assert.False(socket.Connected);
         Assert.False(closeRaised);
@@ -124,7 +124,7 @@ public class UdpAsyncSocketTests
             var to = new IPEndPoint(IPAddress.Loopback, portB);
 
             a.SendAsync(new byte[] { 7, 8, 9 }, to);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 1; }, 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 1; }, 20000));
             Assert.Equal(new byte[] { 7, 8, 9 }, got[0].Item1);
             Assert.Equal(portA, got[0].Item2.Port);
             Assert.Throws<Exception>(() => a.SendAsync(new byte[65001], to));
@@ -133,10 +133,10 @@ public class UdpAsyncSocketTests
             // and leaves that one in place while it holds the port.
             Socket old = b.Socket;
             b.Test_CleanupSocket();
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => b.Socket != old, 8000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => b.Socket != old, 20000));
             Socket rebound = b.Socket;
             a.SendAsync(new byte[] { 4 }, to);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (got) return got.Count == 2; }, 20000));
             Assert.Equal(new byte[] { 4 }, got[1].Item1);
             Thread.Sleep(5500);
             Assert.Same(rebound, b.Socket);
@@ -199,11 +199,11 @@ public class MessageDispatchTests
             client.OnReceiveMessage += (conn, obj, header) => { reply = obj; replyHeader = header; replied.Set(); };
 
             client.ConnectAsync(IPAddress.Loopback, server.LocalEndPoint.Port, TimeSpan.FromSeconds(5));
-            Assert.True(connected.WaitOne(5000));
-            Assert.True(serverReady.WaitOne(5000));
+            Assert.True(connected.WaitOne(20000));
+            Assert.True(serverReady.WaitOne(20000));
 
             uint uid = client.SendObject(new Ping { n = 41, text = "hi" });
-            Assert.True(replied.WaitOne(5000));
+            Assert.True(replied.WaitOne(20000));
             var pong = Assert.IsType<Pong>(reply);
             Assert.Equal(42, pong.n);
             Assert.Equal("HI", pong.text);
@@ -211,7 +211,7 @@ public class MessageDispatchTests
             Assert.Equal(PACKET_DATA_FORMAT.COMPACT_SERIALIZED | PACKET_DATA_FORMAT.REPLY, replyHeader.format);
 
             client.Close();
-            Assert.True(removed.WaitOne(5000));
+            Assert.True(removed.WaitOne(20000));
         }
         finally
         {

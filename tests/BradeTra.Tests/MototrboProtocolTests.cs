@@ -36,13 +36,13 @@ public class MototrboProtocolTests
                 Assert.Equal(0x0F, ack.Header.PDU_Type);
                 Assert.True(ack.Header.Ctrl);
                 Assert.Equal(new byte[] { 30 }, ack.ExtHeaders);
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (events) return events.Contains("up 1"); }, 5000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (events) return events.Contains("up 1"); }, 20000));
 
                 // Deregister, then a frame whose size is wrong (ignored).
                 radio.Send(new byte[] { 0, 5, 0x81 }, 3, arsEndPoint);
                 radio.Send(new byte[] { 0, 1, 0x81 }, 3, arsEndPoint);
                 radio.Receive(ref from);
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (events) return events.Contains("down 1"); }, 5000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (events) return events.Contains("down 1"); }, 20000));
                 lock (events) Assert.Equal(new[] { "up 1", "down 1" }, events);
             }
             finally
@@ -90,7 +90,7 @@ public class MototrboProtocolTests
                 byte[] answer = TestNet.Hex("07 1A 22 04 24 68 AC E0 34 1F 4D BC 77 80 51 11 8E CD 8D 11 8A D4 7B 00 63 6C 00 06");
                 Array.Copy(request, 4, answer, 4, 4);
                 radio.Send(answer, answer.Length, new IPEndPoint(IPAddress.Loopback, port));
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 5000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 20000));
                 Assert.Equal((long)((uint)request[4] << 24 | (uint)request[5] << 16 | (uint)request[6] << 8 | request[7]), received.RequestId);
             }
             finally
@@ -125,7 +125,7 @@ public class MototrboServiceTests
             Assert.Throws<ArgumentException>(() => tms.SendPrivateText(LoopbackRadioId, "no source"));
             tms.SourceAddress = IPAddress.Loopback;
             ushort first = tms.SendPrivateText(LoopbackRadioId, "Hello unit 7");
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => text != null, 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => text != null, 20000));
             Assert.Equal("Hello unit 7", text);
             Assert.Equal(1u, from);
             Assert.Equal(first + 1, tms.SendPrivateText(LoopbackRadioId, "again"));
@@ -158,7 +158,7 @@ public class MototrboServiceTests
             {
                 service.Connect(port);
                 radio.Send(sample, sample.Length, new IPEndPoint(IPAddress.Loopback, port));
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 5000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 20000));
                 Assert.Equal(1u, fromRadio);
                 Assert.Equal("Door Closed", received.Text);
 

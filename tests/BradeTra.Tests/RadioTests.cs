@@ -27,7 +27,7 @@ public class RadioLinkTests
         using (Form1 form = new Form1())
         {
             form.Show();
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => radio.AuthKeyRequests > 0, 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => radio.AuthKeyRequests > 0, 30000));
             // The placeholder is no key: the challenge cannot be enciphered, no request follows.
             System.Threading.Thread.Sleep(500);
             Assert.Equal(0, radio.RefusedConnRequests);

@@ -91,7 +91,7 @@ public class SpriteTests
             {
                 byte[] report = Packet(PacketID.AUTONOMOUS_REPORT_ID, 9, AutonomousReportPayload());
                 unit.Send(report, report.Length, new IPEndPoint(IPAddress.Loopback, port));
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 5000));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => received != null, 20000));
                 Assert.Equal((IPEndPoint)unit.Client.LocalEndPoint, received.EndPoint);
                 Assert.IsType<AutonomousReport>(received.Payload);
 

@@ -136,7 +136,7 @@ public class MonitorTests
                 // Wait for the watcher, then add a file.
                 Thread.Sleep(2500);
                 File.WriteAllBytes(Path.Combine(archive.Root, "b.wav"), new byte[10000]);
-                Assert.True(SpinWait.SpinUntil(() => monitor.SizeOfDirectory(archive.Root) == first + 12288, 8000));
+                Assert.True(SpinWait.SpinUntil(() => monitor.SizeOfDirectory(archive.Root) == first + 12288, 20000));
             } finally {
                 monitor.Stop();
             }

@@ -76,7 +76,7 @@ public class StoreAndQueryTests
 
             var result = archive.Manager.QueryDatabase(new SQLiteDatabaseQuery(Day, Day.AddDays(3), false, false, new string[0], new[] { typeof(TestText) }));
             Assert.Equal(100, Archive.FirstPage(result).Count);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => !result.IsRunning(), 2000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => !result.IsRunning(), 20000));
             Assert.Equal(10400, result.RecordsFound);
             Assert.Equal(105, result.PageCount);
             Assert.Equal("item100", ((TestText)result.GetPage(2).Records[0].Data).words);

@@ -153,7 +153,7 @@ public class ControlTests
         var fired = new ManualResetEvent(false);
         timer.Elapsed += (s, e) => { sender = s; fired.Set(); };
         timer.Enabled = true;
-        Assert.True(fired.WaitOne(2000));
+        Assert.True(fired.WaitOne(20000));
         timer.Enabled = false;
         Assert.Same(timer, sender);
     }

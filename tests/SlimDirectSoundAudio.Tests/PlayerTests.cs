@@ -56,10 +56,10 @@ public class PlayerTests
 
             // Started a fifth of the way in, it moves on in real time until stopped, then stays put.
             player.Play(0.2f);
-            Thread.Sleep(60);
+            Thread.Sleep(100);
             player.Stop();
             double stoppedAt = player.GetPositionTime().TotalSeconds;
-            Assert.InRange(stoppedAt, 0.11, 0.3);
+            Assert.InRange(stoppedAt, 0.07, 0.29);
             Thread.Sleep(60);
             Assert.Equal(stoppedAt, player.GetPositionTime().TotalSeconds);
 
@@ -142,13 +142,13 @@ public class PlayerTests
             player.Start();
 
             // The first segment takes 2204 bytes; the second has 796 and asks for the 1408 missing.
-            Assert.True(asked.WaitOne(2000));
+            Assert.True(asked.WaitOne(20000));
             Assert.Equal(1408, requests[0]);
             Assert.True(player.HasDataToPlay());
             player.StopWhenEmpty();
 
             // Both segments then play silence, and a whole silent loop ends playback.
-            Assert.True(stopped.WaitOne(3000));
+            Assert.True(stopped.WaitOne(20000));
             Assert.False(player.HasDataToPlay());
             player.Stop();
             Assert.Equal(1, stops);

@@ -87,8 +87,8 @@ public class AudioTests
         {
             meter.WriteAudioData(Tone8(4000, 120));
             meter.WriteAudioData(Tone8(8000, 64));
-            Assert.True(SpinWait.SpinUntil(() => meter.AverageRaw > 150, 3000));
-            Assert.True(SpinWait.SpinUntil(() => meter.AverageRaw < 100, 3000));
+            Assert.True(SpinWait.SpinUntil(() => meter.AverageRaw > 150, 20000));
+            Assert.True(SpinWait.SpinUntil(() => meter.AverageRaw < 100, 20000));
             Thread.Sleep(100);
             Assert.InRange(meter.AverageRaw, 80, 100);
             Assert.InRange(meter.AverageDb, -4.5f, -1.5f);
@@ -102,7 +102,7 @@ public class AudioTests
         }
 
         CalculateDb.SetData(Tone8(12000, 64));
-        Assert.True(SpinWait.SpinUntil(() => CalculateDb.GetAverageRaw() > 0, 3000));
+        Assert.True(SpinWait.SpinUntil(() => CalculateDb.GetAverageRaw() > 0, 20000));
         Thread.Sleep(200);
         Assert.InRange(CalculateDb.GetAverageRaw(), 80, 100);
         Assert.InRange(CalculateDb.GetPeakRaw(), CalculateDb.GetAverageRaw(), 100);

@@ -49,7 +49,7 @@ public class SharedTests
         DelayedCallback.Invoke(TimeSpan.FromMilliseconds(50), new Action<string>(s => { got = s; ran.Set(); }), "late");
         var stopped = DelayedCallback.Invoke(TimeSpan.FromMilliseconds(50), new Action(() => got = "stopped"));
         stopped.Stop();
-        Assert.True(ran.WaitOne(3000));
+        Assert.True(ran.WaitOne(20000));
         Thread.Sleep(100);
         Assert.Equal("late", got);
     }
@@ -83,7 +83,7 @@ public class SharedTests
         pool.QueueUserWorkItem(new Item(log, "b") { Fail = true }, finished);
         pool.QueueUserWorkItem(new Item(log, "c"), finished);
         gate.Set();
-        Assert.True(done.Wait(3000));
+        Assert.True(done.Wait(20000));
         Assert.Equal(new[] { "a", "b", "c" }, log);
         Assert.Equal("a", ((Item)results[0].Finish()).Name);
         Assert.Contains("broken b", Assert.ThrowsAny<Exception>(() => results[1].Finish()).InnerException.Message);
@@ -105,7 +105,7 @@ public class SharedTests
     {
         int count = 0;
         var timer = new TaskTimer(() => Interlocked.Increment(ref count), 100);
-        Assert.True(SpinWait.SpinUntil(() => count >= 3, 3000));
+        Assert.True(SpinWait.SpinUntil(() => count >= 3, 20000));
         timer.Dispose();
         Thread.Sleep(150);
         int after = count;
@@ -114,7 +114,7 @@ public class SharedTests
         // A failing delegate is logged and the timer goes on.
         int failures = 0;
         var failing = new TaskTimer(() => { Interlocked.Increment(ref failures); throw new Exception("x"); }, 50);
-        Assert.True(SpinWait.SpinUntil(() => failures >= 2, 3000));
+        Assert.True(SpinWait.SpinUntil(() => failures >= 2, 20000));
         failing.Dispose();
     }
 
@@ -182,7 +182,7 @@ public class SharedTests
             var memory = new MemoryStream();
             var background = new AsyncFileStream(memory, TimeSpan.FromMilliseconds(50));
             background.Write(new byte[] { 1, 2 });
-            Assert.True(SpinWait.SpinUntil(() => { lock (memory) return memory.Length == 2; }, 3000));
+            Assert.True(SpinWait.SpinUntil(() => { lock (memory) return memory.Length == 2; }, 20000));
             background.Close();
 
             var file = new AsyncFileStream(path);

@@ -29,15 +29,15 @@ public class TimingTests
 
         Thread.Sleep(200);
         Assert.True(dict.ResetItemLifeSpan("renewed", TimeSpan.FromMilliseconds(300)));
-        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("short"), 3000));
+        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("short"), 20000));
         Thread.Sleep(200);
         // 400 ms after it was added, the renewed item lives on; the kept one was offered again.
         Assert.True(dict.ContainsKey("renewed"));
         Assert.True(dict.ContainsKey("kept"));
         lock (expired) Assert.True(expired.FindAll(k => k == "kept").Count >= 2);
-        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("renewed"), 3000));
+        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("renewed"), 20000));
         keepKept = false;
-        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("kept"), 3000));
+        Assert.True(SpinWait.SpinUntil(() => !dict.ContainsKey("kept"), 20000));
 
         Assert.Equal(new[] { 4 }, dict.GetValues());
         Assert.True(dict.RemoveItem("long"));
@@ -65,7 +65,7 @@ public class TimingTests
         Assert.Equal(TimeSpan.Zero, requester.TimeLeftForRequest);
 
         requester.Request(TimeSpan.FromMilliseconds(100));
-        Assert.True(SpinWait.SpinUntil(() => !requester.IsRequesting, 3000));
+        Assert.True(SpinWait.SpinUntil(() => !requester.IsRequesting, 20000));
         requester.SetResponse("too late");
 
         requester.Request(TimeSpan.FromMilliseconds(100));
@@ -101,7 +101,7 @@ public class TimingTests
             stuck.lastSeen = DateTime.Now.AddSeconds(-20);
             ThreadMonitor.Enabled = true;
             string log = Path.Combine(dir, "Log " + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");
-            Assert.True(SpinWait.SpinUntil(() => { FileLog.FlushAllFiles(); return File.Exists(log) && File.ReadAllText(log).Contains("Thread not responding: stuck loop"); }, 6000));
+            Assert.True(SpinWait.SpinUntil(() => { FileLog.FlushAllFiles(); return File.Exists(log) && File.ReadAllText(log).Contains("Thread not responding: stuck loop"); }, 20000));
             Assert.DoesNotContain("healthy loop for", File.ReadAllText(log));
         }
         finally

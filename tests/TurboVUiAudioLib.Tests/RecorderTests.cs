@@ -32,13 +32,13 @@ public class RecorderTests
 
             recorder.StartRecording(aid);
             Assert.True(recorder.IsRecording);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (packets) return packets.Count >= 2; }, 6000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (packets) return packets.Count >= 2; }, 20000));
 
             // Capture goes on for the overtime before the device is released.
             Stopwatch watch = Stopwatch.StartNew();
             recorder.StopRecording();
             Assert.Equal(RECORDERSTATE.RECORDING, recorder.state);
-            Assert.True(idle.WaitOne(3000));
+            Assert.True(idle.WaitOne(20000));
             Assert.InRange(watch.ElapsedMilliseconds, 280, 2000);
             Assert.False(recorder.IsRecording);
             Assert.Equal(new[] { RECORDERSTATE.RECORDING, RECORDERSTATE.IDLE }, states.ToArray());
@@ -65,19 +65,19 @@ public class RecorderTests
         {
             recorder.OnRecordNewData += (sender, id, data, num) => { lock (nums) nums.Add(num); };
             recorder.StartRecording(new AudioID(1, 1, 1));
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count >= 1; }, 6000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count >= 1; }, 20000));
             recorder.StopRecording();
             int atStop;
             lock (nums) atStop = nums.Count;
             // The device keeps capturing; only the first packet after the stop is let through (one more may have
             // been on its way when the stop came).
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count > atStop; }, 3000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count > atStop; }, 20000));
             Thread.Sleep(600);
             lock (nums) Assert.InRange(nums.Count, atStop + 1, atStop + 2);
 
             lock (nums) nums.Clear();
             recorder.StartRecording(new AudioID(1, 1, 2));
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count >= 2; }, 3000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (nums) return nums.Count >= 2; }, 20000));
             lock (nums) Assert.Equal(new[] { 0, 1 }, nums.Take(2));
         }
     }

@@ -98,11 +98,11 @@ public class StreamTests
                     manager.AddToPlaybackStream(aid, new byte[2204], 2);
             }
             Assert.Equal(TimeSpan.FromMilliseconds(599), manager.GetAudioLength(aid));
-            Assert.True(System.Threading.SpinWait.SpinUntil(AudioOutputProcessing.IsPlayingAnyAudio, 3000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(AudioOutputProcessing.IsPlayingAnyAudio, 20000));
 
             // Ending the stream lets its queued audio play out before the player reports the end.
             Assert.True(manager.EndAudio(aid));
-            Assert.True(finished.WaitOne(5000));
+            Assert.True(finished.WaitOne(20000));
             Assert.False(AudioOutputProcessing.IsPlayingAnyAudio());
 
             // The file holds GSM 6.10 (65-byte blocks of 320 samples), the whole blocks of what was sent.

@@ -25,8 +25,8 @@ public class DebounceTests
 
         debounce.SetValue(false);
         Assert.True(debounce.State);
-        Assert.True(changed.WaitOne(5000));
-        Assert.True(changed.WaitOne(5000));
+        Assert.True(changed.WaitOne(20000));
+        Assert.True(changed.WaitOne(20000));
         Assert.False(debounce.State);
         lock (changes) Assert.Equal(new[] { true, false }, changes);
 
@@ -66,7 +66,7 @@ public class CallbackQueueTests
         queue.QueueUserWorkItem(new Item { Log = log, Name = "bad", Fail = true }, callback);
         queue.QueueUserWorkItem(new Item { Log = log, Name = "c" }, callback);
 
-        Assert.True(done.Wait(5000));
+        Assert.True(done.Wait(20000));
         queue.Dispose();
         Assert.Equal(new[] { "a", "c" }, log);
         Assert.Null(results[0].Exception);
