@@ -82,10 +82,12 @@ namespace SelvoRix {
 
         /// <summary>
         /// The order matters here. Defaults are cleared first so that loaded values are not mixed
-        /// with them. Old map types are upgraded only after the file has been read.
+        /// with them; with no file nothing is read, so the defaults stay. Old map types are
+        /// upgraded only after the file has been read.
         /// </summary>
         public void LoadSettings() {
-            this.gpsSettings.ClearDefaults();
+            if (System.IO.File.Exists(this.GetFilename()))
+                this.gpsSettings.ClearDefaults();
             base.LoadSettings();
             this.gpsSettings.UpdateOldData();
         }

@@ -606,7 +606,9 @@ namespace SelvoRix
         MDCGroup,
         DigitalPrivate,
         DigitalGroup,
-        QC2
+        QC2,
+        // 007's UserToSettingsConverter reads it (a user with no type flags, like None).
+        UnknownId
     }
 
 
@@ -828,7 +830,10 @@ namespace SelvoRix
     {
         ADVANTECH,
         MOTOTRBO_RADIO,
-        BRADETRA
+        BRADETRA,
+        // The telemetry wizard (019) names these two kinds; it has no pages for them yet.
+        Pocket_Controller,
+        Advanced_Sensor
     }
 
 

@@ -1,5 +1,3 @@
-using Keylok;
-
 namespace SelvoRix
 {
     public static class DetectDongle

@@ -437,7 +437,7 @@ namespace GPSDisplay
                     0,//id
                     new TurboVUi.User[0], 
                     "",
-                    FenceType.PlacedMarker,
+                    FenceType.HIT_TEST,
                     HitTestType.HitIn);
             string name = "";
             if (string.IsNullOrEmpty(data.ViewName))

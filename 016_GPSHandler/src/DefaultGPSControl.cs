@@ -270,9 +270,9 @@ namespace GPSHandler
             //create a circle of radius data.RadiusKm centered at data.Lat, data.Lng
             string name = "";
 
-            // Marker fences use condition id 0, no users, an Enter condition and point-based hit
+            // Marker fences use condition id 0, no users, a HIT_TEST condition and point-based hit
             // testing.
-            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.Enter, HitTestType.PointBased);
+            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.HIT_TEST, HitTestType.PointBased);
             
             // When ViewName is null or empty, the condition is named after the marker's imageEnum
             // value instead.

@@ -11,10 +11,10 @@ namespace CustomSerializer
 {
     /// <summary>
     /// Base of a settings object kept in a file. SaveSettings writes the public instance fields of
-    /// the subclass as XML, one element per field, nested objects as their own public fields and
-    /// arrays and lists as item elements. LoadSettings reads them back into this object: a nested
-    /// object already present is filled in place, and fields missing from the file keep their
-    /// current values. Colors are kept as their ARGB value.
+    /// the subclass as XML, one element per field, nested objects as their own public fields (a
+    /// type with none: its private ones) and arrays and lists as item elements. LoadSettings reads
+    /// them back into this object: a nested object already present is filled in place, and fields
+    /// missing from the file keep their current values. Colors are kept as their ARGB value.
     /// </summary>
     public class FileSettingsSerializer
     {
@@ -69,9 +69,16 @@ namespace CustomSerializer
             ReadFields(doc.DocumentElement, this);
         }
 
+        /// <summary>
+        /// A type that keeps its values only in private fields (no public instance field at all)
+        /// saves those instead.
+        /// </summary>
         static FieldInfo[] GetSavedFields(Type type)
         {
-            return type.GetFields(BindingFlags.Public | BindingFlags.Instance);
+            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
+            if (fields.Length == 0)
+                fields = type.GetFields(BindingFlags.NonPublic | BindingFlags.Instance);
+            return fields;
         }
 
         static bool IsSimple(Type type)

@@ -85,15 +85,15 @@ namespace SelvoRix
         /// <returns>A class that inherits from ActionActivator</returns>
         public static ActionActivator FromSettings(ActionControlSettings settings, DispatchController controller)
         {
-            // NoFunction is built without its settings. Any function not listed throws, so new
+            // None is built without its settings. Any function not listed throws, so new
             // WizardControlFunction values need a case here.
             switch (settings.Function)
             {
-                case WizardControlFunction.NoFunction:
+                case WizardControlFunction.None:
                     {
                         return new EmptyAction(controller);
                     }
-                case WizardControlFunction.AudioAction:
+                case WizardControlFunction.AudioCall:
                     {
                         return new AudioAction(settings, controller);
                     }
@@ -202,16 +202,16 @@ namespace SelvoRix
 
         #region Similar code
         /// <summary>
-        /// Modes not listed throw. UserAssignedGateways with a null user, or a user without a
+        /// Modes not listed throw. AssignedToUser with a null user, or a user without a
         /// client, falls through to that throw rather than returning an empty array.
         /// </summary>
         protected SharedClientProperties[] GetClientsFromSettings(WizardSelectGatewaySettings settings, User user)
         {
-            if (settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentSession)
+            if (settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentlySelected)
             {
                 return DispatchController.GetSelectedClients();
             }
-            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.StaticGateways)
+            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.StaticList)
             {
                 List<SharedClientProperties> shareClients = new List<SharedClientProperties>();
 
@@ -225,7 +225,7 @@ namespace SelvoRix
 
                 return shareClients.ToArray();
             }
-            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.UserAssignedGateways)
+            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.AssignedToUser)
             {
                 if (user != null)
                 {
@@ -236,7 +236,7 @@ namespace SelvoRix
                     }
                 }
             }
-            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.AllGateways)
+            else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.All)
             {
                 return DispatchController.GetAllClients();
             }
@@ -245,17 +245,17 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// CurrentSelectedUser and LastMissedCall can return null. DefaultSubscriber and
-        /// AllSubscribers both return an unknown-id user, so callers must check the mode to tell
+        /// CurrentlySelected and MissedCallUser can return null. DefaultContact and
+        /// Intercom both return an unknown-id user, so callers must check the mode to tell
         /// them apart.
         /// </summary>
         protected User GetUserFromSettings(WizardSelectUserSettings settings)
         {
-            if (settings.SelectedUserMode == WizardSelectUserMode.CurrentSelectedUser)
+            if (settings.SelectedUserMode == WizardSelectUserMode.CurrentlySelected)
             {
                 return DispatchController.SelectedUser;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.LastMissedCall)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.MissedCallUser)
             {
                 return DispatchController.MissedCallManager.SelectedMissedCall;
             }
@@ -264,11 +264,11 @@ namespace SelvoRix
                 // Converted on every call, so each call returns a new User.
                 return UserToSettingsConverter.GetUserFromUserSettings(settings.StaticUser);
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.DefaultSubscriber)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.DefaultContact)
             {
                 return User.CreateUnknownId();
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.AllSubscribers)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.Intercom)
             {
                 return User.CreateUnknownId();
             }

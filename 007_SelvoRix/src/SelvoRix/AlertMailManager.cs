@@ -136,12 +136,12 @@ namespace SelvoRix {
 
         private string GetFenceTypeFriendlyName(FenceType type) {
             switch (type) {
-                case FenceType.OVERSPEEDING:
+                case FenceType.SPEED:
                     return "Speeding";
-                case FenceType.STOPPED:
+                case FenceType.STOP:
                     return "Stopped";
-                case FenceType.NONE:
-                    // NONE gives an empty string, so the subject shows just the user and the hit
+                case FenceType.HIT_TEST:
+                    // HIT_TEST gives an empty string, so the subject shows just the user and the hit
                     // test.
                     return "";
                 default:

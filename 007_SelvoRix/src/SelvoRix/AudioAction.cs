@@ -21,7 +21,7 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// Needs at least one gateway. DefaultSubscriber needs id 0, AllSubscribers accepts any
+        /// Needs at least one gateway. DefaultContact needs id 0, Intercom accepts any
         /// user, and every other mode needs a non-zero id.
         /// </summary>
         public override void Validate()
@@ -34,14 +34,14 @@ namespace SelvoRix
                 throw new ActionException("No channel is selected or enabled at this time.");
             }
 
-            if (audioSettings.User.SelectedUserMode == WizardSelectUserMode.DefaultSubscriber)
+            if (audioSettings.User.SelectedUserMode == WizardSelectUserMode.DefaultContact)
             {
                 if (!IsDefaultUser(user))
                 {
                     throw new ActionException("A default subscriber was expected.");
                 }
             }
-            else if (audioSettings.User.SelectedUserMode != WizardSelectUserMode.AllSubscribers)
+            else if (audioSettings.User.SelectedUserMode != WizardSelectUserMode.Intercom)
             {
                 if (!IsValidUser(user))
                 {
@@ -65,9 +65,9 @@ namespace SelvoRix
             IAudioBeforeVoiceGenerator generator = IAudioBeforeVoiceGenerator.Create(audioSettings.ToneBeforeVoice);
             byte[] audioBeforeVoice = generator.CreateAudioData();
 
-            if (audioSettings.User.SelectedUserMode == WizardSelectUserMode.AllSubscribers)
+            if (audioSettings.User.SelectedUserMode == WizardSelectUserMode.Intercom)
             {
-                // Only AllSubscribers passes the extra true flag. Every other mode uses the
+                // Only Intercom passes the extra true flag. Every other mode uses the
                 // default call.
                 DispatchController.BeginCall(clients, user, transmitAfterDekey, waitForFreeChannel, audioBeforeVoice, true);
             }

@@ -4,8 +4,8 @@ using TurboVUi;
 namespace SelvoRix
 {
     /// <summary>
-    /// Converts between the stored user settings and the runtime User. Unknown and UnknownId both
-    /// give a User with no type flags, and that is stored back as Unknown.
+    /// Converts between the stored user settings and the runtime User. None and UnknownId both
+    /// give a User with no type flags, and that is stored back as None.
     /// </summary>
     public static class UserToSettingsConverter
     {
@@ -21,11 +21,11 @@ namespace SelvoRix
 
             switch (userSettings.Type)
             {
-                case UserTypeFileSettings.Unknown:
+                case UserTypeFileSettings.None:
                 {
                     break;
                 }
-                case UserTypeFileSettings.MDC:
+                case UserTypeFileSettings.MDCPrivate:
                 {
                     user.isMDC = true;
                     break;
@@ -36,12 +36,12 @@ namespace SelvoRix
                     user.isGroup = true;
                     break;
                 }
-                case UserTypeFileSettings.MototrboRadio:
+                case UserTypeFileSettings.DigitalPrivate:
                 {
                     user.isMototrboRadio = true;
                     break;
                 }
-                case UserTypeFileSettings.MototrboGroup:
+                case UserTypeFileSettings.DigitalGroup:
                 {
                     user.isMototrboRadio = true;
                     user.isGroup = true;
@@ -72,7 +72,7 @@ namespace SelvoRix
             UserFileSettings userSettings = new UserFileSettings();
             userSettings.Id = (uint)user.id;
 
-            userSettings.Type = UserTypeFileSettings.Unknown;
+            userSettings.Type = UserTypeFileSettings.None;
             
             // MDC is tested first, so a user with both isMDC and isMototrboRadio set is stored as
             // an MDC type.
@@ -82,15 +82,15 @@ namespace SelvoRix
             }
             else if (user.isMDC && !user.isGroup)
             {
-                userSettings.Type = UserTypeFileSettings.MDC;
+                userSettings.Type = UserTypeFileSettings.MDCPrivate;
             }
             else if (user.isMototrboRadio && user.isGroup)
             {
-                userSettings.Type = UserTypeFileSettings.MototrboGroup;
+                userSettings.Type = UserTypeFileSettings.DigitalGroup;
             }
             else if (user.isMototrboRadio && !user.isGroup)
             {
-                userSettings.Type =  UserTypeFileSettings.MototrboRadio;
+                userSettings.Type =  UserTypeFileSettings.DigitalPrivate;
             }
 
             return userSettings;

@@ -11,7 +11,8 @@ namespace TurboVUi
 
     public enum USER_AVAILABILITY_STATUS
     {
-        UNAVAILABLE
+        UNAVAILABLE,
+        AVAILABLE
     }
 
     public enum LICENSE_TYPE

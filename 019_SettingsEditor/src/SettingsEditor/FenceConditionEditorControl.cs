@@ -46,7 +46,7 @@ namespace SettingsEditor
             cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.HitExterior));
 
             // A global fence has no inside or outside. The hit test is fixed to the first entry
-            // (interior) and hidden, and the Radius entry is left out. For a global fence, index 0
+            // (interior) and hidden, and the HIT_TEST entry is left out. For a global fence, index 0
             // of cmbCondition is therefore "stopped".
             if (fence is GlobalGeoFenceData)
             {
@@ -58,17 +58,17 @@ namespace SettingsEditor
             }
             else
             {
-                // Radius is added before the other entries, so for a non-global fence it sits at
+                // HIT_TEST is added before the other entries, so for a non-global fence it sits at
                 // index 0 and is the default selection.
-                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.Radius, NumberCheck.LessThan, "(blank)", null));
+                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.HIT_TEST, NumberCheck.LessThan, "(blank)", null));
             }
             cmbHitTest.SelectedIndex = 0;
 
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.Stopped, NumberCheck.GreaterThan, "stopped", null));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.STOP, NumberCheck.GreaterThan, "stopped", null));
             // Both speed entries share spnSpeed and lblSpeed. They differ only by NumberCheck,
             // which is why the GUIFenceType setter compares NumberCheck for Speed.
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.Speed, NumberCheck.LessThan, "speed less than", spnSpeed, lblSpeed));
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.Speed, NumberCheck.GreaterThan, "speed greater than", spnSpeed, lblSpeed));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.LessThan, "speed less than", spnSpeed, lblSpeed));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.GreaterThan, "speed greater than", spnSpeed, lblSpeed));
             cmbCondition.SelectedIndex = 0;
 
             loadUsers(subscriberList);
@@ -147,10 +147,10 @@ namespace SettingsEditor
                 {
                     FenceConditionEditorControl.FenceTypeWrapper fenceType = (FenceConditionEditorControl.FenceTypeWrapper)cmbCondition.Items[i];
 
-                    // Stopped and Radius each have only one entry, so they are matched by
+                    // STOP and HIT_TEST each have only one entry, so they are matched by
                     // FenceType alone and their NumberCheck is ignored. If no entry matches, the
                     // selection is left unchanged.
-                    if (value.FenceType == FenceType.Stopped || value.FenceType == FenceType.Radius)
+                    if (value.FenceType == FenceType.STOP || value.FenceType == FenceType.HIT_TEST)
                     {
                         if (fenceType.FenceType == value.FenceType)
                         {
@@ -250,12 +250,12 @@ namespace SettingsEditor
 
                 // numberCheck is only taken from the UI for Speed. Other fence types keep the
                 // value copied from fileSettings.
-                if (condition.fenceType == FenceType.Speed)
+                if (condition.fenceType == FenceType.SPEED)
                 {
                     condition.numberCheck = fenceType.NumberCheck;
                 }
 
-                if (condition.fenceType == FenceType.Congested)
+                if (condition.fenceType == FenceType.CONGEST)
                 {
                     condition.congestedCount = congestedCount;
                 }

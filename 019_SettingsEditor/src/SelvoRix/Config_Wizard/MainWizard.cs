@@ -48,9 +48,9 @@ namespace SelvoRix.Config_Wizard
             // rewrites Function. If Function matches no button, all five end up unchecked.
             AudioCallButton.Checked = wizardControlSettings.Function == WizardControlFunction.AudioCall;
             TextButton.Checked = wizardControlSettings.Function == WizardControlFunction.TextMessage;
-            EmergButton.Checked = wizardControlSettings.Function == WizardControlFunction.EmergencyMessage;
-            btnTelemetry.Checked = wizardControlSettings.Function == WizardControlFunction.TelemetryOutput;
-            pButton.Checked = wizardControlSettings.Function == WizardControlFunction.PButtonOutput;
+            EmergButton.Checked = wizardControlSettings.Function == WizardControlFunction.SendEmergency;
+            btnTelemetry.Checked = wizardControlSettings.Function == WizardControlFunction.Telemetry;
+            pButton.Checked = wizardControlSettings.Function == WizardControlFunction.PButton;
             // The user cannot click the checked button off and leave no function selected.
             AudioCallButton.AllowUncheck = false;
             TextButton.AllowUncheck = false;
@@ -182,15 +182,15 @@ namespace SelvoRix.Config_Wizard
             }
             else if (EmergButton.Checked)
             {
-                wizardControlSettings.Function = WizardControlFunction.EmergencyMessage;
+                wizardControlSettings.Function = WizardControlFunction.SendEmergency;
             }
             else if (btnTelemetry.Checked)
             {
-                wizardControlSettings.Function = WizardControlFunction.TelemetryOutput;
+                wizardControlSettings.Function = WizardControlFunction.Telemetry;
             }
             else if(pButton.Checked)
             {
-                wizardControlSettings.Function = WizardControlFunction.PButtonOutput;
+                wizardControlSettings.Function = WizardControlFunction.PButton;
             }
             bool validateForm = AudioCallButton.Checked || TextButton.Checked || EmergButton.Checked || btnTelemetry.Checked || pButton.Checked;
             // The event is null when there are no subscribers.

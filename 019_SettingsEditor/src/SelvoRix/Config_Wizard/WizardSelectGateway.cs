@@ -33,11 +33,11 @@ namespace SelvoRix.Config_Wizard {
             // The radio buttons are set before their CheckedChanged handlers are attached, so none
             // of this runs UpdateChanges early. A mode that matches no branch leaves the designer
             // default, assigned-to-user, checked.
-            if(settings.SelectedGatewayMode == WizardSelectGatewayMode.SelectedGateway) {
+            if(settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentlySelected) {
                 selectedChansOption.Checked = true;
             } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.StaticList){
                 setChannelsOption.Checked = true;
-            } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.GatewayAssignedToUser){
+            } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.AssignedToUser){
                 assignedToUserOption.Checked = true;
             } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.All){
                 allChannels.Checked = true;
@@ -111,11 +111,11 @@ namespace SelvoRix.Config_Wizard {
 
         private void UpdateChanges() {
             if(selectedChansOption.Checked)
-                settings.SelectedGatewayMode = WizardSelectGatewayMode.SelectedGateway;
+                settings.SelectedGatewayMode = WizardSelectGatewayMode.CurrentlySelected;
             else if (setChannelsOption.Checked)
                 settings.SelectedGatewayMode = WizardSelectGatewayMode.StaticList;
             else if (assignedToUserOption.Checked)
-                settings.SelectedGatewayMode = WizardSelectGatewayMode.GatewayAssignedToUser;
+                settings.SelectedGatewayMode = WizardSelectGatewayMode.AssignedToUser;
             else if (allChannels.Checked)
                 settings.SelectedGatewayMode = WizardSelectGatewayMode.All;
 
@@ -135,9 +135,9 @@ namespace SelvoRix.Config_Wizard {
                     if (settings.StaticGatewayList.Length > 0)
                         ValidateResult = true;
                 }
-            } else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.GatewayAssignedToUser) {
+            } else if (settings.SelectedGatewayMode == WizardSelectGatewayMode.AssignedToUser) {
                 if (AllowAssignedToUserOption) ValidateResult = true;
-            } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.SelectedGateway) {
+            } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.CurrentlySelected) {
                 if (AllowSelectedGatewayOption) ValidateResult = true;
             } else if(settings.SelectedGatewayMode == WizardSelectGatewayMode.All) {
                 if (AllowAllOption) ValidateResult = true;

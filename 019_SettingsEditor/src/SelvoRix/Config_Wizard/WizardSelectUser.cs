@@ -178,7 +178,7 @@ namespace SelvoRix.Config_Wizard
                 intercom.Checked = true;
                 selectStaticUser.Enabled = false;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.Selected)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.CurrentlySelected)
             {
                 selectedUser.Checked = true;
                 selectStaticUser.Enabled = false;
@@ -188,7 +188,7 @@ namespace SelvoRix.Config_Wizard
                 defaultContact.Checked = true;
                 selectStaticUser.Enabled = false;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.MissedCall)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.MissedCallUser)
             {
                 missedCallUser.Checked = true;
                 selectStaticUser.Enabled = false;
@@ -264,7 +264,7 @@ namespace SelvoRix.Config_Wizard
             }
             else if (selectedUser.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.Selected;
+                settings.SelectedUserMode = WizardSelectUserMode.CurrentlySelected;
             }
             else if (defaultContact.Checked)
             {
@@ -272,11 +272,11 @@ namespace SelvoRix.Config_Wizard
             }
             else if (missedCallUser.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.MissedCall;
+                settings.SelectedUserMode = WizardSelectUserMode.MissedCallUser;
             }
             else if (staticUser.Checked)
             {
-                settings.SelectedUserMode = WizardSelectUserMode.Static;
+                settings.SelectedUserMode = WizardSelectUserMode.StaticUser;
             }
 
             // update the static user selected
@@ -285,9 +285,9 @@ namespace SelvoRix.Config_Wizard
             // check if valid...
             bool valid = false;
 
-            // Selected and MissedCall are always valid; DefaultContact and Intercom only when the
+            // CurrentlySelected and MissedCallUser are always valid; DefaultContact and Intercom only when the
             // constructor allowed them.
-            if (settings.SelectedUserMode == WizardSelectUserMode.Selected || settings.SelectedUserMode == WizardSelectUserMode.MissedCall)
+            if (settings.SelectedUserMode == WizardSelectUserMode.CurrentlySelected || settings.SelectedUserMode == WizardSelectUserMode.MissedCallUser)
             {
                 valid = true;
             }
@@ -295,12 +295,12 @@ namespace SelvoRix.Config_Wizard
             {
                 valid = true;
             }
-            else if (settings.SelectedUserMode == WizardSelectUserMode.Static)
+            else if (settings.SelectedUserMode == WizardSelectUserMode.StaticUser)
             {
                 // filter the all call group, if they are not allowed
-                if (settings.StaticUser.Id != 0 && settings.StaticUser.Type != UserTypeFileSettings.NONE)
+                if (settings.StaticUser.Id != 0 && settings.StaticUser.Type != UserTypeFileSettings.None)
                 {
-                    // Reached only for a picked user (nonzero Id, type not NONE); all-call Ids
+                    // Reached only for a picked user (nonzero Id, type not None); all-call Ids
                     // pass only when allowAllCall is set.
                     if (allowAllCall || (!allowAllCall && !TurboVUi.User.IsAllCall(settings.StaticUser.Id)))
                         valid = true;

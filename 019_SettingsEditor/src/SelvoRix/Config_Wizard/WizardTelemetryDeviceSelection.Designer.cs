@@ -145,7 +145,7 @@ namespace SelvoRix.Config_Wizard
             {
                 switch (device.deviceType)
                 {
-                    case TelemetryDeviceType.Advantech:
+                    case TelemetryDeviceType.ADVANTECH:
                         controls.AddRange(getAdvantechControls(device));
                         break;
                     case TelemetryDeviceType.Pocket_Controller:

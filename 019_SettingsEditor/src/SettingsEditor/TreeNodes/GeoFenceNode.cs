@@ -81,9 +81,9 @@ namespace SettingsEditor.TreeNodes
 
         void newCondition_Click(object sender, EventArgs e)
         {
-            // New condition defaults: 60000, no users, empty text, time-inside-any fence with a
+            // New condition defaults: 60000, no users, empty text, HIT_TEST fence with a
             // simple point test.
-            FenceConditionFileSettings data = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.Time_inside_any, HitTestType.Simple_point_test);
+            FenceConditionFileSettings data = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.Simple_point_test);
             // The condition is added to the data before its node exists, so the tree never shows a
             // condition the data lacks.
             geofenceData.AddFenceCondition(data);

@@ -260,17 +260,17 @@ namespace SettingsEditor.TreeNodes
             // get no node.
             foreach (TelemetryDeviceSettings t in settings)
             {
-                if (t.deviceType == TelemetryDeviceType.ADVANTECH_UniPi)
+                if (t.deviceType == TelemetryDeviceType.ADVANTECH)
                 {
                     AdvantechTelemetryDeviceNode node = createAdvantechNode(t);
                     AddNode(node);
                 }
-                else if (t.deviceType == TelemetryDeviceType.RADIO)
+                else if (t.deviceType == TelemetryDeviceType.MOTOTRBO_RADIO)
                 {
                     RadioTelemetryNode node = createRadioNode(t);
                     AddNode(node);
                 }
-                else if (t.deviceType == TelemetryDeviceType.BradeTra)
+                else if (t.deviceType == TelemetryDeviceType.BRADETRA)
                 {
                     BradeTraTelemetryNode node = createBradetraNode(t);
                     AddNode(node);
@@ -308,7 +308,7 @@ namespace SettingsEditor.TreeNodes
         private void addRadioTelemetryDevice()
         {
             TelemetryDeviceSettings t = createRadioTelemetrySettings();
-            t.deviceType = TelemetryDeviceType.RADIO;
+            t.deviceType = TelemetryDeviceType.MOTOTRBO_RADIO;
             fileSettings.AddTelemetryDeviceSettings(t);
 
             RadioTelemetryNode node = createRadioNode(t);
@@ -324,7 +324,7 @@ namespace SettingsEditor.TreeNodes
             TelemetryDeviceSettings t = createNewBradetraTelemetrySettings();
             // deviceType is set here and not in the settings factory, unlike Advantech, which sets
             // it on creation.
-            t.deviceType = TelemetryDeviceType.BradeTra;
+            t.deviceType = TelemetryDeviceType.BRADETRA;
             fileSettings.AddTelemetryDeviceSettings(t);
 
             BradeTraTelemetryNode node = createBradetraNode(t);
@@ -391,7 +391,7 @@ namespace SettingsEditor.TreeNodes
         {
             // Advantech devices start with port 502, unlike the other kinds, which start at 0.
             TelemetryDeviceSettings settings = new TelemetryDeviceSettings("", 502);
-            settings.deviceType = TelemetryDeviceType.ADVANTECH_UniPi;
+            settings.deviceType = TelemetryDeviceType.ADVANTECH;
 
             //find a unique name
             int i = 1;

@@ -50,7 +50,7 @@ namespace SettingsEditor.TreeNodes
 
 
         /// <summary>
-        /// A button is refused only when its action's function is VOICE, TELEMETRY or TEXT and the
+        /// A button is refused only when its action's function is AudioCall, Telemetry or TextMessage and the
         /// matching license flag is off. Unknown action ids and all other functions are allowed.
         /// </summary>
         private bool IsToolbarButtonAllowed(ToolbarButtonConfig buttonConfig, DispatchLicenseSettings license)
@@ -60,15 +60,15 @@ namespace SettingsEditor.TreeNodes
             {
                 switch (control.Function)
                 {
-                    case WizardControlFunction.VOICE:
+                    case WizardControlFunction.AudioCall:
                         if (!license.VoiceOption) return false;
                         break;
 
-                    case WizardControlFunction.TELEMETRY:
+                    case WizardControlFunction.Telemetry:
                         if (!license.TelemetryOption) return false;
                         break;
 
-                    case WizardControlFunction.TEXT:
+                    case WizardControlFunction.TextMessage:
                         if (!license.TextOption) return false;
                         break;
                 }

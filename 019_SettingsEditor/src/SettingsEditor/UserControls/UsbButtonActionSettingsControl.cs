@@ -18,12 +18,12 @@ namespace SettingsEditor.UserControls {
         }
 
         /// <summary>
-        /// Only Alert (needs VoiceOption) and Telemetry (needs TelemetryOption) are gated; every
+        /// Only AudioCall (needs VoiceOption) and Telemetry (needs TelemetryOption) are gated; every
         /// other function counts as licensed.
         /// </summary>
         bool IsActionLicensed(SelvoRix.ActionControlSettings action) {
             switch (action.Function) {
-                case SelvoRix.WizardControlFunction.Alert:
+                case SelvoRix.WizardControlFunction.AudioCall:
                     if (!license.VoiceOption) return false;
                     break;
                 case SelvoRix.WizardControlFunction.Telemetry:
@@ -36,7 +36,7 @@ namespace SettingsEditor.UserControls {
 
         /// <summary>
         /// Needs the two-argument constructor: actionSettings is dereferenced here, and license for
-        /// any Alert or Telemetry action. Unlicensed actions never reach the combo box.
+        /// any AudioCall or Telemetry action. Unlicensed actions never reach the combo box.
         /// </summary>
         public void SettingsToForm(SelvoRix.USBHidButtonConfig settingsObject) {
             var availableActions = actionSettings.ActionList.Where(s => IsActionLicensed(s));

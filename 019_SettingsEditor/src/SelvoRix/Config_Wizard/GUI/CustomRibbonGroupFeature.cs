@@ -166,7 +166,7 @@ namespace SelvoRix.Config_Wizard.GUI
             else
             {
                 // With no selection the caption keeps its previous text.
-                KryptonButton.Values.Image = CustomButtonImage.GetImage(WizardControlFunction.Undefined);
+                KryptonButton.Values.Image = CustomButtonImage.GetImage(WizardControlFunction.None);
             }
 
             
