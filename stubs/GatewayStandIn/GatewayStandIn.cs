@@ -161,6 +161,20 @@ namespace GatewayStandIn
             return h;
         }
 
+        /// <summary>
+        /// The history event of an audio stream from user that began at start and ends now.
+        /// </summary>
+        GWAudioHistoryEventV2 AudioEvent(User user, DateTime start, AudioID aid, AUDIOEVENT_DIR dir, User toUser)
+        {
+            GWAudioHistoryEventV2 h = Stamp(new GWAudioHistoryEventV2(), user);
+            h.timestamp = start;
+            h.audio_id = aid;
+            h.audio_dir = dir;
+            h.toUser = toUser;
+            h.event_elaps = Now - start;
+            return h;
+        }
+
         void OnMessage(Client c, object obj, PacketHeader header)
         {
             if (obj is LoginRequest) Login(c, (LoginRequest)obj, header);
@@ -233,12 +247,7 @@ namespace GatewayStandIn
             }
             AUDIOEVENT_DIR dir = req.audioDir == AUDIO_DIRECTION.INTERCOM ? AUDIOEVENT_DIR.INTERCOM
                 : (req.audioDir == AUDIO_DIRECTION.TRANSMIT_RADIO_TO && req.user != null && !req.user.isGroup ? AUDIOEVENT_DIR.TX_PRIVATE : AUDIOEVENT_DIR.TX_GROUP);
-            GWAudioHistoryEventV2 h = Stamp(new GWAudioHistoryEventV2(), c.User);
-            h.timestamp = txStart;
-            h.audio_id = aid;
-            h.audio_dir = dir;
-            h.toUser = req.user ?? User.CreateUnknownId();
-            h.event_elaps = Now - txStart;
+            GWAudioHistoryEventV2 h = AudioEvent(c.User, txStart, aid, dir, req.user ?? User.CreateUnknownId());
             log.WriteLine("{0} ended its transmit: {1} bytes in {2:0.0} s", c.User.name, txBytes, h.event_elaps.TotalSeconds);
             Broadcast(h);
         }
@@ -383,13 +392,8 @@ namespace GatewayStandIn
                 }
                 foreach (Client c in listeners) c.Conn.SendObject(new AudioStreamEndMsg(aid));
 
-                GWAudioHistoryEventV2 h = Stamp(new GWAudioHistoryEventV2(), u);
-                h.timestamp = start;
-                h.audio_id = aid;
-                h.audio_dir = AUDIOEVENT_DIR.RX_GROUP;
-                h.toUser = TalkGroup;
+                GWAudioHistoryEventV2 h = AudioEvent(u, start, aid, AUDIOEVENT_DIR.RX_GROUP, TalkGroup);
                 h.toGroup = (int)TalkGroup.id;
-                h.event_elaps = Now - start;
                 Broadcast(h);
                 lock (clients) calling = false;
                 log.WriteLine("call from {0} ended ({1:0.0} s)", u, h.event_elaps.TotalSeconds);

@@ -46,13 +46,14 @@ namespace TurboVUi
         static readonly TimeSpan LoginTimeout = TimeSpan.FromSeconds(5);
 
         /// <summary>
-        /// The first network card's MAC, first octet lowest (as User.CreateGatewayId reads one);
-        /// it makes this console's audio ids.
+        /// The first network card's MAC as the login sends it ("01:02:03:04:05:06"), and as a
+        /// number (User.CreateGatewayId's reading, first octet lowest) for this console's audio ids.
         /// </summary>
-        static readonly byte[] localMac = NetworkInterface.GetAllNetworkInterfaces()
+        static readonly string localMac = string.Join(":", (NetworkInterface.GetAllNetworkInterfaces()
             .Where(n => n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
             .Select(n => n.GetPhysicalAddress().GetAddressBytes())
-            .FirstOrDefault(b => b.Length == 6) ?? new byte[6];
+            .FirstOrDefault(b => b.Length == 6) ?? new byte[6]).Select(b => b.ToString("x2")));
+        static readonly ulong localMacId = User.CreateGatewayId(new NetworkInfo() { MACAddress = localMac }, "").id;
 
         public event OnConnectDel OnConnect;
         public event OnDisconnectDel OnDisconnect;
@@ -166,9 +167,8 @@ namespace TurboVUi
             if (attempted.WaitOne(ConnectTimeout + ConnectTimeout) && sc.Socket.Connected && serverConnected.WaitOne(LoginTimeout))
             {
                 string ip = ((IPEndPoint)sc.Socket.Socket.LocalEndPoint).Address.ToString();
-                string mac = string.Join(":", localMac.Select(b => b.ToString("x2")));
                 sc.SendObject(new LoginRequest(licenseType, user, Password, Environment.UserName, Environment.MachineName,
-                    new string[] { ip }, mac, ClientMajorVersion, ClientMinorVersion));
+                    new string[] { ip }, localMac, ClientMajorVersion, ClientMinorVersion));
                 if (loginReplied.WaitOne(LoginTimeout))
                 {
                     reply = LoginReply;
@@ -204,9 +204,7 @@ namespace TurboVUi
         /// </summary>
         public AudioID GetAudioID(ushort audioStreamId)
         {
-            ulong mac = 0;
-            for (int i = 0; i < localMac.Length; i++) mac |= (ulong)localMac[i] << (i * 8);
-            return new AudioID(LoginReply.user, audioStreamId, mac);
+            return new AudioID(LoginReply.user, audioStreamId, localMacId);
         }
 
         /// <summary>
