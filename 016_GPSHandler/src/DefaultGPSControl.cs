@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using DispatchCore;
 using DispatchCore.UserManager;
+using DispatchCore.Gateways;
 using TurboVUi;
 using System.Timers;
-using Common;
 using GMap.NET;
 using System.Threading;
 using GMap.NET.Internals;
@@ -265,14 +265,14 @@ namespace GPSHandler
             if (this._OnGPSUserUpdate != null) this._OnGPSUserUpdate(UpdateType.REMOVE, users);
         }
 
-        private AbstractFenceConditionLogic CreateFenceForMarker(PlacemarkerData data)
+        internal static AbstractFenceConditionLogic CreateFenceForMarker(PlacemarkerData data)
         {
             //create a circle of radius data.RadiusKm centered at data.Lat, data.Lng
             string name = "";
 
             // Marker fences use condition id 0, no users, a HIT_TEST condition and point-based hit
             // testing.
-            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.HIT_TEST, HitTestType.PointBased);
+            FenceConditionFileSettings settings = new FenceConditionFileSettings(0, new User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
             
             // When ViewName is null or empty, the condition is named after the marker's imageEnum
             // value instead.
@@ -540,10 +540,10 @@ namespace GPSHandler
             routeRequestManager.ShouldResolveRoute = settings.shouldRequestRoutes;
             switch (settings.SpeedUnits)
             {
-                case DistanceUnit.MI:
+                case DistanceUnit.Mile:
                     this.DistanceConversion = new MileUnitConverter();
                     break;
-                case DistanceUnit.KM:
+                case DistanceUnit.Kilometer:
                     this.DistanceConversion = new KilometerUnitConverter();
                     break;
                 default:

@@ -57,31 +57,31 @@ namespace GPSHandler
             legacyToCurrent.Add(yahooMapSat, GMap.NET.MapProviders.YahooSatelliteMapProvider.Instance.DbId);
             legacyToCurrent.Add(yahooMapHybrid, GMap.NET.MapProviders.YahooHybridMapProvider.Instance.DbId);
 
-            mapTypeIDMap.Add(gMap,            SelvoRix.MapType.GoogleMap); 
-            mapTypeIDMap.Add(gMapSat,         SelvoRix.MapType.GoogleSat);
-            mapTypeIDMap.Add(gMapTer,         SelvoRix.MapType.GoogleTerr);
-            mapTypeIDMap.Add(gMapHybrid,      SelvoRix.MapType.GoogleHybrid);
-            mapTypeIDMap.Add(bingMapNormal,   SelvoRix.MapType.BingMap);
-            mapTypeIDMap.Add(bingMapSat,      SelvoRix.MapType.BingSat);
-            mapTypeIDMap.Add(bingMapHybrid,   SelvoRix.MapType.BingHybrid);
-            mapTypeIDMap.Add(openStreetMap,   SelvoRix.MapType.OpenStreetMap);
-            mapTypeIDMap.Add(yahooMapNormal,  SelvoRix.MapType.YahooMap);
-            mapTypeIDMap.Add(yahooMapSat,     SelvoRix.MapType.YahooSat);
-            mapTypeIDMap.Add(yahooMapHybrid,  SelvoRix.MapType.YahooHybrid);
+            mapTypeIDMap.Add(gMap,            SelvoRix.MapType.Google_Map); 
+            mapTypeIDMap.Add(gMapSat,         SelvoRix.MapType.Google_Satellite);
+            mapTypeIDMap.Add(gMapTer,         SelvoRix.MapType.Google_Terrain);
+            mapTypeIDMap.Add(gMapHybrid,      SelvoRix.MapType.Google_Hybrid);
+            mapTypeIDMap.Add(bingMapNormal,   SelvoRix.MapType.Bing_Map);
+            mapTypeIDMap.Add(bingMapSat,      SelvoRix.MapType.Bing_Satellite);
+            mapTypeIDMap.Add(bingMapHybrid,   SelvoRix.MapType.Bing_Hybrid);
+            mapTypeIDMap.Add(openStreetMap,   SelvoRix.MapType.OpenStreet_Map);
+            mapTypeIDMap.Add(yahooMapNormal,  SelvoRix.MapType.Yahoo_Map);
+            mapTypeIDMap.Add(yahooMapSat,     SelvoRix.MapType.Yahoo_Satellite);
+            mapTypeIDMap.Add(yahooMapHybrid,  SelvoRix.MapType.Yahoo_Hybrid);
 
 
             // Current provider DbIds, so rows written in the new scheme keep their type.
-            mapTypeIDMap.Add(GMap.NET.MapProviders.BingHybridMapProvider.Instance.DbId,      SelvoRix.MapType.BingHybrid);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.BingMapProvider.Instance.DbId,            SelvoRix.MapType.BingMap);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.BingSatelliteMapProvider.Instance.DbId,   SelvoRix.MapType.BingSat);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleHybridMapProvider.Instance.DbId,    SelvoRix.MapType.GoogleHybrid);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleMapProvider.Instance.DbId,          SelvoRix.MapType.GoogleMap);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleSatelliteMapProvider.Instance.DbId, SelvoRix.MapType.GoogleSat);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleTerrainMapProvider.Instance.DbId,   SelvoRix.MapType.GoogleTerr);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.OpenStreetMapProvider.Instance.DbId,      SelvoRix.MapType.OpenStreetMap);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooHybridMapProvider.Instance.DbId,     SelvoRix.MapType.YahooHybrid);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooMapProvider.Instance.DbId,           SelvoRix.MapType.YahooMap);
-            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooSatelliteMapProvider.Instance.DbId,  SelvoRix.MapType.YahooSat);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.BingHybridMapProvider.Instance.DbId,      SelvoRix.MapType.Bing_Hybrid);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.BingMapProvider.Instance.DbId,            SelvoRix.MapType.Bing_Map);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.BingSatelliteMapProvider.Instance.DbId,   SelvoRix.MapType.Bing_Satellite);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleHybridMapProvider.Instance.DbId,    SelvoRix.MapType.Google_Hybrid);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleMapProvider.Instance.DbId,          SelvoRix.MapType.Google_Map);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleSatelliteMapProvider.Instance.DbId, SelvoRix.MapType.Google_Satellite);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.GoogleTerrainMapProvider.Instance.DbId,   SelvoRix.MapType.Google_Terrain);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.OpenStreetMapProvider.Instance.DbId,      SelvoRix.MapType.OpenStreet_Map);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooHybridMapProvider.Instance.DbId,     SelvoRix.MapType.Yahoo_Hybrid);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooMapProvider.Instance.DbId,           SelvoRix.MapType.Yahoo_Map);
+            mapTypeIDMap.Add(GMap.NET.MapProviders.YahooSatelliteMapProvider.Instance.DbId,  SelvoRix.MapType.Yahoo_Satellite);
         }
 
         public string Path { get { return this.path; } set { this.path = value; } }

@@ -11,11 +11,7 @@ using GMap.NET.Projections;
 using GMap.NET.WindowsForms.ToolTips;
 using GMap.NET.MapProviders;
 using SelvoRix;
-using MapRoutingLib;
-using RaldaFen.Common;
 
-using DispatchFileSettings;
-using Serialization;
 
 namespace GPSHandler
 {

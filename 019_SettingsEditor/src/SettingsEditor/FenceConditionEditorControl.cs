@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using SelvoRix;
 using ComponentFactory.Krypton.Toolkit;
 using DispatchCore.UserManager;
+using DispatchCore.Gateways;
 using TurboVUi;
 
 namespace SettingsEditor
