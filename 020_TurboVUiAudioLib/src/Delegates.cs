@@ -23,6 +23,7 @@ namespace TurboVUiAudioLib
     {
         RECORDING,
         IDLE,
+        RECORDING_ERROR,
     }
 
     /// <summary>

@@ -71,7 +71,8 @@ namespace SlimDX.DirectSound
     }
 
     /// <summary>
-    /// The one output device and the one input device of the stand-in sound card.
+    /// The one output device and the one input device of the stand-in sound card. As DirectSound
+    /// does, the device lists start with the primary (default) driver, whose guid is empty.
     /// </summary>
     internal static class Devices
     {
@@ -96,7 +97,7 @@ namespace SlimDX.DirectSound
 
         public static DeviceCollection GetDevices()
         {
-            return new DeviceCollection(Devices.Output);
+            return new DeviceCollection(new DeviceInformation(Guid.Empty, "Primary Sound Driver"), Devices.Output);
         }
 
         public void SetCooperativeLevel(IntPtr windowHandle, CooperativeLevel level)
@@ -117,7 +118,7 @@ namespace SlimDX.DirectSound
 
         public static DeviceCollection GetDevices()
         {
-            return new DeviceCollection(Devices.Input);
+            return new DeviceCollection(new DeviceInformation(Guid.Empty, "Primary Sound Capture Driver"), Devices.Input);
         }
 
         public void Dispose()

@@ -94,14 +94,14 @@ public class RecorderTests
         // The DirectSound device is paired with its WinMM index by name.
         DeviceInfo input = WaveDeviceLookup.GetInputDeviceInfo("Microphone");
         Assert.Equal(0, input.WinMMId);
-        Assert.Equal(input.DirectSoundId, TurboVUiRecorder.GetDevices().Single());
+        Assert.Equal(input.DirectSoundId, TurboVUiRecorder.GetDevices().Last());
         Assert.Equal(0, WaveDeviceLookup.GetOutputDeviceId("speakers"));
         Assert.Equal(-1, WaveDeviceLookup.GetInputDeviceId("Headset"));
         Assert.Same(WaveDeviceLookup.GetOutputDeviceInfo("Speakers").DirectSoundId, WaveDeviceLookup.GetDirectSoundOutputFromWinMM(0));
 
-        // The WinMM mapper counts as present only beside more than one real device.
+        // The WinMM mapper counts as present when DirectSound lists a device beside its primary driver.
         Assert.Equal("Microsoft Sound Mapper", WaveDeviceLookup.MicrosoftSoundMapper);
-        Assert.False(WaveDeviceLookup.HasOutputDevice("Microsoft Sound Mapper"));
+        Assert.True(WaveDeviceLookup.HasOutputDevice("Microsoft Sound Mapper"));
         Assert.Throws<ArgumentNullException>(() => WaveDeviceLookup.HasInputDevice(null));
     }
 }

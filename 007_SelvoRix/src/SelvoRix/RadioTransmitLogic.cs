@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TurboVUi;
 using TurboVUiAudioLib;
+using SlimDirectSoundAudio;
 using System.Threading;
 using System.Windows.Forms;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Drawing;
 using Shared.GlobalAudioSettings;
 using TurboVUi;
-using TurboVUiBackend;
+using SlimDirectSoundAudio;
 using FileLogLib;
 using System.Windows.Forms;
 using TurboVUiAudioLib;

@@ -219,5 +219,14 @@ namespace SelvoRix.MultiSpeak {
         public event GetFeaturesByTypeAndBoundsCompletedEventHandler GetFeaturesByTypeAndBoundsCompleted;
         
         public event GetFeatureByTypeAndObjectIDCompletedEventHandler GetFeatureByTypeAndObjectIDCompleted;
+        
+        public event AVLChangedNotificationCompletedEventHandler AVLChangedNotificationCompleted;
+        public event CDDeviceAddNotificationCompletedEventHandler CDDeviceAddNotificationCompleted;
+        public event CDDeviceChangedNotificationCompletedEventHandler CDDeviceChangedNotificationCompleted;
+        public event CDDeviceExchangeNotificationCompletedEventHandler CDDeviceExchangeNotificationCompleted;
+        public event CDDeviceRemoveNotificationCompletedEventHandler CDDeviceRemoveNotificationCompleted;
+        public event CDDeviceRetireNotificationCompletedEventHandler CDDeviceRetireNotificationCompleted;
+        public event CircuitElementChangedNotificationCompletedEventHandler CircuitElementChangedNotificationCompleted;
+        public event LMDeviceAddNotificationCompletedEventHandler LMDeviceAddNotificationCompleted;
     }
 }

@@ -5,6 +5,31 @@ namespace SelvoRix.MultiSpeak { using System;
     
     
     public partial class MultiSpeakGISv3 : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        private GetMeterConnectivityBySubstationCompletedEventHandler eq;
+        private GetAllPolesCompletedEventHandler er;
+        private GetModifiedPolesCompletedEventHandler es;
+        private GetPoleByPoleNumberCompletedEventHandler et;
+        private GetAllServiceLocationNetworkCompletedEventHandler eu;
+        private GetModifiedServiceLocationNetworkCompletedEventHandler ev;
+        private GetServiceLocationNetworkByServLocCompletedEventHandler ew;
+        private GetServiceLocationNetworkByAccountNumberCompletedEventHandler ex;
+        private GetAllTransformerBanksCompletedEventHandler ey;
+        private GetModifiedTransformerBanksCompletedEventHandler ez;
+        private GetTransformerBankByBankIDCompletedEventHandler fa;
+        private GetTransformerBankByUnitIdCompletedEventHandler fb;
+        private ModifyGISFeatureDataCompletedEventHandler fc;
+        private ModifyGISDataForTransformerBankCompletedEventHandler fd;
+        private ModifyGISDataForServiceLocationCompletedEventHandler fe;
+        private ModifyGISDataForPoleCompletedEventHandler ff;
+        private LoadManagementDeviceChangedNotificationCompletedEventHandler fg;
+        private WorkOrderChangedNotificationToGISCompletedEventHandler fh;
+        private MaterialManagementAssemblyNotificationCompletedEventHandler fi;
+        private CustomerChangedNotificationCompletedEventHandler fj;
+        private ServiceLocationChangedNotificationCompletedEventHandler fk;
+        private MeterChangedNotificationCompletedEventHandler fl;
+        private TransformerBankChangedNotificationCompletedEventHandler fm;
+        private PoleChangedNotificationCompletedEventHandler fn;
+        private UsageChangedNotificationCompletedEventHandler fo;
         
         /// <summary>
         /// Subscriptions are lock-free. Each accessor reads the backing field, builds a new

@@ -466,9 +466,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllBackgroundGraphicsOperationCompleted(object arg) {
-            if ((this.GetAllBackgroundGraphicsCompleted != null)) {
+            if ((this.dq != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllBackgroundGraphicsCompleted(this, new GetAllBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dq(this, new GetAllBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -510,9 +510,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedBackgroundGraphicsOperationCompleted(object arg) {
-            if ((this.GetModifiedBackgroundGraphicsCompleted != null)) {
+            if ((this.dr != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedBackgroundGraphicsCompleted(this, new GetModifiedBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dr(this, new GetModifiedBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -550,9 +550,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllSpatialFeatureGroupsOperationCompleted(object arg) {
-            if ((this.GetAllSpatialFeatureGroupsCompleted != null)) {
+            if ((this.ds != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllSpatialFeatureGroupsCompleted(this, new GetAllSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ds(this, new GetAllSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -594,9 +594,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedSpatialFeatureGroupsOperationCompleted(object arg) {
-            if ((this.GetModifiedSpatialFeatureGroupsCompleted != null)) {
+            if ((this.du != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedSpatialFeatureGroupsCompleted(this, new GetModifiedSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.du(this, new GetModifiedSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -51,11 +51,11 @@ namespace SelvoRix.MultiSpeak {
         private void OnGetBackgroundGraphicsByBoundsOperationCompleted(object arg) {
             // With no subscriber, the outcome is dropped. That includes any error, which then
             // never reaches the caller, so attach the handler before starting the call.
-            if ((this.GetBackgroundGraphicsByBoundsCompleted != null)) {
+            if ((this.dv != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // Results, Error, Cancelled and UserState are forwarded unchanged. When Error is
                 // set or the call was cancelled, Results carries no usable answer.
-                this.GetBackgroundGraphicsByBoundsCompleted(this, new GetBackgroundGraphicsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dv(this, new GetBackgroundGraphicsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -129,9 +129,9 @@ namespace SelvoRix.MultiSpeak {
         /// discarded.
         /// </summary>
         private void OnGetSpatialFeatureGroupsByBoundsOperationCompleted(object arg) {
-            if ((this.GetSpatialFeatureGroupsByBoundsCompleted != null)) {
+            if ((this.dw != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSpatialFeatureGroupsByBoundsCompleted(this, new GetSpatialFeatureGroupsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dw(this, new GetSpatialFeatureGroupsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -183,9 +183,9 @@ namespace SelvoRix.MultiSpeak {
         /// Skipped entirely when no handler is attached, so a failed lookup goes unnoticed.
         /// </summary>
         private void OnGetSpatialFeatureGroupByObjectIDOperationCompleted(object arg) {
-            if ((this.GetSpatialFeatureGroupByObjectIDCompleted != null)) {
+            if ((this.dx != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSpatialFeatureGroupByObjectIDCompleted(this, new GetSpatialFeatureGroupByObjectIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dx(this, new GetSpatialFeatureGroupByObjectIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -230,9 +230,9 @@ namespace SelvoRix.MultiSpeak {
         /// No subscriber means the list and any error are discarded.
         /// </summary>
         private void OnGetSubstationNamesOperationCompleted(object arg) {
-            if ((this.GetSubstationNamesCompleted != null)) {
+            if ((this.dy != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSubstationNamesCompleted(this, new GetSubstationNamesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dy(this, new GetSubstationNamesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -280,9 +280,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetElectricalEquipmentOperationCompleted(object arg) {
-            if ((this.GetElectricalEquipmentCompleted != null)) {
+            if ((this.dz != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetElectricalEquipmentCompleted(this, new GetElectricalEquipmentCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.dz(this, new GetElectricalEquipmentCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -337,9 +337,9 @@ namespace SelvoRix.MultiSpeak {
         /// Result and error are lost when no handler is attached.
         /// </summary>
         private void OnGetDownlineConnectivityOperationCompleted(object arg) {
-            if ((this.GetDownlineConnectivityCompleted != null)) {
+            if ((this.ea != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetDownlineConnectivityCompleted(this, new GetDownlineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ea(this, new GetDownlineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -386,9 +386,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetUplineConnectivityOperationCompleted(object arg) {
-            if ((this.GetUplineConnectivityCompleted != null)) {
+            if ((this.eb != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetUplineConnectivityCompleted(this, new GetUplineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eb(this, new GetUplineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -433,9 +433,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetChildConnectivityOperationCompleted(object arg) {
-            if ((this.GetChildConnectivityCompleted != null)) {
+            if ((this.ec != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetChildConnectivityCompleted(this, new GetChildConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ec(this, new GetChildConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -480,9 +480,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetParentConnectivityOperationCompleted(object arg) {
-            if ((this.GetParentConnectivityCompleted != null)) {
+            if ((this.ed != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetParentConnectivityCompleted(this, new GetParentConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ed(this, new GetParentConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -530,9 +530,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetAllConnectivityOperationCompleted(object arg) {
-            if ((this.GetAllConnectivityCompleted != null)) {
+            if ((this.ee != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllConnectivityCompleted(this, new GetAllConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ee(this, new GetAllConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -582,9 +582,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetModifiedConnectivityOperationCompleted(object arg) {
-            if ((this.GetModifiedConnectivityCompleted != null)) {
+            if ((this.ef != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedConnectivityCompleted(this, new GetModifiedConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ef(this, new GetModifiedConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -634,9 +634,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetDownlineCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetDownlineCircuitElementsCompleted != null)) {
+            if ((this.eg != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetDownlineCircuitElementsCompleted(this, new GetDownlineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eg(this, new GetDownlineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -681,9 +681,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetUplineCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetUplineCircuitElementsCompleted != null)) {
+            if ((this.eh != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetUplineCircuitElementsCompleted(this, new GetUplineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eh(this, new GetUplineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -728,9 +728,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetChildCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetChildCircuitElementsCompleted != null)) {
+            if ((this.ei != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetChildCircuitElementsCompleted(this, new GetChildCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ei(this, new GetChildCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
     }

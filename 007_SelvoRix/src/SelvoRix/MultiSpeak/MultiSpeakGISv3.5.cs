@@ -8,13 +8,6 @@ namespace SelvoRix.MultiSpeak {
 
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="GIS_ServerSoap", Namespace="http://www.multispeak.org/Version_3.0")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(mspObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(AbstractGeometryType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(electricMeter[]))]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
     public partial class MultiSpeakGISv3 : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.multispeak.org/Version_3.0/GetParentCircuitElements", RequestNamespace="http://www.multispeak.org/Version_3.0", ResponseNamespace="http://www.multispeak.org/Version_3.0", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
@@ -48,9 +41,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetParentCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetParentCircuitElementsCompleted != null)) {
+            if ((this.ej != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetParentCircuitElementsCompleted(this, new GetParentCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ej(this, new GetParentCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -85,9 +78,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetAllCircuitElementsCompleted != null)) {
+            if ((this.ek != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllCircuitElementsCompleted(this, new GetAllCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ek(this, new GetAllCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -125,9 +118,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedCircuitElementsOperationCompleted(object arg) {
-            if ((this.GetModifiedCircuitElementsCompleted != null)) {
+            if ((this.el != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedCircuitElementsCompleted(this, new GetModifiedCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.el(this, new GetModifiedCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -162,9 +155,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetDownlineMeterConnectivityOperationCompleted(object arg) {
-            if ((this.GetDownlineMeterConnectivityCompleted != null)) {
+            if ((this.em != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetDownlineMeterConnectivityCompleted(this, new GetDownlineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.em(this, new GetDownlineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -199,9 +192,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetUplineMeterConnectivityOperationCompleted(object arg) {
-            if ((this.GetUplineMeterConnectivityCompleted != null)) {
+            if ((this.en != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetUplineMeterConnectivityCompleted(this, new GetUplineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.en(this, new GetUplineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -236,9 +229,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetSiblingMeterConnectivityOperationCompleted(object arg) {
-            if ((this.GetSiblingMeterConnectivityCompleted != null)) {
+            if ((this.eo != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSiblingMeterConnectivityCompleted(this, new GetSiblingMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eo(this, new GetSiblingMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -276,9 +269,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetDeviceTreeConnectivityOperationCompleted(object arg) {
-            if ((this.GetDeviceTreeConnectivityCompleted != null)) {
+            if ((this.ep != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetDeviceTreeConnectivityCompleted(this, new GetDeviceTreeConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ep(this, new GetDeviceTreeConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -313,9 +306,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetMeterConnectivityBySubstationOperationCompleted(object arg) {
-            if ((this.GetMeterConnectivityBySubstationCompleted != null)) {
+            if ((this.eq != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMeterConnectivityBySubstationCompleted(this, new GetMeterConnectivityBySubstationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eq(this, new GetMeterConnectivityBySubstationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -350,9 +343,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllPolesOperationCompleted(object arg) {
-            if ((this.GetAllPolesCompleted != null)) {
+            if ((this.er != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllPolesCompleted(this, new GetAllPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.er(this, new GetAllPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -390,9 +383,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedPolesOperationCompleted(object arg) {
-            if ((this.GetModifiedPolesCompleted != null)) {
+            if ((this.es != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedPolesCompleted(this, new GetModifiedPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.es(this, new GetModifiedPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -427,9 +420,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetPoleByPoleNumberOperationCompleted(object arg) {
-            if ((this.GetPoleByPoleNumberCompleted != null)) {
+            if ((this.et != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetPoleByPoleNumberCompleted(this, new GetPoleByPoleNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.et(this, new GetPoleByPoleNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -464,9 +457,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllServiceLocationNetworkOperationCompleted(object arg) {
-            if ((this.GetAllServiceLocationNetworkCompleted != null)) {
+            if ((this.eu != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllServiceLocationNetworkCompleted(this, new GetAllServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.eu(this, new GetAllServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -504,9 +497,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedServiceLocationNetworkOperationCompleted(object arg) {
-            if ((this.GetModifiedServiceLocationNetworkCompleted != null)) {
+            if ((this.ev != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedServiceLocationNetworkCompleted(this, new GetModifiedServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ev(this, new GetModifiedServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

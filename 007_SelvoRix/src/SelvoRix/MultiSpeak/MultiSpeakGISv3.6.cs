@@ -1,12 +1,5 @@
 namespace SelvoRix.MultiSpeak {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(AbstractGeometryType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(mspObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(electricMeter[]))]
-    [System.Web.Services.WebServiceBindingAttribute(Name="GIS_ServerSoap", Namespace="http://www.multispeak.org/Version_3.0")]
     public partial class MultiSpeakGISv3 : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public void GetServiceLocationNetworkByServLocAsync(string servLoc) {
             this.GetServiceLocationNetworkByServLocAsync(servLoc, null);
@@ -21,9 +14,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetServiceLocationNetworkByServLocOperationCompleted(object arg) {
-            if ((this.GetServiceLocationNetworkByServLocCompleted != null)) {
+            if ((this.ew != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetServiceLocationNetworkByServLocCompleted(this, new GetServiceLocationNetworkByServLocCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ew(this, new GetServiceLocationNetworkByServLocCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -59,9 +52,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetServiceLocationNetworkByAccountNumberOperationCompleted(object arg) {
-            if ((this.GetServiceLocationNetworkByAccountNumberCompleted != null)) {
+            if ((this.ex != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetServiceLocationNetworkByAccountNumberCompleted(this, new GetServiceLocationNetworkByAccountNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ex(this, new GetServiceLocationNetworkByAccountNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -96,9 +89,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllTransformerBanksOperationCompleted(object arg) {
-            if ((this.GetAllTransformerBanksCompleted != null)) {
+            if ((this.ey != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetAllTransformerBanksCompleted(this, new GetAllTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ey(this, new GetAllTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -136,9 +129,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedTransformerBanksOperationCompleted(object arg) {
-            if ((this.GetModifiedTransformerBanksCompleted != null)) {
+            if ((this.ez != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetModifiedTransformerBanksCompleted(this, new GetModifiedTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ez(this, new GetModifiedTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -173,9 +166,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetTransformerBankByBankIDOperationCompleted(object arg) {
-            if ((this.GetTransformerBankByBankIDCompleted != null)) {
+            if ((this.fa != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetTransformerBankByBankIDCompleted(this, new GetTransformerBankByBankIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fa(this, new GetTransformerBankByBankIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -210,9 +203,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetTransformerBankByUnitIdOperationCompleted(object arg) {
-            if ((this.GetTransformerBankByUnitIdCompleted != null)) {
+            if ((this.fb != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetTransformerBankByUnitIdCompleted(this, new GetTransformerBankByUnitIdCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fb(this, new GetTransformerBankByUnitIdCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -247,9 +240,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISFeatureDataOperationCompleted(object arg) {
-            if ((this.ModifyGISFeatureDataCompleted != null)) {
+            if ((this.fc != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ModifyGISFeatureDataCompleted(this, new ModifyGISFeatureDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fc(this, new ModifyGISFeatureDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -284,9 +277,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForTransformerBankOperationCompleted(object arg) {
-            if ((this.ModifyGISDataForTransformerBankCompleted != null)) {
+            if ((this.fd != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ModifyGISDataForTransformerBankCompleted(this, new ModifyGISDataForTransformerBankCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fd(this, new ModifyGISDataForTransformerBankCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -321,9 +314,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForServiceLocationOperationCompleted(object arg) {
-            if ((this.ModifyGISDataForServiceLocationCompleted != null)) {
+            if ((this.fe != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ModifyGISDataForServiceLocationCompleted(this, new ModifyGISDataForServiceLocationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fe(this, new ModifyGISDataForServiceLocationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -358,9 +351,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForPoleOperationCompleted(object arg) {
-            if ((this.ModifyGISDataForPoleCompleted != null)) {
+            if ((this.ff != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ModifyGISDataForPoleCompleted(this, new ModifyGISDataForPoleCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ff(this, new ModifyGISDataForPoleCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -395,9 +388,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnLoadManagementDeviceChangedNotificationOperationCompleted(object arg) {
-            if ((this.LoadManagementDeviceChangedNotificationCompleted != null)) {
+            if ((this.fg != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.LoadManagementDeviceChangedNotificationCompleted(this, new LoadManagementDeviceChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fg(this, new LoadManagementDeviceChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -432,9 +425,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnWorkOrderChangedNotificationToGISOperationCompleted(object arg) {
-            if ((this.WorkOrderChangedNotificationToGISCompleted != null)) {
+            if ((this.fh != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.WorkOrderChangedNotificationToGISCompleted(this, new WorkOrderChangedNotificationToGISCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fh(this, new WorkOrderChangedNotificationToGISCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -469,9 +462,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnMaterialManagementAssemblyNotificationOperationCompleted(object arg) {
-            if ((this.MaterialManagementAssemblyNotificationCompleted != null)) {
+            if ((this.fi != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.MaterialManagementAssemblyNotificationCompleted(this, new MaterialManagementAssemblyNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fi(this, new MaterialManagementAssemblyNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

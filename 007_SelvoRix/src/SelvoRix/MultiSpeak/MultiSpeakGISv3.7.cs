@@ -41,12 +41,12 @@ namespace SelvoRix.MultiSpeak {
             // With no subscriber, the result, any server fault and any transport exception are all
             // discarded without a trace. Callers that need the error list must subscribe before
             // starting the call.
-            if ((this.CustomerChangedNotificationCompleted != null)) {
+            if ((this.fj != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // The event args get the raw Results array. An exception raised for the call is
                 // carried in Error and is rethrown only when the caller reads the result property,
                 // not at this point.
-                this.CustomerChangedNotificationCompleted(this, new CustomerChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fj(this, new CustomerChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -116,9 +116,9 @@ namespace SelvoRix.MultiSpeak {
         /// outcome, including failures, is dropped.
         /// </summary>
         private void OnServiceLocationChangedNotificationOperationCompleted(object arg) {
-            if ((this.ServiceLocationChangedNotificationCompleted != null)) {
+            if ((this.fk != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ServiceLocationChangedNotificationCompleted(this, new ServiceLocationChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fk(this, new ServiceLocationChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -173,9 +173,9 @@ namespace SelvoRix.MultiSpeak {
         /// value.
         /// </summary>
         private void OnMeterChangedNotificationOperationCompleted(object arg) {
-            if ((this.MeterChangedNotificationCompleted != null)) {
+            if ((this.fl != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.MeterChangedNotificationCompleted(this, new MeterChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fl(this, new MeterChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -222,9 +222,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnTransformerBankChangedNotificationOperationCompleted(object arg) {
-            if ((this.TransformerBankChangedNotificationCompleted != null)) {
+            if ((this.fm != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.TransformerBankChangedNotificationCompleted(this, new TransformerBankChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fm(this, new TransformerBankChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -269,9 +269,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnPoleChangedNotificationOperationCompleted(object arg) {
-            if ((this.PoleChangedNotificationCompleted != null)) {
+            if ((this.fn != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.PoleChangedNotificationCompleted(this, new PoleChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fn(this, new PoleChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -317,9 +317,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnUsageChangedNotificationOperationCompleted(object arg) {
-            if ((this.UsageChangedNotificationCompleted != null)) {
+            if ((this.fo != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UsageChangedNotificationCompleted(this, new UsageChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.fo(this, new UsageChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -7,6 +7,31 @@ namespace SelvoRix.MultiSpeak
     
     
     public partial class MultiSpeakGISv3 : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        private GetAllBackgroundGraphicsCompletedEventHandler dq;
+        private GetModifiedBackgroundGraphicsCompletedEventHandler dr;
+        private GetAllSpatialFeatureGroupsCompletedEventHandler ds;
+        private GetModifiedSpatialFeatureGroupsCompletedEventHandler du;
+        private GetBackgroundGraphicsByBoundsCompletedEventHandler dv;
+        private GetSpatialFeatureGroupsByBoundsCompletedEventHandler dw;
+        private GetSpatialFeatureGroupByObjectIDCompletedEventHandler dx;
+        private GetSubstationNamesCompletedEventHandler dy;
+        private GetElectricalEquipmentCompletedEventHandler dz;
+        private GetDownlineConnectivityCompletedEventHandler ea;
+        private GetUplineConnectivityCompletedEventHandler eb;
+        private GetChildConnectivityCompletedEventHandler ec;
+        private GetParentConnectivityCompletedEventHandler ed;
+        private GetAllConnectivityCompletedEventHandler ee;
+        private GetModifiedConnectivityCompletedEventHandler ef;
+        private GetDownlineCircuitElementsCompletedEventHandler eg;
+        private GetUplineCircuitElementsCompletedEventHandler eh;
+        private GetChildCircuitElementsCompletedEventHandler ei;
+        private GetParentCircuitElementsCompletedEventHandler ej;
+        private GetAllCircuitElementsCompletedEventHandler ek;
+        private GetModifiedCircuitElementsCompletedEventHandler el;
+        private GetDownlineMeterConnectivityCompletedEventHandler em;
+        private GetUplineMeterConnectivityCompletedEventHandler en;
+        private GetSiblingMeterConnectivityCompletedEventHandler eo;
+        private GetDeviceTreeConnectivityCompletedEventHandler ep;
 
         /// <remarks/>
         public event GetAllBackgroundGraphicsCompletedEventHandler GetAllBackgroundGraphicsCompleted {

@@ -1,0 +1,5 @@
+namespace DispatchCore
+{
+    public delegate void OnMissedCallListChangeDel();
+    public delegate void OnMissedCallSelectedItemChangeDel();
+}

@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DBManagerLib;
+using DispatchCore;
+using DispatchCore.Gateways;
+using DispatchCore.UserManager;
+using FileLogLib;
+using GPSHandler;
+using Shared;
+using TurboVUi;
+using TurboVUiAudioLib;
+
+namespace SelvoRix
+{
+    /// <summary>
+    /// The dispatch console's core: one ClientHolder per gateway of the settings (connected and
+    /// reconnected while the licence allows), the subscribers they report, the selected gateways
+    /// and user, transmit, received audio (played, and recorded into the archive), missed calls,
+    /// GPS fixes into the GPS engine with its fences, immediate locates, and the history archive.
+    /// </summary>
+    public class DispatchController : IDisposable
+    {
+        private const string DATA_FOLDER = "SelvoRix";
+        private const double KmPerMile = 1.609344;
+
+        private readonly DispatchFileSettings settings;
+        private readonly DispatchLicenseSettings license;
+        private readonly GatewaySubscriberList gatewaySubscribers = new GatewaySubscriberList();
+        private readonly TurboVUiAudioManager audioManager = new TurboVUiAudioManager(true);
+        private readonly Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings> gatewaySettings = new Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings>();
+        private readonly Dictionary<TurboVUi_Gateway_Client, bool> radioConnected = new Dictionary<TurboVUi_Gateway_Client, bool>();
+        private readonly Dictionary<string, DBObject> storedConditions = new Dictionary<string, DBObject>();
+        private readonly System.Threading.Timer connectTimer;
+        private SharedClientProperties[] selectedClients = new SharedClientProperties[0];
+        private User selectedUser;
+
+        public event OnRadioConnectionChangeDel OnRadioConnectionChange;
+        public event OnConnectDel OnClientConnectionChange;
+        public event OnSelectedChannelsChangedDel OnSelectedChannelsChanged;
+        public event OnSelectedUserChangedDel OnSelectedUserChanged;
+        public event OnFenceConditionMetDel OnFenceConditionMet;
+        public event ConditionFinished OnConditionFinished;
+
+        public DispatchController(DispatchFileSettings settings, DispatchLicenseSettings license, string allUsersDataDir)
+        {
+            this.settings = settings;
+            this.license = license;
+            RadioQueueManager.Instance.Policy = settings.settings;
+            AudioSettings = new AudioFileSettings(Path.Combine(allUsersDataDir, "AudioSettings.ndx"));
+            AudioSettings.LoadSettings();
+
+            DispatchSubscriberList = new DispatchSubscriberList(gatewaySubscribers);
+            MissedCallManager = new MissedCallManager();
+            GPSImmediateLocationRequester = new GPSImmediateLocationRequester();
+            GPSLicenseManager = new GPSLicenseManager(settings.gpsSettings);
+            GPSController = new DefaultGPSControl(settings.gpsSettings, DispatchSubscriberList, new CloudMadeReverseGeocoder(), allUsersDataDir);
+            GPSController.OnGeofenceConditionMet += GPSController_OnGeofenceConditionMet;
+            GPSController.OnGeofenceConditionFinished += GPSController_OnGeofenceConditionFinished;
+            GPSController.SubscriberGPSStatusManager.OnEnterStopState += SubscriberGPSStatusManager_OnEnterStopState;
+
+            if (settings.settings.HistoryLogging.Enabled)
+            {
+                DBHistoryPath = settings.settings.HistoryLogging.Path;
+                Directory.CreateDirectory(DBHistoryPath);
+                DBManager = new DBManager(DBHistoryPath, new SQLiteDBFileFactory());
+                DriveSizeMonitor = new DriveSizeMonitor(Path.GetPathRoot(Path.GetFullPath(DBHistoryPath)), Path.Combine(allUsersDataDir, "drive_monitor.dat"), DriveSizeMonitor.DEFAULT_CHECK_FREQUENCY);
+            }
+
+            ClientManager = new ClientManager(license.MaxConnections);
+            int order = 0;
+            foreach (GatewayConnectionSettings gateway in settings.gateways ?? new List<GatewayConnectionSettings>())
+            {
+                ClientHolder holder = new ClientHolder(TurboVUiEndPoint.Parse(gateway.address), TurboVUiEndPoint.Parse(gateway.secondaryAddress), "Dispatch", gateway.password, order++);
+                gatewaySettings[holder.Client] = gateway;
+                radioConnected[holder.Client] = false;
+                AddClientHandlers(holder.Client);
+                ClientManager.Add(holder);
+            }
+            connectTimer = new System.Threading.Timer(state => ConnectAndWatch(), null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+        }
+
+        /// <summary>
+        /// The folder for all users' data (placemarkers, the drive monitor, recent archives).
+        /// </summary>
+        public static string GetAllUsersAppDataDir()
+        {
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), DATA_FOLDER);
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// The recording of an archived call: it is kept in the archive's folder of the call's day.
+        /// </summary>
+        public static string GetDBPathFromAudioEvent(DBManager manager, AudioHistoryEventV2 audio)
+        {
+            return Path.Combine(manager.GetDayDirectory(audio.timestamp), audio.audio_id + ".wav");
+        }
+
+        public DispatchFileSettings Settings { get { return settings; } }
+        /// <summary>
+        /// The audio presets; the selected one's input device is the transmit microphone.
+        /// </summary>
+        public AudioFileSettings AudioSettings { get; set; }
+        public ClientManager ClientManager { get; private set; }
+        public DispatchSubscriberList DispatchSubscriberList { get; private set; }
+        public MissedCallManager MissedCallManager { get; private set; }
+        public GPSImmediateLocationRequester GPSImmediateLocationRequester { get; private set; }
+        public GPSLicenseManager GPSLicenseManager { get; private set; }
+        public IGPSControl GPSController { get; private set; }
+        /// <summary>
+        /// The history archive; null when the settings keep none.
+        /// </summary>
+        public DBManager DBManager { get; private set; }
+        public string DBHistoryPath { get; private set; }
+        public DriveSizeMonitor DriveSizeMonitor { get; private set; }
+
+        public DispatchLicenseSettings GetLicense()
+        {
+            return license;
+        }
+
+        public SharedClientProperties[] GetAllClients()
+        {
+            return ClientManager.GetAllClients().Select(SharedClientProperties.GetProperties).ToArray();
+        }
+
+        public SharedClientProperties[] GetSelectedClients()
+        {
+            return selectedClients;
+        }
+
+        public void SetSelectedClients(SharedClientProperties[] clients)
+        {
+            selectedClients = clients;
+            if (OnSelectedChannelsChanged != null) OnSelectedChannelsChanged();
+        }
+
+        public User SelectedUser
+        {
+            get { return selectedUser; }
+            set
+            {
+                selectedUser = value;
+                if (OnSelectedUserChanged != null) OnSelectedUserChanged(value, value == null ? null : GetClientFromUser(value));
+            }
+        }
+
+        /// <summary>
+        /// A connected gateway that reports the user, or null.
+        /// </summary>
+        public SharedClientProperties GetClientFromUser(User user)
+        {
+            DispatchSubscriberStatus status = DispatchSubscriberList.GetUserStatus(user);
+            TurboVUi_Gateway_Client client = status == null ? null
+                : ClientManager.GetAllClients().FirstOrDefault(c => c.IsConnected() && status.GroupNames.Contains(NameOf(c)));
+            return SharedClientProperties.GetProperties(client);
+        }
+
+        /// <summary>
+        /// Transmits to the user on the gateways with the selected preset's microphone (see
+        /// RadioTransmit.BeginCall); calling a user back answers their missed call.
+        /// </summary>
+        public void BeginCall(SharedClientProperties[] clients, User user, bool transmitAfterDekey, bool waitForFreeChannel, byte[] preAudio, bool intercom = false)
+        {
+            AudioPresetSettings preset = AudioSettings.AudioPresets.ElementAtOrDefault(AudioSettings.LastSelectedPreset) ?? new AudioPresetSettings();
+            if (user != null) MissedCallManager.RemoveMissedCall(user);
+            RadioTransmit.BeginCall(preset.InputDevice, clients, user, transmitAfterDekey, waitForFreeChannel, preAudio, intercom);
+        }
+
+        public void EndCall()
+        {
+            RadioTransmit.EndCall();
+        }
+
+        private static string NameOf(TurboVUi_Gateway_Client client)
+        {
+            return client.GatewayName != "" ? client.GatewayName : client.Host.ToString();
+        }
+
+        private void ConnectAndWatch()
+        {
+            foreach (ClientHolder holder in ClientManager.GetAllClientHolders())
+            {
+                if (holder.AllowToConnect && !holder.IsConnected() && !holder.IsConnecting())
+                {
+                    holder.Connect();
+                }
+                bool radio = holder.IsConnected() && holder.Client.IsRadioConnected;
+                bool changed;
+                lock (radioConnected)
+                {
+                    changed = radioConnected[holder.Client] != radio;
+                    radioConnected[holder.Client] = radio;
+                }
+                if (changed && OnRadioConnectionChange != null) OnRadioConnectionChange();
+            }
+        }
+
+        private void AddClientHandlers(TurboVUi_Gateway_Client client)
+        {
+            client.OnConnect += client_OnConnect;
+            client.OnDisconnect += client_OnDisconnect;
+            client.OnUserStatusChange += (c, msg) => gatewaySubscribers.Update(NameOf(c), msg);
+            client.OnAudioStreamBegin += client_OnAudioStreamBegin;
+            client.OnAudioStreamData += (c, msg) => audioManager.AddToPlaybackStream(msg.aid, ConvertAudio.Decode(msg.aid, msg.data, audioManager.GetAudioFormat(msg.aid).compression), msg.idx);
+            client.OnAudioStreamEnd += (c, msg) => audioManager.EndAudio(msg.aid);
+            client.OnGPSData += client_OnGPSData;
+            client.OnHistoryEvent += client_OnHistoryEvent;
+        }
+
+        private void client_OnConnect(TurboVUi_Gateway_Client client, LoginReply reply)
+        {
+            if (client.IsConnected())
+            {
+                SharedClientProperties.GetProperties(client).SetSettings(gatewaySettings[client].properties);
+            }
+            if (OnClientConnectionChange != null) OnClientConnectionChange(client, reply);
+        }
+
+        private void client_OnDisconnect(TurboVUi_Gateway_Client client, bool trialExpired)
+        {
+            gatewaySubscribers.RemoveGateway(NameOf(client));
+            if (OnClientConnectionChange != null) OnClientConnectionChange(client, client.LoginReply);
+        }
+
+        /// <summary>
+        /// Received audio (in the compression the login asked for, decoded as it comes) is played
+        /// unless the gateway is muted and, with an archive that the gateway may record into,
+        /// written to the archive's day folder.
+        /// </summary>
+        private void client_OnAudioStreamBegin(TurboVUi_Gateway_Client client, AudioStreamBeginMsg msg)
+        {
+            lock (audioManager)
+            {
+                audioManager.AudioLogPath = "";
+                if (DBManager != null && SharedClientProperties.GetProperties(client).AllowRecording)
+                {
+                    audioManager.AudioLogPath = DBManager.GetDayDirectory(DateTime.UtcNow);
+                    Directory.CreateDirectory(audioManager.AudioLogPath);
+                }
+                audioManager.BeginAudio(msg.aid, msg.audioFormat, client.PlayAudio, null, msg.crossMuteId, (uint)msg.fromUser.id, msg.type == AudioStreamType.INTERCOM);
+            }
+        }
+
+        /// <summary>
+        /// A fix goes to the GPS engine (the gateway reports mph, the engine takes km/h) and to a
+        /// waiting immediate locate.
+        /// </summary>
+        private void client_OnGPSData(TurboVUi_Gateway_Client client, GPSDataMsg msg)
+        {
+            DateTime time = DateTime.SpecifyKind(msg.DateTime, DateTimeKind.Utc);
+            GPSController.UpdateUserLocation(msg.User, time, msg.Lat, msg.Lon, (float)(msg.SpeedMph * KmPerMile), true);
+            GPSImmediateLocationRequester.SetResponse(new GPSHistoryEventV2(time, msg.User, 0, 0, msg.Lat, msg.Lon, msg.SpeedMph));
+        }
+
+        /// <summary>
+        /// The gateway's history events are archived as the console's events of the same name
+        /// (GWAudioHistoryEventV2 as AudioHistoryEventV2, ...); a call received from a subscriber
+        /// is a missed call until the subscriber is called back.
+        /// </summary>
+        private void client_OnHistoryEvent(TurboVUi_Gateway_Client client, GWHistoryEventV2 gatewayEvent)
+        {
+            Type type = typeof(HistoryEventV2).Assembly.GetType("TurboVUi." + gatewayEvent.GetType().Name.Substring(2));
+            if (type == null)
+            {
+                return;
+            }
+            HistoryEventV2 evt = (HistoryEventV2)Activator.CreateInstance(type);
+            ObjectCloner.CopyFieldsByName(gatewayEvent, evt);
+            evt.timestamp = DateTime.SpecifyKind(evt.timestamp, DateTimeKind.Utc);
+            Store(evt);
+            AudioHistoryEventV2 audio = evt as AudioHistoryEventV2;
+            if (audio != null && (audio.audio_dir == AUDIOEVENT_DIR.RX_GROUP || audio.audio_dir == AUDIOEVENT_DIR.RX_PRIVATE))
+            {
+                MissedCallManager.AddMissedCall(audio.user, audio);
+            }
+        }
+
+        private DBObject Store(HistoryEventV2 evt)
+        {
+            return DBManager == null ? null : DBManager.Insert(evt.timestamp, evt);
+        }
+
+        private void SubscriberGPSStatusManager_OnEnterStopState(SubscriberGPSStatusEventArgs status)
+        {
+            Store(new StopHistoryEvent(DateTime.UtcNow, status.User, status.Lat, status.Lon));
+        }
+
+        /// <summary>
+        /// The engine repeats a met condition with each fix while it holds: it is archived once.
+        /// </summary>
+        private void GPSController_OnGeofenceConditionMet(FenceConditionState state)
+        {
+            DBObject stored;
+            lock (storedConditions)
+            {
+                if (!storedConditions.TryGetValue(state.UniqueID, out stored))
+                {
+                    GeoFenceConditionHistoryEvent evt = new GeoFenceConditionHistoryEvent(DateTime.UtcNow, state.Users[0]);
+                    evt.Name = state.FenceLogic.Fence.Name;
+                    evt.userNames = string.Join(", ", state.Users.Select(u => u.ToString()));
+                    evt.CondionMetFor = state.ConditionMetFor;
+                    evt.Region = new GeoRegion() { Lat1 = state.lat1, Lng1 = state.lon1, Lat2 = state.lat2, Lng2 = state.lon2 };
+                    stored = Store(evt);
+                    storedConditions[state.UniqueID] = stored;
+                }
+            }
+            if (OnFenceConditionMet != null) OnFenceConditionMet(state, stored);
+        }
+
+        private void GPSController_OnGeofenceConditionFinished(FenceConditionState state)
+        {
+            lock (storedConditions)
+            {
+                storedConditions.Remove(state.UniqueID);
+            }
+            if (OnConditionFinished != null) OnConditionFinished(state);
+        }
+
+        public void Dispose()
+        {
+            connectTimer.Dispose();
+            foreach (ClientHolder holder in ClientManager.GetAllClientHolders())
+            {
+                holder.AllowToConnect = false;
+                holder.Dispose();
+                SharedClientProperties.RemoveClient(holder.Client);
+            }
+            GPSController.Dispose();
+            if (DBManager != null) DBManager.Dispose();
+            if (DriveSizeMonitor != null) DriveSizeMonitor.Dispose();
+        }
+    }
+}
