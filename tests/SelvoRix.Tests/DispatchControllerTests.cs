@@ -99,6 +99,8 @@ public class DispatchControllerTests : IDisposable
         Assert.True(clients[0].IsConnected());
         Assert.Equal(Gateway.Name, console.DispatchSubscriberList.GetUserStatus(Unit1).GroupNames.Single());
         Assert.Same(SharedClientProperties.GetProperties(clients[0]), console.GetClientFromUser(Unit1));
+        first.Execute("emergency 1002");
+        Until(() => console.DispatchSubscriberList.GetUserStatus(Unit2).HasEmergency);
         // One licensed connection: the second gateway is never tried.
         Thread.Sleep(6000);
         Assert.False(clients[1].IsConnected());

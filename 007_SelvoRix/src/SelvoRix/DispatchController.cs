@@ -32,6 +32,7 @@ namespace SelvoRix
         private readonly Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings> gatewaySettings = new Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings>();
         private readonly Dictionary<TurboVUi_Gateway_Client, bool> radioConnected = new Dictionary<TurboVUi_Gateway_Client, bool>();
         private readonly Dictionary<string, DBObject> storedConditions = new Dictionary<string, DBObject>();
+        private readonly Dictionary<AudioID, User> receiving = new Dictionary<AudioID, User>();
         private readonly System.Threading.Timer connectTimer;
         private SharedClientProperties[] selectedClients = new SharedClientProperties[0];
         private User selectedUser;
@@ -201,12 +202,16 @@ namespace SelvoRix
 
         private void AddClientHandlers(TurboVUi_Gateway_Client client)
         {
+            // The gateway's shared properties take its alerts before UpdateAlerts reads them.
+            SharedClientProperties.GetProperties(client);
             client.OnConnect += client_OnConnect;
             client.OnDisconnect += client_OnDisconnect;
             client.OnUserStatusChange += (c, msg) => gatewaySubscribers.Update(NameOf(c), msg);
             client.OnAudioStreamBegin += client_OnAudioStreamBegin;
             client.OnAudioStreamData += (c, msg) => audioManager.AddToPlaybackStream(msg.aid, ConvertAudio.Decode(msg.aid, msg.data, audioManager.GetAudioFormat(msg.aid).compression), msg.idx);
-            client.OnAudioStreamEnd += (c, msg) => audioManager.EndAudio(msg.aid);
+            client.OnAudioStreamEnd += client_OnAudioStreamEnd;
+            client.OnEmergencyReceive += (c, user) => UpdateAlerts(user);
+            client.OnCallAlert += (c, user) => UpdateAlerts(user);
             client.OnGPSData += client_OnGPSData;
             client.OnHistoryEvent += client_OnHistoryEvent;
         }
@@ -243,6 +248,32 @@ namespace SelvoRix
                 }
                 audioManager.BeginAudio(msg.aid, msg.audioFormat, client.PlayAudio, null, msg.crossMuteId, (uint)msg.fromUser.id, msg.type == AudioStreamType.INTERCOM);
             }
+            lock (receiving) receiving[msg.aid] = msg.fromUser;
+            DispatchSubscriberList.UpdateStatus(msg.fromUser, s => s.IsReceiving = true);
+        }
+
+        private void client_OnAudioStreamEnd(TurboVUi_Gateway_Client client, AudioStreamEndMsg msg)
+        {
+            audioManager.EndAudio(msg.aid);
+            User user;
+            lock (receiving)
+            {
+                if (receiving.TryGetValue(msg.aid, out user)) receiving.Remove(msg.aid);
+            }
+            if (user != null) DispatchSubscriberList.UpdateStatus(user, s => s.IsReceiving = false);
+        }
+
+        /// <summary>
+        /// A subscriber has an emergency or a call alert while any gateway's alert list holds one.
+        /// </summary>
+        private void UpdateAlerts(User user)
+        {
+            SharedClientProperties[] clients = GetAllClients();
+            DispatchSubscriberList.UpdateStatus(user, s =>
+            {
+                s.HasEmergency = clients.Any(c => c.GetAlerts(ALERT_TYPE.EMERGENCY).Any(a => a.fromUser.IsEqualTo(user)));
+                s.HasCallAlert = clients.Any(c => c.GetAlerts(ALERT_TYPE.CALL_ALERT).Any(a => a.fromUser.IsEqualTo(user)));
+            });
         }
 
         /// <summary>

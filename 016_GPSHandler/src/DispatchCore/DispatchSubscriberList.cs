@@ -81,6 +81,23 @@ namespace DispatchCore.UserManager
         }
 
         /// <summary>
+        /// Changes the console's state of a subscriber the gateways report (receiving,
+        /// transmitting, alerts) and raises OnStatusChange.
+        /// </summary>
+        public void UpdateStatus(User user, Action<DispatchSubscriberStatus> change)
+        {
+            DispatchSubscriberStatus status = GetUserStatus(user);
+            if (status != null)
+            {
+                lock (statuses)
+                {
+                    change(status);
+                }
+                if (OnStatusChange != null) OnStatusChange(status);
+            }
+        }
+
+        /// <summary>
         /// Null for a subscriber no gateway reports.
         /// </summary>
         public DispatchSubscriberStatus GetUserStatus(User user)
