@@ -194,6 +194,8 @@ namespace GatewayStandIn
                 Broadcast(Stamp(new GWTextHistoryEventV2() { toUser = text.toUser, text = text.text }, c.User));
             }
             else if (obj is ImmediateLocationRequestMsg) LocationRequest(c, ((ImmediateLocationRequestMsg)obj).user);
+            else if (obj is SendEmergencyMsg) log.WriteLine("{0} has the radio send an emergency (revert channel {1})", c.User.name, ((SendEmergencyMsg)obj).RevertChan);
+            else if (obj is PressButtonMsg) log.WriteLine("{0} sets radio button {1} to state {2}", c.User.name, ((PressButtonMsg)obj).id, (int)((PressButtonMsg)obj).state);
         }
 
         void Login(Client c, LoginRequest req, PacketHeader header)

@@ -1,7 +1,8 @@
-// Stand-in for SlimDX (SlimDX.Multimedia, not served by NuGet): the wave format and a PCM WAV file reader.
+// Stand-in for SlimDX (SlimDX.Multimedia, not served by NuGet): the wave format and a WAV file reader.
 using System;
 using System.IO;
 using System.Text;
+using AudioCodecManager;
 
 namespace SlimDX.Multimedia
 {
@@ -22,10 +23,13 @@ namespace SlimDX.Multimedia
 
     /// <summary>
     /// Reads the format chunk and the data chunk of a RIFF WAVE file; Length and Read cover the data only.
+    /// A GSM 6.10 file (what the console's archive records) reads as the 16-bit PCM it decodes to,
+    /// through the Audio Compression Manager (003), so that DirectSound buffers can take it.
     /// </summary>
     public class WaveStream : IDisposable
     {
-        private readonly FileStream file;
+        private const short Gsm610 = 49;
+        private Stream file;
         private long dataStart;
 
         public WaveFormat Format { get; private set; }
@@ -67,12 +71,35 @@ namespace SlimDX.Multimedia
                 }
                 if (Format == null || dataStart == 0)
                     throw new InvalidDataException("No fmt or data chunk: " + path);
+                if ((short)Format.FormatTag == Gsm610)
+                    DecodeGsm(reader.ReadBytes((int)Length));
             }
             catch
             {
                 file.Dispose();
                 throw;
             }
+        }
+
+        private void DecodeGsm(byte[] gsm)
+        {
+            ACM_Native.WaveFormatEx pcm = new ACM_Native.WaveFormatEx();
+            pcm.wFormatTag = (short)WaveFormatTag.Pcm;
+            pcm.nChannels = 1;
+            pcm.nSamplesPerSec = Format.SamplesPerSecond;
+            pcm.wBitsPerSample = 16;
+            pcm.nBlockAlign = 2;
+            pcm.nAvgBytesPerSec = 2 * pcm.nSamplesPerSec;
+            byte[] decoded;
+            using (ACMConvertStream converter = new ACMConvertStream(ACM.FormatSuggest(pcm, (ushort)Gsm610), pcm))
+            {
+                decoded = converter.ConvertData(gsm) ?? new byte[0];
+            }
+            Format = new WaveFormat { FormatTag = WaveFormatTag.Pcm, Channels = 1, SamplesPerSecond = pcm.nSamplesPerSec, AverageBytesPerSecond = pcm.nAvgBytesPerSec, BlockAlignment = 2, BitsPerSample = 16 };
+            file.Dispose();
+            file = new MemoryStream(decoded);
+            dataStart = 0;
+            Length = decoded.Length;
         }
 
         private static string ReadId(BinaryReader reader)

@@ -15,70 +15,10 @@ using TurboVUi;
 using Xunit;
 
 /// <summary>
-/// DispatchController with gateway stand-ins on 127.0.0.1, each test with its own folders.
+/// DispatchController with gateway stand-ins on 127.0.0.1.
 /// </summary>
-public class DispatchControllerTests : IDisposable
+public class DispatchControllerTests : ConsoleTestBase
 {
-    static readonly User Unit1 = Gateway.ParseSubscriber("1001:Unit 1"), Unit2 = Gateway.ParseSubscriber("1002:Unit 2");
-    readonly string dir = Path.Combine(Path.GetTempPath(), "console" + Guid.NewGuid().ToString("N"));
-    readonly List<IDisposable> owned = new List<IDisposable>();
-
-    public DispatchControllerTests()
-    {
-        Directory.CreateDirectory(dir);
-        RadioTransmit.DebounceTimeMs = 0;
-    }
-
-    public void Dispose()
-    {
-        owned.Reverse();
-        owned.ForEach(o => o.Dispose());
-        try { Directory.Delete(dir, true); } catch (IOException) { }
-    }
-
-    T Own<T>(T o) where T : IDisposable
-    {
-        owned.Add(o);
-        return o;
-    }
-
-    Gateway StandIn(int port = 0)
-    {
-        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, TextWriter.Null));
-    }
-
-    static string At(int port)
-    {
-        return "127.0.0.1:" + port;
-    }
-
-    static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
-    }
-
-    DispatchController Console(int maxConnections, System.Action<DispatchFileSettings> configure, params GatewayConnectionSettings[] gateways)
-    {
-        var settings = new DispatchFileSettings(Path.Combine(dir, "Dispatch.ndx")) { gateways = gateways.ToList() };
-        settings.settings.HistoryLogging = new DBSettings { Enabled = true, Path = Path.Combine(dir, "archive") };
-        if (configure != null) configure(settings);
-        return Own(new DispatchController(settings, new DispatchLicenseSettings(false, maxConnections, false, 10, true, true, null), dir));
-    }
-
-    static GatewayConnectionSettings To(string address, string password = "secret", string secondary = "0.0.0.0")
-    {
-        return new GatewayConnectionSettings(address, secondary, password, new SharedProperties());
-    }
-
-    static void Until(Func<bool> condition, int seconds = 20)
-    {
-        Assert.True(SpinWait.SpinUntil(condition, seconds * 1000));
-    }
-
     static List<T> Archived<T>(DispatchController console) where T : HistoryEventV2
     {
         console.DBManager.FlushQueue();

@@ -91,7 +91,10 @@ namespace DispatchCore
             return (int)(lengthSeconds * 11025 * 2);
         }
 
-        public void Export()
+        /// <summary>
+        /// Writes the combined audio to exportPath as an 11025 Hz 16-bit mono WAV.
+        /// </summary>
+        public void Export(string exportPath)
         {
             //Instance needs to be reused between files to preserve volume transition
             DSPUtility.AudioCombiner combiner = new DSPUtility.AudioCombiner();
@@ -103,7 +106,8 @@ namespace DispatchCore
 
             float[] bytes = combiner.GetBytes();
             byte[] rawBytes = DSPUtility.AudioUtil.NormToRaw(bytes, 16);
-
+            using (NAudio.Wave.WaveFileWriter writer = new NAudio.Wave.WaveFileWriter(exportPath, new NAudio.Wave.WaveFormat(11025, 16, 1)))
+                writer.Write(rawBytes, 0, rawBytes.Length);
         }
 
         private void AddAudioToStream(DSPUtility.AudioCombiner ac, ExportAudioFile exportFile)

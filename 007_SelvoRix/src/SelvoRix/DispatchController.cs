@@ -9,6 +9,7 @@ using DispatchCore.UserManager;
 using FileLogLib;
 using GPSHandler;
 using Shared;
+using TMSBackend;
 using TurboVUi;
 using TurboVUiAudioLib;
 
@@ -18,7 +19,8 @@ namespace SelvoRix
     /// The dispatch console's core: one ClientHolder per gateway of the settings (connected and
     /// reconnected while the licence allows), the subscribers they report, the selected gateways
     /// and user, transmit, received audio (played, and recorded into the archive), missed calls,
-    /// GPS fixes into the GPS engine with its fences, immediate locates, and the history archive.
+    /// GPS fixes into the GPS engine with its fences, immediate locates, and the history archive;
+    /// the actions of the settings, fence alert mail, system warnings and the text history.
     /// </summary>
     public class DispatchController : IDisposable
     {
@@ -33,6 +35,7 @@ namespace SelvoRix
         private readonly Dictionary<TurboVUi_Gateway_Client, bool> radioConnected = new Dictionary<TurboVUi_Gateway_Client, bool>();
         private readonly Dictionary<string, DBObject> storedConditions = new Dictionary<string, DBObject>();
         private readonly Dictionary<AudioID, User> receiving = new Dictionary<AudioID, User>();
+        private readonly Dictionary<uint, ActionActivator> actions = new Dictionary<uint, ActionActivator>();
         private readonly System.Threading.Timer connectTimer;
         private SharedClientProperties[] selectedClients = new SharedClientProperties[0];
         private User selectedUser;
@@ -79,6 +82,15 @@ namespace SelvoRix
                 AddClientHandlers(holder.Client);
                 ClientManager.Add(holder);
             }
+            TMSHistory = new TMSHistory();
+            if (DBManager != null)
+            {
+                new TMSHistoryPopulator(DBManager, TMSHistory, DispatchSubscriberList).PopulateTMSHistory();
+            }
+            SMTPClientSettings smtp = settings.ContactSettings.smtpClientSettings;
+            AlertMailManager = new AlertMailManager(this, smtp.mailServer == "" ? (IAlertMailClient)new NullEmailClient() : new SmtpEmailClient(smtp), settings.ContactSettings);
+            SystemWarningList = new SystemWarningList();
+            SystemWarningUpdater = new SystemWarningUpdater(this, SystemWarningList);
             connectTimer = new System.Threading.Timer(state => ConnectAndWatch(), null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
         }
 
@@ -117,6 +129,16 @@ namespace SelvoRix
         public DBManager DBManager { get; private set; }
         public string DBHistoryPath { get; private set; }
         public DriveSizeMonitor DriveSizeMonitor { get; private set; }
+        /// <summary>
+        /// Mails the contact groups of a met fence condition (no mail without an SMTP server).
+        /// </summary>
+        public AlertMailManager AlertMailManager { get; private set; }
+        public SystemWarningList SystemWarningList { get; private set; }
+        public SystemWarningUpdater SystemWarningUpdater { get; private set; }
+        /// <summary>
+        /// The texts of the archive's last 30 days, then those sent and received.
+        /// </summary>
+        public TMSHistory TMSHistory { get; private set; }
 
         public DispatchLicenseSettings GetLicense()
         {
@@ -176,6 +198,44 @@ namespace SelvoRix
             RadioTransmit.EndCall();
         }
 
+        /// <summary>
+        /// The activator of the settings' action with this id (toolbar and USB buttons name
+        /// actions by id), made once; an id the settings do not hold gives an EmptyAction.
+        /// </summary>
+        public ActionActivator GetAction(uint id)
+        {
+            lock (actions)
+            {
+                ActionActivator action;
+                if (!actions.TryGetValue(id, out action))
+                {
+                    action = ActionActivator.FromSettings(settings.Actions.GetActionControlSettingsById(id) ?? new ActionControlSettings(), this);
+                    actions[id] = action;
+                }
+                return action;
+            }
+        }
+
+        /// <summary>
+        /// Sends the text to the user through each gateway (SendTextMsgV2); each goes into the text
+        /// history as sent from the console's user at that gateway.
+        /// </summary>
+        public void SendText(SharedClientProperties[] clients, User user, string text)
+        {
+            foreach (SharedClientProperties c in clients)
+            {
+                c.client.SendText(user, text);
+                AddText(text, user, c.client.LoginReply.user, TextMessageStatus.Sent, DateTime.UtcNow);
+            }
+        }
+
+        private void AddText(string text, User to, User from, TextMessageStatus status, DateTime time)
+        {
+            TextMessageImpl message = new TextMessageImpl(DispatchSubscriberList, text, to, from, status == TextMessageStatus.Received);
+            message.SentTimestamp = message.CreationTimestamp = time;
+            TMSHistory.AddOrUpdate(new TextMessageWithStatus[] { new TextMessageWithStatus(message, status) });
+        }
+
         private static string NameOf(TurboVUi_Gateway_Client client)
         {
             return client.GatewayName != "" ? client.GatewayName : client.Host.ToString();
@@ -213,6 +273,7 @@ namespace SelvoRix
             client.OnEmergencyReceive += (c, user) => UpdateAlerts(user);
             client.OnCallAlert += (c, user) => UpdateAlerts(user);
             client.OnGPSData += client_OnGPSData;
+            client.OnReceiveText += (c, msg) => AddText(msg.text, c.LoginReply.user, msg.user, TextMessageStatus.Received, msg.dateTime);
             client.OnHistoryEvent += client_OnHistoryEvent;
         }
 
@@ -354,6 +415,11 @@ namespace SelvoRix
         public void Dispose()
         {
             connectTimer.Dispose();
+            AlertMailManager.Dispose();
+            lock (actions)
+            {
+                foreach (ActionActivator action in actions.Values) action.Dispose();
+            }
             foreach (ClientHolder holder in ClientManager.GetAllClientHolders())
             {
                 holder.AllowToConnect = false;

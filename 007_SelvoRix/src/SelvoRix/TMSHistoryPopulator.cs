@@ -41,7 +41,7 @@ namespace SelvoRix
             DateTime startTime = endTime.AddDays(-MaxDaysToQuery).Date;
             SQLiteDatabaseQuery query = new SQLiteDatabaseQuery(startTime, endTime, true, false,
                 new string[] {}, new Type[] {typeof(TextHistoryEventV2)}, 
-                OrderType.ByTimestampDescending);
+                OrderType.DESCENDING);
 
             var result = dbManager.QueryDatabase(query);
             // The handler is attached before Start so a query that finishes quickly does not fire

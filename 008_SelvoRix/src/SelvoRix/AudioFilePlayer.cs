@@ -115,7 +115,9 @@ namespace SelvoRix
                 if (System.IO.File.Exists(filePath))
                 {
                     // The player is built from DeviceId as it is now, so a later DeviceId change
-                    // only reapplies volume.
+                    // only reapplies volume. DirectSound's cooperative level needs a window: with none
+                    // set by the program (Mono has no main-window handle), the player lends its own.
+                    if (DSPlayer.WindowHandle == IntPtr.Zero) DSPlayer.WindowHandle = Handle;
                     wavePlayer = new DSWavePlayer(DeviceId, new WaveStream(filePath.ToString()));
                     // The new player starts at the current volume.
                     SetWavePlayerProperties();

@@ -5,6 +5,7 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using AsyncSocket;
 using mototrbo_lib;
+using mototrbo_lib.XCMP;
 using Shared.GlobalAudioSettings;
 
 namespace TurboVUi
@@ -258,6 +259,22 @@ namespace TurboVUi
         public void SendText(User toUser, string text)
         {
             Send(new SendTextMsgV2(toUser, text, TimeSpan.Zero, ++textClientId));
+        }
+
+        /// <summary>
+        /// The gateway's radio sends an emergency (on the message's revert channel when one is set).
+        /// </summary>
+        public void SendEmergency(SendEmergencyMsg msg)
+        {
+            Send(msg);
+        }
+
+        /// <summary>
+        /// A programmable button of the gateway's radio goes to the state (pressed or released).
+        /// </summary>
+        public void PressButton(PUI_ID id, PUI_STATE state)
+        {
+            Send(new PressButtonMsg(id, state));
         }
 
         /// <summary>

@@ -10,10 +10,8 @@ using System.ComponentModel;
 using System.Drawing;
 using XPTable.Renderers;
 using ComponentFactory.Krypton.Toolkit;
-using Selravel.DispatchCore.UI.Sound;
 using GPSHandler;
 using ComponentFactory.Krypton.Navigator;
-using Selravel.DispatchCore.UI.Ribbon;
 using Selravel;
 
 namespace SelvoRix.UserListDockingPanel

@@ -53,7 +53,7 @@ namespace SettingsEditor.UserControls
             this.chkDisplayName = new ComponentFactory.Krypton.Toolkit.KryptonCheckBox();
             this.chkVisible = new ComponentFactory.Krypton.Toolkit.KryptonCheckBox();
             this.kryptonLabel1 = new ComponentFactory.Krypton.Toolkit.KryptonLabel();
-            this.colorPanel1 = new Selravel.GUI.ColorPanel();
+            this.colorPanel1 = new SelvoRix.ColorPanel();
             this.chkUseAsAreaName = new ComponentFactory.Krypton.Toolkit.KryptonCheckBox();
             this.SuspendLayout();
             // 
@@ -433,7 +433,7 @@ namespace SettingsEditor.UserControls
         private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkDisplayName;
         private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkVisible;
         private ComponentFactory.Krypton.Toolkit.KryptonLabel kryptonLabel1;
-        private Selravel.GUI.ColorPanel colorPanel1;
+        private SelvoRix.ColorPanel colorPanel1;
         private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkUseAsAreaName;
 
         public void SetFenceName(string name)

@@ -25,7 +25,7 @@ namespace SettingsEditor.UserControls
 			this.chkDisplayName = new ComponentFactory.Krypton.Toolkit.KryptonCheckBox();
 			this.chkShowRoute = new ComponentFactory.Krypton.Toolkit.KryptonCheckBox();
 			this.kryptonLabel1 = new ComponentFactory.Krypton.Toolkit.KryptonLabel();
-			this.colorPick = new Selravel.GUI.ColorPanel();
+			this.colorPick = new SelvoRix.ColorPanel();
 			this.btnViewPreset = new GPSDisplay.ViewPresetButton();
 			this.btnMapType = new GPSDisplay.MapTypeDropButton();
 			this.map = new GPSDisplay.GPSMapControl();
@@ -239,7 +239,7 @@ namespace SettingsEditor.UserControls
 		private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkDisplayName;
 		private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkShowRoute;
 		private ComponentFactory.Krypton.Toolkit.KryptonLabel kryptonLabel1;
-		private Selravel.GUI.ColorPanel colorPick;
+		private SelvoRix.ColorPanel colorPick;
 		private ComponentFactory.Krypton.Toolkit.KryptonCheckBox chkUseAsAreaName;
 	}
 }

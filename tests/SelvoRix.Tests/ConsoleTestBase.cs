@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GatewayStandIn;
+using SelvoRix;
+using TurboVUi;
+using Xunit;
+
+/// <summary>
+/// Dispatch consoles with gateway stand-ins on 127.0.0.1 (their log in Log), each test with its own
+/// folders; what a test makes is disposed after it.
+/// </summary>
+public abstract class ConsoleTestBase : IDisposable
+{
+    protected static readonly User Unit1 = Gateway.ParseSubscriber("1001:Unit 1"), Unit2 = Gateway.ParseSubscriber("1002:Unit 2");
+    protected readonly string dir = Path.Combine(Path.GetTempPath(), "console" + Guid.NewGuid().ToString("N"));
+    readonly List<IDisposable> owned = new List<IDisposable>();
+    readonly StringWriter log = new StringWriter();
+
+    protected ConsoleTestBase()
+    {
+        Directory.CreateDirectory(dir);
+        RadioTransmit.DebounceTimeMs = 0;
+    }
+
+    public void Dispose()
+    {
+        owned.Reverse();
+        owned.ForEach(o => o.Dispose());
+        try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+
+    protected T Own<T>(T o) where T : IDisposable
+    {
+        owned.Add(o);
+        return o;
+    }
+
+    protected string Log
+    {
+        get { lock (log) return log.ToString(); }
+    }
+
+    protected Gateway StandIn(int port = 0)
+    {
+        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, TextWriter.Synchronized(log)));
+    }
+
+    protected static string At(int port)
+    {
+        return "127.0.0.1:" + port;
+    }
+
+    protected static GatewayConnectionSettings To(Gateway gateway)
+    {
+        return To(At(gateway.Port));
+    }
+
+    protected static GatewayConnectionSettings To(string address, string password = "secret", string secondary = "0.0.0.0")
+    {
+        return new GatewayConnectionSettings(address, secondary, password, new SharedProperties());
+    }
+
+    /// <summary>
+    /// A console on these gateways with an archive and a licence for maxConnections (0: any).
+    /// </summary>
+    protected DispatchController Console(int maxConnections, System.Action<DispatchFileSettings> configure, params GatewayConnectionSettings[] gateways)
+    {
+        var settings = new DispatchFileSettings(Path.Combine(dir, "Dispatch.ndx")) { gateways = gateways.ToList() };
+        settings.settings.HistoryLogging = new DBSettings { Enabled = true, Path = Path.Combine(dir, "archive") };
+        if (configure != null) configure(settings);
+        return Own(new DispatchController(settings, new DispatchLicenseSettings(false, maxConnections, false, 10, true, true, null), dir));
+    }
+
+    protected static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    protected static void Until(Func<bool> condition, int seconds = 20)
+    {
+        Assert.True(SpinWait.SpinUntil(condition, seconds * 1000));
+    }
+}
