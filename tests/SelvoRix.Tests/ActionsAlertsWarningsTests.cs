@@ -24,6 +24,7 @@ using Xunit;
 /// The console's actions, alert mail, system warnings, text history, audio export, traceroute and
 /// image helpers, with gateway and SMTP stand-ins on 127.0.0.1.
 /// </summary>
+[Collection("Console")]
 public class ActionsAlertsWarningsTests : ConsoleTestBase
 {
     static DispatchController Connected(DispatchController console)

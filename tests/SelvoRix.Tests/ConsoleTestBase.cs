@@ -12,7 +12,8 @@ using Xunit;
 
 /// <summary>
 /// Dispatch consoles with gateway stand-ins on 127.0.0.1 (their log in Log), each test with its own
-/// folders; what a test makes is disposed after it.
+/// folders; what a test makes is disposed after it. The classes share the "Console" collection, so
+/// they run one at a time: transmit (RadioTransmit) is one per process.
 /// </summary>
 public abstract class ConsoleTestBase : IDisposable
 {

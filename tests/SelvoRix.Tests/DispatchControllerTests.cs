@@ -17,6 +17,7 @@ using Xunit;
 /// <summary>
 /// DispatchController with gateway stand-ins on 127.0.0.1.
 /// </summary>
+[Collection("Console")]
 public class DispatchControllerTests : ConsoleTestBase
 {
     static List<T> Archived<T>(DispatchController console) where T : HistoryEventV2
