@@ -235,7 +235,7 @@ namespace GPSDisplay
             {
                 try
                 {
-                    var address = geocoder.LocationToAddress(GeocodeAccuracyHint.Street, new Location(lat, lon));
+                    var address = geocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lon));
                     Address = address;
                 }
                 catch (GeocodingException)

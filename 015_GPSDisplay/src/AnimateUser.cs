@@ -91,7 +91,7 @@ namespace GPSDisplay
                         timer.Enabled = false;
                     }
                     // Only the marker's own rectangle is repainted, not the whole control.
-                    this.invalidateControl.Invalidate( this.UserGUI.UserMarker.InvalidateBounds );
+                    this.invalidateControl.Invalidate( this.UserGUI.UserMarker.InvadateBounds );
 
 
                     this.elapsedAnimateTime += timer.Interval;

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using DispatchCore.UserManager;
 using GPSDisplay.MapGUI;
-using DispatchCore.GMapNet;
 using GMap.NET;
-using DispatchCore.MapDraw;
 using TurboVUi;
 using SelvoRix;
 using XPTable.Models;

@@ -157,7 +157,7 @@ namespace GPSDisplay
             gpsSubscriberStatus.CopyButton.Click += new EventHandler(CopyButton_Click);
             gpsSubscriberStatus.StreetViewButton.Click += new EventHandler(StreetViewButton_Click);
 
-            ImageWrapper wrapper = new ImageWrapper(SelvoRix.CommonImages.GetMapBubble(MapBubble.DotRed));
+            ImageWrapper wrapper = new ImageWrapper(SelvoRix.CommonImages.GetMapBubble(MapBubble.RED));
 
             this.addressLookupMarker = new AddressLookupMarker(this.Map);
 
@@ -408,7 +408,7 @@ namespace GPSDisplay
                 {
                     float opacity = (float)apd.Opacity;
                     double radius = apd.Radius;
-                    IDistanceConvert converter = DistanceConvertUtil.GetConvertFor(DistanceUnit.Kilometers);
+                    IDistanceConvert converter = DistanceConvertUtil.GetConvertFor(DistanceUnit.Kilometer);
                     // The radius entered in the user's display unit is converted to kilometres,
                     // which is what PlacemarkerData.radiusKm stores.
                     double radiusKm = converter.Convert(radius, DispatchController.GPSController.DistanceConversion.OutputUnits);
@@ -438,7 +438,7 @@ namespace GPSDisplay
                     new TurboVUi.User[0], 
                     "",
                     FenceType.HIT_TEST,
-                    HitTestType.HitIn);
+                    HitTestType.INSIDE);
             string name = "";
             if (string.IsNullOrEmpty(data.ViewName))
             {
@@ -1023,7 +1023,7 @@ namespace GPSDisplay
                     guiData.RouteGUI.IsVisible = false;
                 }
 
-                TrackInvalid("UpdateMarkerVisiblity", guiData.UserMarker.InvalidateBounds);
+                TrackInvalid("UpdateMarkerVisiblity", guiData.UserMarker.InvadateBounds);
             }
         }
 
@@ -1605,9 +1605,9 @@ namespace GPSDisplay
         {
             switch (type)
             {
-                case GPSHandler.UpdateType.Added:
+                case GPSHandler.UpdateType.ADD:
                     break;
-                case GPSHandler.UpdateType.Removed:
+                case GPSHandler.UpdateType.REMOVE:
                     RemoveMarkerFor(user, evt);
                     break;
             }
@@ -1654,10 +1654,10 @@ namespace GPSDisplay
             {
                 switch (type)
                 {
-                    case GPSHandler.UpdateType.Added:
+                    case GPSHandler.UpdateType.ADD:
                         CreateGUIForUser(user);
                         break;
-                    case GPSHandler.UpdateType.Removed:
+                    case GPSHandler.UpdateType.REMOVE:
                         RemoveGUIForUser(user);
                         break;
                 }
@@ -1840,7 +1840,7 @@ namespace GPSDisplay
             GPSUserGUIData guiData = GetGUIDataFor(user);
             if (guiData != null)
             {
-                if (type == GPSHandler.UpdateType.Removed)
+                if (type == GPSHandler.UpdateType.REMOVE)
                 {
                     Rectangle origBounds = BoundsForRoute(oldRoute);
                     TrackInvalid("gpsManager_OnRouteUpdate", origBounds);
@@ -1853,11 +1853,11 @@ namespace GPSDisplay
                 }
                 else
                 {
-                    Rectangle origBounds = guiData.UserMarker.InvalidateBounds;
+                    Rectangle origBounds = guiData.UserMarker.InvadateBounds;
 
                     if (newRoute != null)
                     {
-                        if (type == GPSHandler.UpdateType.Added)
+                        if (type == GPSHandler.UpdateType.ADD)
                         {
                             AddMarkerFor(user, newRoute);
 
@@ -1884,7 +1884,7 @@ namespace GPSDisplay
 
                     TrackInvalid("gpsManager_OnRouteUpdate", origBounds);
                     TrackInvalid("gpsManager_OnRouteUpdate", newroutebounds);
-                    TrackInvalid("gpsManager_OnRouteUpdate", guiData.UserMarker.InvalidateBounds);
+                    TrackInvalid("gpsManager_OnRouteUpdate", guiData.UserMarker.InvadateBounds);
 
                     //when a route is null, then the user is hidden.  meaning all labels are null.
 
@@ -2059,7 +2059,7 @@ namespace GPSDisplay
 
         private bool IsUserAvailable(TurboVUi.User user)
         {
-            UserManager.DispatchSubscriberStatus status = DispatchController.DispatchSubscriberList.GetUserStatus(user);
+            DispatchCore.UserManager.DispatchSubscriberStatus status = DispatchController.DispatchSubscriberList.GetUserStatus(user);
             if (status != null)
                 return status.IsAvailable;
             return false;
@@ -2284,7 +2284,7 @@ namespace GPSDisplay
         {
             // Speed is taken as km/h and converted into the display unit, then truncated to a
             // whole number.
-            int displayed = (int)DispatchController.GPSController.DistanceConversion.Convert(speed, DistanceUnit.Kilometers);
+            int displayed = (int)DispatchController.GPSController.DistanceConversion.Convert(speed, DistanceUnit.Kilometer);
             gpsSubscriberStatus.StatusText = "" + displayed + " " + DispatchController.GPSController.DistanceConversion.PerHourAbbreviation;
         }
 

@@ -2,7 +2,6 @@ using System;
 using XPTable.Models;
 using XPTable;
 using XPTable.Renderers;
-using Selravel.GPS;
 using GPSHandler;
 using Shared;
 using SelvoRix;
@@ -48,14 +47,15 @@ namespace GPSDisplay
         /// Read by the status control for double-click and filtering, so it must be set before
         /// those run.
         /// </summary>
-        public SubscriberGPSStatus LastStatus { get; private set; }                        
+        public SubscriberGPSStatusEventArgs LastStatus { get; private set; }                        
 
         public void UpdateStatus(SubscriberGPSStatusEventArgs status)
         {
-            if(String.IsNullOrEmpty(status.User.name))
-            {
-                
-            }
+            LastStatus = status;
+            this.cellName.Text = String.IsNullOrEmpty(status.User.name) ? status.User.GetIdString() : status.User.name;
+            this.cellLastUpdated.Text = DateTime.Now.ToString("T");
+            this.cellLocation.Text = GPSFormatter.FormatGPSCoords(status.Lat, status.Lon);
+            this.cellSubscriberStatus.Text = status.IsStopped ? "Stopped " + TimeSpanFormat.ToShortString(status.StoppedFor) : "Moving";
         }
     }
 }

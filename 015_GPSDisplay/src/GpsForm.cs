@@ -6,7 +6,6 @@ namespace GPSDisplay
     using System.Windows.Forms;
     using ComponentFactory.Krypton.Ribbon;
     using ComponentFactory.Krypton.Toolkit;
-    using DispatchFileSettings;
     using GMap.NET;
     using GMap.NET.WindowsForms;
     using GMap.NET.WindowsForms.Markers;
@@ -16,7 +15,7 @@ namespace GPSDisplay
     using GPSDisplay.Properties;
     using System.Drawing.Drawing2D;
     using SelvoRix;
-    using TrackingObject.Serializable;
+    using DispatchCore;
 
     /// <summary>
     /// Map window that shows subscriber positions and offers per-subscriber actions (GPS locate,

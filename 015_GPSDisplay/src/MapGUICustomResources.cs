@@ -100,7 +100,6 @@ namespace GPSDisplay
         }
     }
 
-    public delegate void MapTypeSelected(MapType type);
     public class MapTypeDropButton : UserControl
     {
         #region Events
@@ -190,7 +189,7 @@ namespace GPSDisplay
         /// it is not in that list.
         /// </summary>
         public MapTypeDropButton()
-            :this(new MapType[0], MapType.Hybrid)
+            :this(new MapType[0], MapType.Google_Hybrid)
         {
         }
 
@@ -384,7 +383,7 @@ namespace GPSDisplay
         {
             // This call blocks the worker thread until the geocoder answers; a null result is
             // handled on the UI thread below.
-            Address address = this.geocoder.LocationToAddress(GeocodeAccuracyHint.Street, new Location(lat, lng));
+            Address address = this.geocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lng));
 
             // All control updates are marshalled back to the UI thread, since doWork runs on a
             // pool thread.

@@ -260,7 +260,7 @@ namespace GPSDisplay
             //if any result matches we should display it
             foreach (string keyword in keywords)
             {
-                SubscriberGPSStatus status = row.LastStatus;
+                SubscriberGPSStatusEventArgs status = row.LastStatus;
                 User user = status.User;
 
                 if (user.name.ToLower().Contains(keyword))

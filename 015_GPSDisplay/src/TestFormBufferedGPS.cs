@@ -68,7 +68,7 @@ namespace GPSDisplay
             this.gpsMapControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gpsMapControl1.GPSHistoryEventMarker = ((System.Drawing.Image)(resources.GetObject("gpsMapControl1.GPSHistoryEventMarker")));
             this.gpsMapControl1.Location = new System.Drawing.Point(0, 70);
-            this.gpsMapControl1.MapType = SelvoRix.MapType.GoogleMaps;
+            this.gpsMapControl1.MapType = SelvoRix.MapType.Google_Map;
             this.gpsMapControl1.Mode = GMap.NET.AccessMode.ServerAndCache;
             this.gpsMapControl1.Name = "gpsMapControl1";
             this.gpsMapControl1.Position = ((GMap.NET.PointLatLng)(resources.GetObject("gpsMapControl1.Position")));
@@ -98,7 +98,7 @@ namespace GPSDisplay
         {
             this.InitializeComponent();
             user = TurboVUi.User.CreateRadioId( XCMP_CALLCTRL_REMOTE_ADDR_TYPE.XCMP_CALLCTRL_REMOTE_ADDR_TYPE_RIDA, 100, "Sam" );
-            gpsMapControl1.MapType = MapType.GoogleHybrid;
+            gpsMapControl1.MapType = MapType.Google_Hybrid;
             gpsMapControl1.Map.Click += Map_Click;
             var control = new NullDispatchControl();
             control.GPSController = new GPSHandler.DefaultGPSControl();

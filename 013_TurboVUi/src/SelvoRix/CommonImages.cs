@@ -60,6 +60,25 @@ namespace SelvoRix
             return bitmap;
         }
 
+        /// <summary>
+        /// The map pin of a SelvoRix.MapBubble (an enum of 009, which 013 cannot reference, so it comes as Enum). The
+        /// art is not in the tree: a 24x24 placeholder dot in the colour the bubble names (None: transparent).
+        /// </summary>
+        public static Image GetMapBubble(System.Enum bubble)
+        {
+            Bitmap bitmap = new Bitmap(24, 24);
+            Color color = Color.FromName(bubble.ToString());
+            if (color.IsKnownColor)
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                using (Brush brush = new SolidBrush(color))
+                {
+                    g.FillEllipse(brush, 0, 0, 23, 23);
+                }
+            }
+            return bitmap;
+        }
+
         static int Blend(int from, int to, float amount)
         {
             return (int)(from + (to - from) * amount);

@@ -8,7 +8,6 @@ using GMap.NET.WindowsForms;
 using GMap.NET.WindowsForms.Markers;
 using Selravel.Util;
 using SelvoRix;
-using TurboVUiUtil;
 
 namespace GPSDisplay.MapGUI
 {

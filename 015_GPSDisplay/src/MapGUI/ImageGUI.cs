@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using GMap.NET.WindowsForms;
-using InterCom;
 
 namespace GPSDisplay.MapGUI
 {
