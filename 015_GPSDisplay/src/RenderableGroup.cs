@@ -12,7 +12,7 @@ namespace GPSDisplay
     /// For efficiency, set the comparer if sorting is needed along with any z-order sorting
     /// <see cref="IRenderableSupport" />
     /// </summary>
-    public class RenderableGroup<T> : IRenderableGroup<T> where T : IRenderable
+    public class RenderableGroup<T> : IRenderableGroup<T>, IHitTestGroup where T : IRenderable
     {
         /// <summary>
         /// hashset allows O( 1 ) access to determine if something contains something
