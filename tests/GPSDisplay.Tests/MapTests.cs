@@ -95,4 +95,65 @@ public class MapTests : ConsoleTestBase
         Call(map, "map_MouseMove", map.Map, new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
         Assert.Null(Field<User>(map, "hoveredUser"));
     }
+
+    [Fact]
+    public void StatusControlListsSubscribersFiltersAndRaisesDoubleClick()
+    {
+        var gps = new DefaultGPSControl();
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 45.0f, -122.0f, 50, true);
+        gps.UpdateUserLocation(Unit2, DateTime.UtcNow, 46.0f, -121.0f, 50, true);
+        var control = new SubscriberGPSStatusControl(gps.SubscriberGPSStatusManager, new MileUnitConverter());
+        Shown(control);
+        var rows = Field<XPTable.Models.TableModel>(control, "tableModel").Rows;
+        Assert.Equal(2, rows.Count);
+
+        Call(control, "FilterRows", "2");
+        Assert.True(Unit2.IsEqualTo(((GPSStatusRow)rows.Cast<XPTable.Models.Row>().Single()).LastStatus.User));
+        Call(control, "FilterRows", "1001");
+        User clicked = null;
+        control.OnUserDoubleClicked += u => clicked = u;
+        Call(control, "gpsStatusTable_CellDoubleClick", null, new XPTable.Events.CellMouseEventArgs(rows[0].Cells[0], 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
+        Assert.True(Unit1.IsEqualTo(clicked));
+    }
+
+    [Fact]
+    public void EditorsChangeTheirDataAndEditManagerUndoesAndRedoes()
+    {
+        var map = new GPSMapControl();
+        Shown(map);
+        map.Map.Zoom = 10;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+
+        // Route fence: two points make one segment; moving the end handle moves the segment's end; removing it
+        // leaves none.
+        var data = new GeoFenceRouteData();
+        var route = new GeoFenceRouteEdit(map.Map, new RouteRequestManager(), data, true);
+        route.AddPoint(new PointLatLng(45.0, -122.0));
+        route.AddPoint(new PointLatLng(45.1, -122.1));
+        Assert.Single(data.RouteSegmentsCopy);
+        Point end = Local(map, 45.1, -122.1);
+        IRenderable handle = route.HitTest(end.X, end.Y).Single();
+        route.ReleaseVertex(handle, new PointLatLng(45.2, -122.2));
+        Assert.Equal(45.2, data.RouteSegmentsCopy[0].LastPoint.x, 6);
+        route.RemovePoint(handle);
+        Assert.Empty(data.RouteSegmentsCopy);
+
+        // Image overlay: dragging a corner moves that corner only; dragging the body moves both.
+        var overlay = new ImageOverlayEdit(map.Map, new ImageWrapper(new Bitmap(10, 10)), 45.1, -122.1, 44.9, -121.9);
+        Point corner = Local(map, 45.1, -122.1);
+        overlay.ShiftVertex(overlay.HitTest(corner.X, corner.Y).First(), new PointLatLng(45.15, -122.15));
+        RectLatLng bounds = overlay.GlobalBounds;
+        Assert.Equal(45.15, bounds.Top, 6);
+        Assert.Equal(-121.9, bounds.Right, 6);
+
+        var edits = new EditManager<string>();
+        edits.AddState("a");
+        edits.AddState("b");
+        Assert.Equal("a", edits.Undo());
+        Assert.True(edits.CanRedo());
+        Assert.Equal("b", edits.Redo());
+        edits.Undo();
+        edits.AddState("c");
+        Assert.False(edits.CanRedo());
+    }
 }
