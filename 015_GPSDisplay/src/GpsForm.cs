@@ -469,12 +469,12 @@ namespace GPSDisplay
                     map.MapType = btnMapTypes.SelectedMapType;
                     btnViewPresets.Presets = gpsController.GetGPSViewPresets().ToArray();
                     // With no presets, SelectedPreset keeps its previous value (null from the
-                    // designer), and that value is what GoToPreset receives.
+                    // designer); the ViewItem overload leaves the map where it is for null.
                     if (btnViewPresets.Presets.Length > 0)
                     {
                         btnViewPresets.SelectedPreset = btnViewPresets.Presets[0];
                     }
-                    map.GoToPreset(btnViewPresets.SelectedPreset);
+                    map.GoToPreset((ViewItem)btnViewPresets.SelectedPreset);
 
                     // Runs after the controller is set, because UpdateForLicense reads the license
                     // through DispatchControl.

@@ -10,6 +10,7 @@ using GPSDisplay.MapGUI;
 using GPSHandler;
 using SelvoRix;
 using TurboVUi;
+using GatewayStandIn;
 using Xunit;
 
 /// <summary>
@@ -155,5 +156,79 @@ public class MapTests : ConsoleTestBase
         edits.Undo();
         edits.AddState("c");
         Assert.False(edits.CanRedo());
+    }
+}
+
+/// <summary>The Quick Map window on a console connected to the gateway stand-in on 127.0.0.1.</summary>
+public class GPSFormTests : ConsoleTestBase
+{
+    static void Until(Func<bool> condition)
+    {
+        Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
+    }
+
+    static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    static void Call(object o, string method, params object[] args)
+    {
+        o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+    }
+
+    [Fact]
+    public void QuickMapFollowsFixesAndActsOnTheSelectedUser()
+    {
+        Gateway gateway = StandIn();
+        DispatchController console = Console(0, s => s.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings(1001, 1002) }, To(gateway));
+        Until(() => console.DispatchSubscriberList.GetUserStatus(Unit1) != null);
+        var form = Own(new GPSForm(console));
+        form.Show();
+        var map = Field<GPSMapControl>(form, "map");
+        map.Map.Zoom = 12;
+        map.Map.Position = new PointLatLng(45.05, -121.95);
+
+        // A fix typed into the stand-in puts the user's marker at it; a click there selects the user.
+        gateway.Execute("gps 1001 45.05 -121.95 10");
+        GPoint p = map.Map.FromLatLngToLocal(new PointLatLng(45.05, -121.95));
+        Until(() => map.HitTestUsers((int)p.X, (int)p.Y).Any(m => m.GPSUser.User.IsEqualTo(Unit1)));
+        Call(map, "map_MouseDown", map.Map, new MouseEventArgs(MouseButtons.Left, 1, (int)p.X, (int)p.Y, 0));
+        Assert.True(Unit1.IsEqualTo(console.SelectedUser));
+
+        // Text: the dialog is filled and sent; the stand-in receives it.
+        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (SendTextForm box in Application.OpenForms.OfType<SendTextForm>().ToArray())
+                {
+                    Field<TextBox>(box, "textBox").Text = "hello map";
+                    box.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+            Call(form, "btnText_Click", null, EventArgs.Empty);
+        }
+        Until(() => Log.Contains("text from Dispatch to 1001 Unit 1: hello map"));
+
+        // PTT makes a call; GPS Locate asks the gateway and the button counts down, then shows the result.
+        Call(form, "btnPTT_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        Until(() => Log.Contains("asks to transmit to"));
+        Call(form, "btnPTT_MouseUp", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        var locate = Field<LocationRequestRibbonButton>(form, "btnGPSLocate");
+        Call(form, "gpsMapButton_Click", null, EventArgs.Empty);
+        Until(() => Log.Contains("asks where 1001 Unit 1 is: 45.05 -121.95"));
+        Until(() => locate.TextLine1 == Unit1.ToString());
+        Until(() => locate.TextLine1 == "GPS Locate");
+
+        // Zoom, map type and view preset change the map.
+        double zoom = map.Map.Zoom;
+        Call(form, "btnZoomIn_Click", null, EventArgs.Empty);
+        Assert.True(map.Map.Zoom > zoom);
+        Field<MapTypeDropButton>(form, "btnMapTypes").SelectedMapType = MapType.Bing_Hybrid;
+        Assert.Equal(MapType.Bing_Hybrid, map.MapType);
+        Call(form, "btnViewPresets_OnPresetSelected", new GPSViewPreset("West", 40, -100, 6));
+        Assert.Equal(40, map.Map.Position.Lat, 3);
     }
 }
