@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DispatchCore.Gateways;
+using DispatchCore.UserManager;
 using GMap.NET;
 using GPSDisplay;
 using GPSDisplay.MapGUI;
@@ -95,6 +97,65 @@ public class MapTests : ConsoleTestBase
         // A click off any user keeps the selection; off the map's users the hover clears.
         Call(map, "map_MouseMove", map.Map, new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
         Assert.Null(Field<User>(map, "hoveredUser"));
+    }
+
+    /// <summary>Runs the action and pumps until a message box shows; closes it and returns its text.</summary>
+    static string MessageOf(Action action)
+    {
+        string shown = null;
+        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    shown = Field<string>(box, "msgbox_text");
+                    box.Close();
+                }
+            };
+            timer.Start();
+            action();
+            Until(() => shown != null);
+        }
+        return shown;
+    }
+
+    /// <summary>A geocoder that knows one street (no geocoding service is reachable here).</summary>
+    class OneStreet : IReverseGeocoder
+    {
+        public Address LocationToAddress(GeocodeAccuracyHint hint, Location loc) { return null; }
+        public Location AddressToLocation(Address a) { return a.Street == "1 Main St" ? new Location(45.0, -122.0) : null; }
+    }
+
+    [Fact]
+    public void AddressLookupListsVisibleSubscribersByDistanceAndShowsTheGeocoderFailure()
+    {
+        var gps = new DefaultGPSControl(new GPSFileSettings(), new DispatchSubscriberList(new GatewaySubscriberList()), new OneStreet(), "");
+        var map = new GPSMapControl { DispatchController = new NullDispatchControl(gps) };
+        Shown(map);
+        User unit3 = Gateway.ParseSubscriber("1003:Unit 3");
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 46.0f, -121.0f, 50, true);
+        gps.UpdateUserLocation(Unit2, DateTime.UtcNow, 45.1f, -122.0f, 50, true);
+        gps.UpdateUserLocation(unit3, DateTime.UtcNow, 45.0f, -122.0f, 50, true);
+        Until(() => map.SubscriberGPSVisibilityManager.IsVisible(unit3));
+        map.SubscriberGPSVisibilityManager.SetVisibilityFor(unit3, false);
+
+        // Find Address on the map's menu; the typed street's location orders the visible users (Unit 3 is hidden).
+        Call(map, "findAddressItem_Click", null, EventArgs.Empty);
+        var form = Own(Field<AddressLookupForm>(map, "addressLookupForm"));
+        form.Street = "1 Main St";
+        Call(form, "findAddressBtn_Click", null, EventArgs.Empty);
+        var rows = Field<XPTable.Models.TableModel>(form, "tableModel").Rows;
+        Func<string> order = () => string.Join(",", rows.Cast<SubscriberDistanceRow>().Select(r => r.ToUser.ToString()));
+        Until(() => order() == Unit2 + "," + Unit1);
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 45.01f, -122.0f, 50, true);
+        Until(() => order() == Unit1 + "," + Unit2);
+
+        // The console's geocoder (CloudMade) has no forward lookup: its failure ends in the form's message.
+        var failing = Own(new AddressLookupForm(new CloudMadeReverseGeocoder(), gps.SubscriberGPSStatusManager, new MileUnitConverter(), map.SubscriberGPSVisibilityManager));
+        failing.Show();
+        Assert.Equal("Could not get location of address.", MessageOf(() => Call(failing, "findAddressBtn_Click", null, EventArgs.Empty)));
+        Assert.Null(failing.AddressLocation);
     }
 
     [Fact]
