@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -66,9 +67,19 @@ public class MapTests : ConsoleTestBase
     }
 
     [Fact]
-    public void MapDrawsUsersAndTheirRouteHoverNamesAndLeftClickSelects()
+    public void MapDrawsItsDataHoverNamesAndLeftClickSelects()
     {
-        var gps = new DefaultGPSControl();
+        string png = System.IO.Path.Combine(dir, "overlay.png");
+        using (var image = new Bitmap(20, 20))
+        {
+            using (Graphics g = Graphics.FromImage(image)) g.Clear(Color.Orange);
+            image.Save(png);
+        }
+        var fence = new GeoFenceData("Yard", Color.Purple, new[] { new PointDoubleData(45.02, -122.08), new PointDoubleData(45.04, -122.08), new PointDoubleData(45.04, -122.05), new PointDoubleData(45.02, -122.05) }) { ShouldRenderName = false };
+        var road = new GeoFenceRouteData("Road", Color.Olive, new[] { new RouteData(new List<PointDoubleData> { new PointDoubleData(44.96, -122.08), new PointDoubleData(44.96, -122.04) }) }, 0.25);
+        var overlay = new ImageOverlayData(png, new PointDoubleData(45.04, -121.96), new PointDoubleData(45.02, -121.93));
+        var settings = new GPSFileSettings(null, null, new[] { fence, road }, new[] { overlay });
+        var gps = new DefaultGPSControl(settings, new DispatchSubscriberList(new GatewaySubscriberList()), new NullReverseGeocoder(), dir);
         var map = new GPSMapControl();
         map.DispatchController = new NullDispatchControl(gps);
         Shown(map);
@@ -79,6 +90,15 @@ public class MapTests : ConsoleTestBase
         gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 45.0f, -122.0f, 50, true);
         Point at = Local(map, 45.0, -122.0);
         Until(() => Paint(map).GetPixel(at.X, at.Y).ToArgb() == Color.RoyalBlue.ToArgb());
+
+        // The fence, the route fence, the image overlay and a placemarker's bubble (above its point) at their data.
+        gps.AddPlacemarker(new PlacemarkerData { lat = 44.97, lng = -122.0, imageEnum = MapBubble.RED, opacity = 1 });
+        Bitmap drawn = Paint(map);
+        foreach (var item in new[] { Tuple.Create(45.03, -122.065, 0, Color.Purple), Tuple.Create(44.96, -122.06, 0, Color.Olive), Tuple.Create(45.03, -121.945, 0, Color.Orange), Tuple.Create(44.97, -122.0, -12, Color.Red) })
+        {
+            Point p = Local(map, item.Item1, item.Item2);
+            Assert.Equal(item.Item4.ToArgb(), drawn.GetPixel(p.X, p.Y + item.Item3).ToArgb());
+        }
 
         // Hover names the user; a left click on the marker selects the user and draws the marker selected.
         Call(map, "map_MouseMove", map.Map, new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
