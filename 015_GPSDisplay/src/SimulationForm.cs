@@ -55,6 +55,7 @@ namespace GPSDisplay
                new DispatchSubscriberList(new GatewaySubscriberList()),
                new NullReverseGeocoder(),
                "");
+            gpsMapControl1.DispatchController = new NullDispatchControl(gpsController);
         }
 
         private void initRandomUsers()
@@ -117,6 +118,7 @@ namespace GPSDisplay
             TurboVUi.GPSHistoryEventV2 ghe = new TurboVUi.GPSHistoryEventV2(DateTime.Now, user.user,
                                                                             0, 0, (float)point.Lat, (float)point.Lng, 75);
             user.lastPoint = point;
+            this.gpsController.UpdateUserLocation(user.user, ghe.timestamp, ghe.lat, ghe.lon, ghe.speed, true);
             this.gpsMapControl1.SelectedUser = user.user;
         }
 
@@ -146,8 +148,8 @@ namespace GPSDisplay
                                                                             0, 0, (float)point.Lat, (float)point.Lng, 50);
             user.lastPoint = point;
 
-            // Only this path feeds the controller; the timer and click handlers build events
-            // without passing them on.
+            // This path and the timer feed the controller; the click handler builds an event
+            // without passing it on.
             this.gpsController.UpdateUserLocation(user.user, ghe.timestamp, ghe.lat, ghe.lon, ghe.speed, true);
         }
 

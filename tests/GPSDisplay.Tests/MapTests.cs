@@ -179,6 +179,21 @@ public class MapTests : ConsoleTestBase
     }
 
     [Fact]
+    public void SimulationWalksItsUsersOnTheMapAndAClickTogglesAnEmergency()
+    {
+        var form = Shown(new SimulationForm(new GPSFileSettings()));
+        var shown = Field<Dictionary<GPSUser, GPSUserGUIData>>(Field<GPSMapControl>(form, "gpsMapControl1"), "gpsUserMap");
+        Func<string> positions = () => { lock (shown) return string.Join(";", shown.Values.Select(d => d.UserMarker.Position)); };
+        Until(() => shown.Count == 10);
+        string start = positions();
+        Call(form, "btnSimOn_Click", null, EventArgs.Empty);
+        Until(() => positions() != start);
+        Call(form, "btnSimOn_Click", null, EventArgs.Empty);
+        Call(form, "gpsMapControl1_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+        Assert.Single(shown.Values, d => d.UserMarker.EmergencyMode);
+    }
+
+    [Fact]
     public void StatusControlListsSubscribersFiltersAndRaisesDoubleClick()
     {
         var gps = new DefaultGPSControl();
