@@ -25,6 +25,23 @@ namespace GMap.NET.WindowsForms
         public event MapDrag OnMapDrag;
         public event MapZoomChanged OnMapZoomChanged;
 
+        /// <summary>
+        /// Windows lets any thread invalidate a window, and the map's users redraw it from their GPS
+        /// and route threads; Mono's controls do not, so another thread's invalidation is passed to
+        /// the control's own thread.
+        /// </summary>
+        public new void Invalidate()
+        {
+            if (InvokeRequired && IsHandleCreated) BeginInvoke((MethodInvoker)base.Invalidate);
+            else base.Invalidate();
+        }
+
+        public new void Invalidate(Rectangle rc)
+        {
+            if (InvokeRequired && IsHandleCreated) BeginInvoke((MethodInvoker)(() => base.Invalidate(rc)));
+            else base.Invalidate(rc);
+        }
+
         public GMapControl()
         {
             DoubleBuffered = true;
