@@ -23,36 +23,8 @@ using Xunit;
 /// The console's GUI parts on real controls (one class: the forms share one UI thread), gateway stand-ins on
 /// 127.0.0.1.
 /// </summary>
-public class GuiTests : ConsoleTestBase
+public class GuiTests : GuiTestBase
 {
-    Form Shown(Control control)
-    {
-        Form form = control as Form;
-        if (form == null)
-        {
-            control.Dock = DockStyle.Fill;
-            form = new Form { Controls = { control } };
-        }
-        Own(form).Show();
-        return form;
-    }
-
-    /// <summary>Waits with the UI thread's messages running.</summary>
-    static new void Until(Func<bool> condition)
-    {
-        Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
-    }
-
-    static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    static void Call(object o, string method, params object[] args)
-    {
-        o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy).Invoke(o, args);
-    }
-
     /// <summary>Clicks the form's button; returns the text of a message box it shows (closed at once), or null.</summary>
     static string Click(Form form, string button)
     {

@@ -19,35 +19,9 @@ using Xunit;
 /// <summary>
 /// The map and its controls on real WinForms controls under Xvfb (one class: the forms share one UI thread).
 /// </summary>
-public class MapTests : ConsoleTestBase
+[Collection("Console")]
+public class MapTests : GuiTestBase
 {
-    Form Shown(Control control)
-    {
-        Form form = control as Form;
-        if (form == null)
-        {
-            control.Dock = DockStyle.Fill;
-            form = new Form { Controls = { control }, Size = new Size(800, 600) };
-        }
-        Own(form).Show();
-        return form;
-    }
-
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
-    }
-
-    static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    static object Call(object o, string method, params object[] args)
-    {
-        return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-    }
-
     /// <summary>The map's own paint (its markers, routes, fences and overlays) into a bitmap.</summary>
     static Bitmap Paint(GPSMapControl map)
     {
@@ -256,23 +230,9 @@ public class MapTests : ConsoleTestBase
 }
 
 /// <summary>The Quick Map window on a console connected to the gateway stand-in on 127.0.0.1.</summary>
-public class GPSFormTests : ConsoleTestBase
+[Collection("Console")]
+public class GPSFormTests : GuiTestBase
 {
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
-    }
-
-    static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    static void Call(object o, string method, params object[] args)
-    {
-        o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-    }
-
     [Fact]
     public void QuickMapFollowsFixesAndActsOnTheSelectedUser()
     {

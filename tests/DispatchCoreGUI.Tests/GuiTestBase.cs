@@ -1,0 +1,42 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// Consoles and stand-ins (ConsoleTestBase) with real WinForms controls under Xvfb: shown forms, waits that keep the
+/// UI thread's messages running, and private members reached by reflection.
+/// </summary>
+public abstract class GuiTestBase : ConsoleTestBase
+{
+    /// <summary>Shows the form, or a control docked in a new 800x600 form.</summary>
+    protected Form Shown(Control control)
+    {
+        Form form = control as Form;
+        if (form == null)
+        {
+            control.Dock = DockStyle.Fill;
+            form = new Form { Controls = { control }, Size = new Size(800, 600) };
+        }
+        Own(form).Show();
+        return form;
+    }
+
+    /// <summary>Waits with the UI thread's messages running.</summary>
+    protected static new void Until(Func<bool> condition)
+    {
+        Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
+    }
+
+    protected static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    protected static object Call(object o, string method, params object[] args)
+    {
+        return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy).Invoke(o, args);
+    }
+}
