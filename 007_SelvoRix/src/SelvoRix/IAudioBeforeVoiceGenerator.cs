@@ -76,7 +76,7 @@ namespace SelvoRix
     /// <summary>
     /// The data of a PCM WAV file, which must be in AudioSettings' format.
     /// </summary>
-    internal class FileBeforeVoiceGenerator : IAudioBeforeVoiceGenerator
+    public class FileBeforeVoiceGenerator : IAudioBeforeVoiceGenerator
     {
         private readonly string path;
 

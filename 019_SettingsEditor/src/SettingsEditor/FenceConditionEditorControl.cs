@@ -43,8 +43,8 @@ namespace SettingsEditor
             // clipped.
             this.MinimumSize = this.Size;
 
-            cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.HitInterior));
-            cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.HitExterior));
+            cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.INSIDE));
+            cmbHitTest.Items.Add(new HitTestWrapper(HitTestType.OUTSIDE));
 
             // A global fence has no inside or outside. The hit test is fixed to the first entry
             // (interior) and hidden, and the HIT_TEST entry is left out. For a global fence, index 0
@@ -61,15 +61,15 @@ namespace SettingsEditor
             {
                 // HIT_TEST is added before the other entries, so for a non-global fence it sits at
                 // index 0 and is the default selection.
-                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.HIT_TEST, NumberCheck.LessThan, "(blank)", null));
+                cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.HIT_TEST, NumberCheck.LESS_THAN, "(blank)", null));
             }
             cmbHitTest.SelectedIndex = 0;
 
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.STOP, NumberCheck.GreaterThan, "stopped", null));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.STOP, NumberCheck.GREATER_THAN, "stopped", null));
             // Both speed entries share spnSpeed and lblSpeed. They differ only by NumberCheck,
             // which is why the GUIFenceType setter compares NumberCheck for Speed.
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.LessThan, "speed less than", spnSpeed, lblSpeed));
-            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.GreaterThan, "speed greater than", spnSpeed, lblSpeed));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.LESS_THAN, "speed less than", spnSpeed, lblSpeed));
+            cmbCondition.Items.Add(new FenceTypeWrapper(FenceType.SPEED, NumberCheck.GREATER_THAN, "speed greater than", spnSpeed, lblSpeed));
             cmbCondition.SelectedIndex = 0;
 
             loadUsers(subscriberList);
@@ -346,10 +346,10 @@ namespace SettingsEditor
         {
             switch (gpsFileSettings.SpeedUnits)
             {
-                case DistanceUnit.Kilometers:
-                    return new KilometerUnitConverter().Convert(speedMPH, DistanceUnit.Miles);
-                case DistanceUnit.Miles:
-                    return new MileUnitConverter().Convert(speedMPH, DistanceUnit.Miles);
+                case DistanceUnit.Kilometer:
+                    return new KilometerUnitConverter().Convert(speedMPH, DistanceUnit.Mile);
+                case DistanceUnit.Mile:
+                    return new MileUnitConverter().Convert(speedMPH, DistanceUnit.Mile);
             }
             // Only kilometers and miles are handled. Any other SpeedUnits value throws here.
             throw new NotImplementedException("Unsupported speed type " + gpsFileSettings.SpeedUnits);
@@ -501,9 +501,9 @@ namespace SettingsEditor
             {
                 switch (HitTest)
                 {
-                    case HitTestType.HitInterior:
+                    case HitTestType.INSIDE:
                         return "inside fence";
-                    case HitTestType.HitExterior:
+                    case HitTestType.OUTSIDE:
                         return "outside fence";
                 }
                 // Only interior and exterior hit tests have display text. Any other value throws

@@ -95,9 +95,9 @@ namespace SettingsEditor
                     // With no settings object the panel shows defaults: snap-to-road routes,
                     // selected user shown, 30 minutes of history.
                     radSnapToRoadRoutes.Checked = true;
-                    lstMapType.Items.Add(new MapTypeWrapper(MapType.GoogleMap));
-                    lstMapType.Items.Add(new MapTypeWrapper(MapType.GoogleSatellite));
-                    lstMapType.Items.Add(new MapTypeWrapper(MapType.GoogleHybrid));
+                    lstMapType.Items.Add(new MapTypeWrapper(MapType.Google_Map));
+                    lstMapType.Items.Add(new MapTypeWrapper(MapType.Google_Satellite));
+                    lstMapType.Items.Add(new MapTypeWrapper(MapType.Google_Hybrid));
 
                     chkShowSelected.Checked = true;
 
@@ -145,11 +145,11 @@ namespace SettingsEditor
 
                 if (text.Equals("Miles"))
                 {
-                    return DistanceUnit.Miles;
+                    return DistanceUnit.Mile;
                 }
                 else if (text.Equals("Kilometers"))
                 {
-                    return DistanceUnit.Kilometers;
+                    return DistanceUnit.Kilometer;
                 }
 
                 throw new ArgumentException("unhandled type.");
@@ -159,10 +159,10 @@ namespace SettingsEditor
                 string text = "";
                 switch (value)
                 {
-                    case DistanceUnit.Miles:
+                    case DistanceUnit.Mile:
                         text = "Miles";
                         break;
-                    case DistanceUnit.Kilometers:
+                    case DistanceUnit.Kilometer:
                         text = "Kilometers";
                         break;
                     default:
@@ -383,10 +383,10 @@ namespace SettingsEditor
         /// </summary>
         private UserVisibility getVisibility()
         {
-            UserVisibility visibility = UserVisibility.None;
+            UserVisibility visibility = UserVisibility.NONE;
             if (chkShowSelected.Checked)
             {
-                visibility |= UserVisibility.Selected;
+                visibility |= UserVisibility.SHOW_SELECTED;
             }
             return visibility;
         }
@@ -452,7 +452,7 @@ namespace SettingsEditor
         {
             InitializeComponent();
 
-            lastSelectedUnits = DistanceUnit.Miles;
+            lastSelectedUnits = DistanceUnit.Mile;
 
             // The designer size becomes the floor so a host cannot shrink the panel below its
             // layout.

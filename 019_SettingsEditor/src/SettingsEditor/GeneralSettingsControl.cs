@@ -29,7 +29,7 @@ namespace SettingsEditor
             switch (settings.emergencyClearedAction)
             {
                 case SelvoRix.EmergencyClearedOpt.None: radEmerencyClearedNone.Checked = true; break;
-                case SelvoRix.EmergencyClearedOpt.SendP4Back: radBackAndP4.Checked = true; break;
+                case SelvoRix.EmergencyClearedOpt.BackAndP4: radBackAndP4.Checked = true; break;
                 case SelvoRix.EmergencyClearedOpt.RebootRadio: radRebootRadio.Checked = true; break;
                 default: throw new NotImplementedException("Did not handle " + typeof(SelvoRix.EmergencyClearedOpt).Name + " : " + settings.emergencyClearedAction);
             }
@@ -46,7 +46,7 @@ namespace SettingsEditor
             // The Back and P4 radio is hidden, but SettingsToForm can still check it, so a stored
             // SendP4Back survives a round trip.
             if (radEmerencyClearedNone.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.None; 
-            else if (radBackAndP4.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.SendP4Back;
+            else if (radBackAndP4.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.BackAndP4;
             else if (radRebootRadio.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.RebootRadio;
             else throw new ArgumentException("No emergency cleared option selected");
         }

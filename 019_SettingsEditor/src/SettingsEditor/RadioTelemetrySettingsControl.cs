@@ -83,7 +83,7 @@ namespace SettingsEditor
             // Only the address part is used here. The stored ip is compared both as written and as
             // the parsed address, so a value saved with or without a port reselects its gateway.
             // If none matches, the gateway selection is left as it was.
-            IPEndPointParser.TryParse(settingsObject.bradetraSettings.ip, 48222/*dont care about this*/, ref ep);
+            IPEndPointParser.TryParse(settingsObject.bradetraSettings.ip, 48222/*dont care about this*/, out ep);
             string address = "";
             if (ep != null)
             {
@@ -108,7 +108,7 @@ namespace SettingsEditor
 
             // Text of the DropDownList is the selected GatewayItem's ToString, parsed back into an
             // endpoint.
-            bool ok = IPEndPointParser.TryParse(cmbGatewayIP.Text, 48222/*dont care about this*/, ref ep);
+            bool ok = IPEndPointParser.TryParse(cmbGatewayIP.Text, 48222/*dont care about this*/, out ep);
             bool ok2 = uint.TryParse(cmbRadioID.Text, out radioId);
             // Each field is written only when its own parse succeeds; a failed parse keeps the
             // previous value.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SelvoRix;
 using System.Drawing;
-using WindowsCoreFramework;
 
 namespace SettingsEditor
 {

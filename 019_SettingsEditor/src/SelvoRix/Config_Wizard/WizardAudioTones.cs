@@ -62,11 +62,11 @@ namespace SelvoRix.Config_Wizard
             {
                 optionNoTones.Checked = true;
             }
-            else if (settings.Function == AudioBeforeVoiceEnum.PlayFile)
+            else if (settings.Function == AudioBeforeVoiceEnum.FromFile)
             {
                 optionPlayFile.Checked = true;
             }
-            else if (settings.Function == AudioBeforeVoiceEnum.PlayPCM)
+            else if (settings.Function == AudioBeforeVoiceEnum.FromToneParams)
             {
                 optionPlayTone.Checked = true;
             }
@@ -119,11 +119,11 @@ namespace SelvoRix.Config_Wizard
             }
             else if (optionPlayFile.Checked)
             {
-                settings.Function = AudioBeforeVoiceEnum.PlayFile;
+                settings.Function = AudioBeforeVoiceEnum.FromFile;
             }
             else if (optionPlayTone.Checked)
             {
-                settings.Function = AudioBeforeVoiceEnum.PlayPCM;
+                settings.Function = AudioBeforeVoiceEnum.FromToneParams;
             }
             settings.audioFileSettings.AudioFile = playFileTextbox.Text;
             settings.toneSettings.RepeatTones = (int)repeateTones.Value;
@@ -235,7 +235,7 @@ namespace SelvoRix.Config_Wizard
                     // make sure player supports this file
                     AudioFileBeforeVoiceSettings as1  = new AudioFileBeforeVoiceSettings();
                     as1.AudioFile = openFileDialog.FileName;
-                    FileBeforeVoiceGenerator generator = new FileBeforeVoiceGenerator(as1);
+                    FileBeforeVoiceGenerator generator = new FileBeforeVoiceGenerator(as1.AudioFile);
                     byte[] audioData =  ((IAudioBeforeVoiceGenerator)generator).CreateAudioData();
                     // try to open a player with this file. this will throw if file is not supported
                     using (SlimDirectSoundAudio.DSWavePlayer player = new DSWavePlayer(new DeviceInformation(), audioData, new PCMWaveFormat(11025, 16, 1)))

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using GMap.NET.WindowsForms;
-using DBManager;
 using Shared;
-using TelemetrySupport;
-using SelvoRix.Traces;
-using DispatchFileSettings;
 using ComponentFactory.Krypton.Toolkit;
 
 namespace SelvoRix.Config_Wizard

@@ -117,7 +117,7 @@ namespace SelvoRix.Config_Wizard
         public WizardTextOptions(WizardTextOptionsSettings settings) : this()
         {
             this.settings = settings;
-            if (settings.TextFunction == WizardTextFunctionEnum.FreeformMessage)
+            if (settings.TextFunction == WizardTextFunctionEnum.FreeFormText)
             {
                 freeformTextOption.Checked = true;
                 staticText.Enabled = false;
@@ -170,14 +170,14 @@ namespace SelvoRix.Config_Wizard
         private void UpdateChanges()
         {
             staticText.Enabled = StaticTextOption.Checked;
-            if (freeformTextOption.Checked) settings.TextFunction = WizardTextFunctionEnum.FreeformMessage;
-            else if (StaticTextOption.Checked) settings.TextFunction = WizardTextFunctionEnum.StaticMessage;
-            else settings.TextFunction = WizardTextFunctionEnum.ConfirmationOnly;
+            if (freeformTextOption.Checked) settings.TextFunction = WizardTextFunctionEnum.FreeFormText;
+            else if (StaticTextOption.Checked) settings.TextFunction = WizardTextFunctionEnum.StaticText;
+            else settings.TextFunction = WizardTextFunctionEnum.None;
 
             settings.ConfirmBeforeSending = ConfirmBeforeSendCheckbox.Checked;
             settings.StaticText = staticText.Text;
             bool valid = true;
-            if (settings.TextFunction == WizardTextFunctionEnum.StaticMessage)
+            if (settings.TextFunction == WizardTextFunctionEnum.StaticText)
             {
                 // If there is no non-whitespace text, then it's not valid.
                 if (settings.StaticText.Trim() == "") valid = false;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using SelvoRix;
-using WindowsCoreFramework;
 
 namespace SettingsEditor.TreeNodes
 {

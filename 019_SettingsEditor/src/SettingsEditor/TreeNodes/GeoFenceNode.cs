@@ -81,9 +81,9 @@ namespace SettingsEditor.TreeNodes
 
         void newCondition_Click(object sender, EventArgs e)
         {
-            // New condition defaults: 60000, no users, empty text, HIT_TEST fence with a
-            // simple point test.
-            FenceConditionFileSettings data = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.Simple_point_test);
+            // New condition defaults: 60000, no users, empty text, HIT_TEST fence with an
+            // inside test.
+            FenceConditionFileSettings data = new FenceConditionFileSettings(60000, new TurboVUi.User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE);
             // The condition is added to the data before its node exists, so the tree never shows a
             // condition the data lacks.
             geofenceData.AddFenceCondition(data);

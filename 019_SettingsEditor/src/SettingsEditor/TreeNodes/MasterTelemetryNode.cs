@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using TurboVUi;
 using DispatchCore.UserManager;
-using DispatchCore.Core;
 using SelvoRix;
 
 namespace SettingsEditor.TreeNodes

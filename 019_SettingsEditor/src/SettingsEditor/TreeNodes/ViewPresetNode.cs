@@ -50,10 +50,10 @@ namespace SettingsEditor.TreeNodes {
 
 		private void movePresetDown() {
 			//move the node
-			int idx = Parent.Nodes.IndexOf(this);
+			int idx = ((TreeNode)Parent).Nodes.IndexOf(this);
 			// The last node cannot move down; the bound is checked on the tree only, so it holds
 			// only while tree and settings order agree.
-			if ( !( idx == Parent.Nodes.Count - 1 ) ) {
+			if ( !( idx == ((TreeNode)Parent).Nodes.Count - 1 ) ) {
 				TreeNode parent = this.Parent;
 				parent.Nodes.RemoveAt(idx);
 				idx++;
@@ -71,7 +71,7 @@ namespace SettingsEditor.TreeNodes {
 
 		private void movePresetUp() {
 			//move the node
-			int idx = Parent.Nodes.IndexOf(this);
+			int idx = ((TreeNode)Parent).Nodes.IndexOf(this);
 			// The first node cannot move up.
 			if ( idx != 0 ) {
 				TreeNode parent = this.Parent;

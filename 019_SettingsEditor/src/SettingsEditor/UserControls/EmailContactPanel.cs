@@ -35,7 +35,7 @@ namespace SettingsEditor.UserControls
         /// </summary>
         public void FormToSettings(SettingsContact settingsObject)
         {
-            settingsObject.contactType = ContactType.EMAIL;
+            settingsObject.contactType = ContactType.Email;
             settingsObject.emailAddress = txtEmailAddress.Text;
         }
 

@@ -65,7 +65,7 @@ namespace SettingsEditor.UserControls
             this.map.FocusOnHover = true;
             this.map.GPSHistoryEventMarker = ((System.Drawing.Image)(resources.GetObject("map.GPSHistoryEventMarker")));
             this.map.Location = new System.Drawing.Point(3, 75);
-            this.map.MapType = SelvoRix.MapType.GoogleTerrain;
+            this.map.MapType = SelvoRix.MapType.Google_Terrain;
             this.map.Mode = GMap.NET.AccessMode.ServerAndCache;
             this.map.Name = "map";
             this.map.Position = ((GMap.NET.PointLatLng)(resources.GetObject("map.Position")));
@@ -102,7 +102,7 @@ namespace SettingsEditor.UserControls
             this.btnMapType.Location = new System.Drawing.Point(240, 0);
             this.btnMapType.MapTypes = new SelvoRix.MapType[0];
             this.btnMapType.Name = "btnMapType";
-            this.btnMapType.SelectedMapType = SelvoRix.MapType.GoogleTerrain;
+            this.btnMapType.SelectedMapType = SelvoRix.MapType.Google_Terrain;
             this.btnMapType.Size = new System.Drawing.Size(109, 69);
             this.btnMapType.TabIndex = 10;
             // 
@@ -238,7 +238,7 @@ namespace SettingsEditor.UserControls
             btnMapType.SelectedMapType = settings.SelectedMapType;
             btnMapType.OnMapTypeSelected += new MapTypeSelected(btnMapType_OnMapTypeSelected);
             btnViewPreset.Presets = settings.PresetsCopy.ToArray();
-            btnViewPreset.OnPresetSelected += new PresetSelected(btnViewPreset_OnPresetSelected);
+            btnViewPreset.OnPresetSelected += new GPSDisplay.PresetSelected(btnViewPreset_OnPresetSelected);
 
             this.map.Map.MouseDown += new MouseEventHandler(map_MouseDown);
             this.map.Map.MouseUp += new MouseEventHandler(map_MouseUp);

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using SettingsEditor.Interface;
 using SelvoRix;
-using DispatchFileSettings;
 using GPSHandler;
 using GPSDisplay.MapGUI;
 using GPSDisplay;
 using ComponentFactory.Krypton.Toolkit;
-using GPSDisplay.POI;
 using GMap.NET;
 
 

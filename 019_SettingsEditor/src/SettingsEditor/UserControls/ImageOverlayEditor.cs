@@ -69,7 +69,7 @@ namespace SettingsEditor.UserControls
             btnMapType.OnMapTypeSelected += new MapTypeSelected(btnMapType_OnMapTypeSelected);
 
             btnViewPreset.Presets = settings.PresetsCopy.ToArray();
-            btnViewPreset.OnPresetSelected += new PresetSelected(btnViewPreset_OnPresetSelected);
+            btnViewPreset.OnPresetSelected += new GPSDisplay.PresetSelected(btnViewPreset_OnPresetSelected);
 
             map.ShowStatusToolbar = false;
 

@@ -66,7 +66,7 @@ namespace SettingsEditor.UserControls {
         }
 
         public void FormToSettings(SelvoRix.SettingsContact settingsObject) {
-            settingsObject.contactType = SelvoRix.ContactType.CarrierBased;
+            settingsObject.contactType = SelvoRix.ContactType.Mobile;
 
             settingsObject.phoneNumber = txtDigitNumber.Text;
 

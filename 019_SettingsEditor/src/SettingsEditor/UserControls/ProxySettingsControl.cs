@@ -35,7 +35,7 @@ namespace SettingsEditor.UserControls
         {
             // A mode outside these three leaves the radio buttons as they were, usually the
             // designer default of system proxy.
-            if (settingsObject.ProxyMode == ProxyMode.DefaultSystemSettings)
+            if (settingsObject.ProxyMode == ProxyMode.SystemDefault)
             {
                 systemDefaultProxy.Checked = true;
             }
@@ -43,7 +43,7 @@ namespace SettingsEditor.UserControls
             {
                 NoProxy.Checked = true;
             }
-            else if (settingsObject.ProxyMode == ProxyMode.CustomProxy)
+            else if (settingsObject.ProxyMode == ProxyMode.Custom)
             {
                 customProxy.Checked = true;
             }
@@ -66,7 +66,7 @@ namespace SettingsEditor.UserControls
         {
             if (systemDefaultProxy.Checked)
             {
-                settingsObject.ProxyMode = ProxyMode.DefaultSystemSettings;
+                settingsObject.ProxyMode = ProxyMode.SystemDefault;
             }
             else if (NoProxy.Checked)
             {
@@ -74,7 +74,7 @@ namespace SettingsEditor.UserControls
             }
             else if (customProxy.Checked)
             {
-                settingsObject.ProxyMode = ProxyMode.CustomProxy;
+                settingsObject.ProxyMode = ProxyMode.Custom;
             }
 
             // The custom fields are written back even when another mode is chosen, so they survive

@@ -70,7 +70,7 @@ namespace SelvoRix.Config_Wizard.GUI
             switch (stateChange)
             {
                 // Only this value changes the look; every other state change is ignored.
-                case ActionActivatorStateChangeEnum.LOADED_ENABLED_STATE:
+                case ActionActivatorStateChangeEnum.Enabled:
                     
                     //Set the image to be transparent if the feature is not enabled
                     KryptonButton.StateCommon.Content.Image.Effect = Activator.IsFeatureEnabled() ?
