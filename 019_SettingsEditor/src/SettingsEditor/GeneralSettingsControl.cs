@@ -44,7 +44,7 @@ namespace SettingsEditor
             settings.ButtonDebounceTimeMs = (int)keyDebounce.Value;
 
             // The Back and P4 radio is hidden, but SettingsToForm can still check it, so a stored
-            // SendP4Back survives a round trip.
+            // BackAndP4 survives a round trip.
             if (radEmerencyClearedNone.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.None; 
             else if (radBackAndP4.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.BackAndP4;
             else if (radRebootRadio.Checked) settings.emergencyClearedAction = SelvoRix.EmergencyClearedOpt.RebootRadio;

@@ -1,0 +1,164 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Toolkit;
+using SelvoRix;
+using SelvoRix.Config_Wizard;
+using SettingsEditor;
+using SettingsEditor.TreeNodes;
+using Xunit;
+
+[Collection("Console")]
+public class SettingsEditorTests : GuiTestBase
+{
+    DispatchFileSettings settings;
+
+    SettingsEditorControl Editor(DispatchLicenseSettings license, out DispatchController console)
+    {
+        console = Console(0, s => settings = s, To(StandIn()));
+        return (SettingsEditorControl)Shown(new SettingsEditorControl(settings, license, console)).Controls[0];
+    }
+
+    static DispatchLicenseSettings License(bool telemetry, int gpsSubscribers)
+    {
+        return new DispatchLicenseSettings(false, 0, telemetry, gpsSubscribers, true, true, null);
+    }
+
+    static SettingsTreeNode Root(SettingsEditorControl editor, string text)
+    {
+        return editor.RootNodes.Single(n => n.Text == text);
+    }
+
+    /// <summary>Runs the action, closing any message box it shows; returns the box's text.</summary>
+    static string Boxed(Action action)
+    {
+        string shown = null;
+        using (var timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    shown = Field<string>(box, "msgbox_text");
+                    box.Close();
+                }
+            };
+            timer.Start();
+            action();
+        }
+        return shown;
+    }
+
+    [Fact]
+    public void TreeEditsWriteBackOnSwitchAndSurviveSaveAndReload()
+    {
+        DispatchController console;
+        SettingsEditorControl editor = Editor(License(true, 10), out console);
+        Assert.Equal(new[] { "General", "Dispatch Users", "Toolbar Buttons", "USB Devices", "Telemetry", "GPS", "Licensed GPS Subscribers",
+            "View Presets", "Overlays", "Geofences", "E-Mail & Text Alerts", "Proxy", "History Logging" },
+            editor.RootNodes.Select(n => n.Text));
+
+        // General: shown with the settings' values, written back when another node is selected.
+        editor.SelectedTreeNode = Root(editor, "General");
+        var general = (GeneralSettingsControl)editor.SelectedTreeNode.GetSettingsControl();
+        Assert.Same(general, Field<Panel>(editor, "panel").Controls[0]);
+        Field<KryptonCheckBox>(general, "lockSelectedChannels").Checked = true;
+
+        // Proxy: a custom proxy.
+        editor.SelectedTreeNode = Root(editor, "Proxy");
+        var proxy = editor.SelectedTreeNode.GetSettingsControl();
+        Field<KryptonRadioButton>(proxy, "customProxy").Checked = true;
+        Field<KryptonTextBox>(proxy, "proxyAddress").Text = "127.0.0.1:3128";
+        Assert.True(settings.settings.LockSelectedChannels);
+
+        // Dispatch users: a new one renamed, a second refused under the same name in other case.
+        SettingsTreeNode users = Root(editor, "Dispatch Users");
+        users.InvokeOnTreeNodeMenuItemClickedEvent("New User");
+        Assert.True(users.Nodes.Last().OnLabelEdit("Alice"));
+        users.InvokeOnTreeNodeMenuItemClickedEvent("New User");
+        Assert.False(users.Nodes.Last().OnLabelEdit("ALICE"));
+
+        // A contact group with an e-mail and a mobile contact.
+        SettingsTreeNode contacts = Root(editor, "E-Mail & Text Alerts");
+        contacts.InvokeOnTreeNodeMenuItemClickedEvent("Add Group");
+        SettingsTreeNode group = contacts.Nodes[0];
+        group.InvokeOnTreeNodeMenuItemClickedEvent("Add Email Contact");
+        group.InvokeOnTreeNodeMenuItemClickedEvent("Add Mobile Contact");
+        Assert.Contains(group.Nodes, n => n is MobileContactNode);
+        editor.SelectedTreeNode = group.Nodes.OfType<MobileContactNode>().First();
+        Field<KryptonMaskedTextBox>(editor.SelectedTreeNode.GetSettingsControl(), "txtDigitNumber").Text = "5551234567";
+
+        editor.SelectedTreeNode = Root(editor, "General");
+        settings.SaveSettings();
+        var reloaded = new DispatchFileSettings(settings.GetFilename());
+        reloaded.LoadSettings();
+        Assert.True(reloaded.settings.LockSelectedChannels);
+        Assert.Equal(ProxyMode.Custom, reloaded.settings.ProxySettings.ProxyMode);
+        Assert.Equal("127.0.0.1:3128", reloaded.settings.ProxySettings.CustomProxyAddress);
+        Assert.Equal(new[] { "Default", "Alice", "New User" }, reloaded.settings.DispatchUsers);
+        Assert.Contains(reloaded.ContactSettings.contactGroups.Single().contacts, c => c.contactType == ContactType.Mobile && c.phoneNumber == "5551234567");
+    }
+
+    [Fact]
+    public void UnlicensedSectionsSayItAndOfferNoAdd()
+    {
+        DispatchController console;
+        SettingsEditorControl editor = Editor(License(false, 0), out console);
+        SettingsTreeNode telemetry = Root(editor, "Telemetry (unlicensed)");
+        Assert.All(telemetry.Nodes, n => Assert.EndsWith("(unlicensed)", n.Text));
+        Assert.All(telemetry.Nodes, n => Assert.Empty(n.GetMenuItems()));
+        Assert.NotNull(Root(editor, "GPS (unlicensed)"));
+    }
+
+    [Fact]
+    public void WizardMakesAnAudioCallActionPageByPage()
+    {
+        DispatchController console;
+        Editor(License(true, 10), out console);
+        var action = new ActionControlSettings();
+        var wizard = (WizardForm)Shown(new WizardForm(action, settings, License(true, 10), new ClientManagerReadOnly(console.ClientManager)));
+        Button next = Field<Button>(wizard, "btnNext"), back = Field<Button>(wizard, "btnBack"), finish = Field<Button>(wizard, "btnFinish");
+        Assert.False(next.Enabled);
+
+        Field<KryptonCheckButton>(wizard.CurrentPage, "AudioCallButton").Checked = true;
+        Assert.Equal(WizardControlFunction.AudioCall, action.Function);
+        next.PerformClick();
+        Assert.IsType<WizardAudioOptions>(wizard.CurrentPage);
+        Field<KryptonCheckBox>(wizard.CurrentPage, "waitForFreeChannel").Checked = false;
+        next.PerformClick();
+        Assert.IsType<WizardAudioTones>(wizard.CurrentPage);
+        back.PerformClick();
+        Assert.False(Field<KryptonCheckBox>(wizard.CurrentPage, "waitForFreeChannel").Checked);
+        next.PerformClick();
+        next.PerformClick();
+        Assert.IsType<WizardSelectUserAndGateway>(wizard.CurrentPage);
+        Assert.False(finish.Enabled);
+        var userPage = Field<WizardSelectUser>(wizard.CurrentPage, "userPage");
+        Field<KryptonRadioButton>(userPage, "selectedUser").Checked = true;
+        Field<KryptonRadioButton>(Field<WizardSelectGateway>(wizard.CurrentPage, "gatewayPage"), "selectedChansOption").Checked = true;
+        Assert.True(finish.Enabled);
+        finish.PerformClick();
+        Assert.Equal(DialogResult.OK, wizard.DialogResult);
+        Assert.False(action.AudioSettings.AudioOptions.WaitForFreeChannel);
+        Assert.Equal(WizardSelectUserMode.CurrentlySelected, action.AudioSettings.User.SelectedUserMode);
+        Assert.IsAssignableFrom<ActionActivator>(ActionActivator.FromSettings(action, console));
+    }
+
+    [Fact]
+    public void WizardTextPageRefusesAnEmptyStaticText()
+    {
+        DispatchController console;
+        Editor(License(true, 10), out console);
+        var action = new ActionControlSettings();
+        var wizard = (WizardForm)Shown(new WizardForm(action, settings, License(true, 10), new ClientManagerReadOnly(console.ClientManager)));
+        Field<KryptonCheckButton>(wizard.CurrentPage, "TextButton").Checked = true;
+        Field<Button>(wizard, "btnNext").PerformClick();
+        Assert.IsType<WizardTextOptions>(wizard.CurrentPage);
+        Field<KryptonRadioButton>(wizard.CurrentPage, "StaticTextOption").Checked = true;
+        Field<KryptonTextBox>(wizard.CurrentPage, "staticText").Text = "  ";
+        Assert.False(Field<Button>(wizard, "btnNext").Enabled);
+        Field<KryptonTextBox>(wizard.CurrentPage, "staticText").Text = "On my way";
+        Assert.True(Field<Button>(wizard, "btnNext").Enabled);
+        Assert.Equal(WizardTextFunctionEnum.StaticText, action.TextSettings.TextOptions.TextFunction);
+    }
+}
