@@ -162,3 +162,36 @@ public class SettingsEditorTests : GuiTestBase
         Assert.Equal(WizardTextFunctionEnum.StaticText, action.TextSettings.TextOptions.TextFunction);
     }
 }
+
+[Collection("Console")]
+public class SettingsEditorMapSections : GuiTestBase
+{
+    [Fact]
+    public void GeofenceGetsAConditionAndAPresetItsNameWhileEverySectionShows()
+    {
+        DispatchFileSettings settings = null;
+        var console = Console(0, s => { settings = s; s.gpsSettings.AddGeofence(new GeoFenceData()); s.gpsSettings.AddPreset(new GPSViewPreset("Home", 39.5, -98.35, 8)); }, To(StandIn()));
+        var editor = (SettingsEditorControl)Shown(new SettingsEditorControl(settings, new DispatchLicenseSettings(false, 0, true, 10, true, true, null), console)).Controls[0];
+        foreach (SettingsTreeNode node in editor.RootNodes.SelectMany(n => new[] { n }.Concat(n.Nodes)))
+        {
+            editor.SelectedTreeNode = node;
+            Application.DoEvents();
+            Assert.Same(node.GetSettingsControl(), Field<Panel>(editor, "panel").Controls.Cast<Control>().FirstOrDefault());
+        }
+
+        GeoFenceNode fence = (GeoFenceNode)Root(editor, "Geofences").Nodes[0];
+        fence.ContextMenu.MenuItems[0].PerformClick();
+        Assert.IsType<FenceConditionNode>(fence.Nodes.Single());
+        Assert.Equal(HitTestType.INSIDE, settings.gpsSettings.geofences[0].fenceConditionData.Single().HitTest);
+
+        editor.SelectedTreeNode = Root(editor, "View Presets").Nodes[0];
+        ((ViewPresetEditorControl)editor.SelectedTreeNode.GetSettingsControl()).SetNameField("Depot");
+        editor.SelectedTreeNode = Root(editor, "General");
+        Assert.Equal("Depot", settings.gpsSettings.PresetsCopy.Single().presetName);
+    }
+
+    static SettingsTreeNode Root(SettingsEditorControl editor, string text)
+    {
+        return editor.RootNodes.Single(n => n.Text == text);
+    }
+}
