@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
 using SelvoRix;
 using SelvoRix.Config_Wizard;
+using SelvoRix.GPSSubscriberControls;
 using SettingsEditor;
 using SettingsEditor.TreeNodes;
 using Xunit;
@@ -49,6 +52,39 @@ public class SettingsEditorTests : GuiTestBase
         return shown;
     }
 
+    /// <summary>Runs the action, answering OK to each message box (its text and each other form's type added to seen), choosing the folder in a folder dialog and 100-109 in a range form.</summary>
+    static void Answered(Action action, string folder, List<string> seen)
+    {
+        using (var timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        seen.Add(Field<string>(form, "msgbox_text"));
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else if (form.GetType().Name == "DialogForm")
+                    {
+                        ((FolderBrowserDialog)Field<CommonDialog>(form, "owner")).SelectedPath = folder;
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else if (form is SubscriberRangeEditorForm)
+                    {
+                        ((SubscriberRangeEditorForm)form).SetRange(100, 109);
+                        form.DialogResult = DialogResult.OK;
+                    }
+                    else if (!seen.Contains(form.GetType().Name))
+                        seen.Add(form.GetType().Name);
+                }
+            };
+            timer.Start();
+            action();
+        }
+    }
+
     [Fact]
     public void TreeEditsWriteBackOnSwitchAndSurviveSaveAndReload()
     {
@@ -88,7 +124,27 @@ public class SettingsEditorTests : GuiTestBase
         editor.SelectedTreeNode = group.Nodes.OfType<MobileContactNode>().First();
         Field<KryptonMaskedTextBox>(editor.SelectedTreeNode.GetSettingsControl(), "txtDigitNumber").Text = "5551234567";
 
+        // A toolbar button given an action; licensed GPS subscribers given a range.
+        Root(editor, "Toolbar Buttons").InvokeOnTreeNodeMenuItemClickedEvent("New Button");
+        editor.SelectedTreeNode = Root(editor, "Toolbar Buttons").Nodes[0];
+        Field<ComboBox>(editor.SelectedTreeNode.GetSettingsControl(), "actionSelectionComboBox").SelectedIndex = 2;
+        editor.SelectedTreeNode = Root(editor, "Licensed GPS Subscribers");
+        var seen = new List<string>();
+        Answered(() => Call(Field<GPSSubscribersEditorControl>(editor.SelectedTreeNode.GetSettingsControl(), "gpsSubscribersEditorControl"), "btnAdd_Click", null, EventArgs.Empty), null, seen);
+
+        // History logging: a missing folder refused, a fresh one accepted after the speed test form.
+        editor.SelectedTreeNode = Root(editor, "History Logging");
+        var history = editor.SelectedTreeNode.GetSettingsControl();
+        string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "none"), fresh = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        Answered(() => Call(history, "StorageLocationBrowse_Click", null, EventArgs.Empty), missing, seen);
+        Assert.Contains("Insufficient privelages at this location.  Choose another location.", seen);
+        Assert.Equal("", Field<KryptonTextBox>(history, "StorageLocation").Text);
+        Answered(() => Call(history, "StorageLocationBrowse_Click", null, EventArgs.Empty), fresh, seen);
+        Assert.Contains("LoadingForm", seen);
+        Assert.Equal(fresh, Field<KryptonTextBox>(history, "StorageLocation").Text);
+
         editor.SelectedTreeNode = Root(editor, "General");
+        Assert.Equal(new[] { new SubscriberRangeSettings(100, 109) }.Select(r => r.Min + "-" + r.Max), settings.gpsSettings.LicenseSubscribers.Select(r => r.Min + "-" + r.Max));
         settings.SaveSettings();
         var reloaded = new DispatchFileSettings(settings.GetFilename());
         reloaded.LoadSettings();
@@ -96,6 +152,8 @@ public class SettingsEditorTests : GuiTestBase
         Assert.Equal(ProxyMode.Custom, reloaded.settings.ProxySettings.ProxyMode);
         Assert.Equal("127.0.0.1:3128", reloaded.settings.ProxySettings.CustomProxyAddress);
         Assert.Equal(new[] { "Default", "Alice", "New User" }, reloaded.settings.DispatchUsers);
+        Assert.Equal(settings.Actions.ActionList[1].UID, reloaded.ToolbarButtons.Single().ActionId);
+        Assert.Equal(fresh, reloaded.settings.HistoryLogging.Path);
         Assert.Contains(reloaded.ContactSettings.contactGroups.Single().contacts, c => c.contactType == ContactType.Mobile && c.phoneNumber == "5551234567");
     }
 
@@ -160,6 +218,13 @@ public class SettingsEditorTests : GuiTestBase
         Field<KryptonTextBox>(wizard.CurrentPage, "staticText").Text = "On my way";
         Assert.True(Field<Button>(wizard, "btnNext").Enabled);
         Assert.Equal(WizardTextFunctionEnum.StaticText, action.TextSettings.TextOptions.TextFunction);
+        Field<Button>(wizard, "btnNext").PerformClick();
+        Field<KryptonRadioButton>(Field<WizardSelectUser>(wizard.CurrentPage, "userPage"), "selectedUser").Checked = true;
+        Field<KryptonRadioButton>(Field<WizardSelectGateway>(wizard.CurrentPage, "gatewayPage"), "selectedChansOption").Checked = true;
+        Field<Button>(wizard, "btnFinish").PerformClick();
+        Assert.Equal(DialogResult.OK, wizard.DialogResult);
+        Assert.Equal("On my way", action.TextSettings.TextOptions.StaticText);
+        Assert.IsAssignableFrom<ActionActivator>(ActionActivator.FromSettings(action, console));
     }
 }
 
