@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,6 +29,30 @@ public abstract class GuiTestBase : ConsoleTestBase
     protected static new void Until(Func<bool> condition)
     {
         Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, 20000));
+    }
+
+    /// <summary>
+    /// Runs the action, closing each message box it shows (waiting for one when waitForBox); returns the last box's
+    /// text, or null.
+    /// </summary>
+    protected static string Boxed(Action action, bool waitForBox = false)
+    {
+        string shown = null;
+        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                {
+                    shown = Field<string>(box, "msgbox_text");
+                    box.Close();
+                }
+            };
+            timer.Start();
+            action();
+            if (waitForBox) Until(() => shown != null);
+        }
+        return shown;
     }
 
     protected static T Field<T>(object o, string name)

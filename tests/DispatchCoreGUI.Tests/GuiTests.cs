@@ -28,21 +28,7 @@ public class GuiTests : GuiTestBase
     /// <summary>Clicks the form's button; returns the text of a message box it shows (closed at once), or null.</summary>
     static string Click(Form form, string button)
     {
-        string shown = null;
-        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-                {
-                    shown = Field<string>(box, "msgbox_text");
-                    box.Close();
-                }
-            };
-            timer.Start();
-            Call(form, button + "_Click", null, EventArgs.Empty);
-        }
-        return shown;
+        return Boxed(() => Call(form, button + "_Click", null, EventArgs.Empty));
     }
 
     [Fact]

@@ -96,22 +96,7 @@ public class MapTests : GuiTestBase
     /// <summary>Runs the action and pumps until a message box shows; closes it and returns its text.</summary>
     static string MessageOf(Action action)
     {
-        string shown = null;
-        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-                {
-                    shown = Field<string>(box, "msgbox_text");
-                    box.Close();
-                }
-            };
-            timer.Start();
-            action();
-            Until(() => shown != null);
-        }
-        return shown;
+        return Boxed(action, true);
     }
 
     /// <summary>A geocoder that knows one street (no geocoding service is reachable here).</summary>

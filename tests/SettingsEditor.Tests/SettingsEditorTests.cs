@@ -32,26 +32,6 @@ public class SettingsEditorTests : GuiTestBase
         return editor.RootNodes.Single(n => n.Text == text);
     }
 
-    /// <summary>Runs the action, closing any message box it shows; returns the box's text.</summary>
-    static string Boxed(Action action)
-    {
-        string shown = null;
-        using (var timer = new Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
-                {
-                    shown = Field<string>(box, "msgbox_text");
-                    box.Close();
-                }
-            };
-            timer.Start();
-            action();
-        }
-        return shown;
-    }
-
     /// <summary>Runs the action, answering OK to each message box (its text and each other form's type added to seen), choosing the folder in a folder dialog and 100-109 in a range form.</summary>
     static void Answered(Action action, string folder, List<string> seen)
     {
