@@ -21,11 +21,14 @@ public abstract class ConsoleTestBase : IDisposable
     protected readonly string dir = Path.Combine(Path.GetTempPath(), "console" + Guid.NewGuid().ToString("N"));
     readonly List<IDisposable> owned = new List<IDisposable>();
     readonly StringWriter log = new StringWriter();
+    readonly TextWriter logWriter;
 
     protected ConsoleTestBase()
     {
         Directory.CreateDirectory(dir);
         RadioTransmit.DebounceTimeMs = 0;
+        // The stand-ins write through the synchronized writer, which locks itself: Log takes the same lock.
+        logWriter = TextWriter.Synchronized(log);
     }
 
     public void Dispose()
@@ -43,12 +46,12 @@ public abstract class ConsoleTestBase : IDisposable
 
     protected string Log
     {
-        get { lock (log) return log.ToString(); }
+        get { lock (logWriter) return log.ToString(); }
     }
 
     protected Gateway StandIn(int port = 0)
     {
-        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, TextWriter.Synchronized(log)));
+        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, logWriter));
     }
 
     protected static string At(int port)
