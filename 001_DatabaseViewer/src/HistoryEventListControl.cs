@@ -190,8 +190,6 @@ namespace DatabaseViewer
                 // Selects the parent row and all of its sub rows together, e.g. a row at index 4
                 // with 2 notes selects indices 4 to 6 in column 0.
                 this.table.TableModel.Selections.SelectCells(row.Index, 0, row.Index + row.SubRows.Count, 0);
-                // This reads cell 1, while ExtractHistoryEventFromRow reads cell 0 of the same
-                // kind of row.
                 object o = row.Cells[1].Data;
                 // The test is against HistoryEvent but the cast is to HistoryEventV2, so any
                 // HistoryEvent that is not a HistoryEventV2 throws InvalidCastException here.
@@ -320,15 +318,15 @@ namespace DatabaseViewer
         }
 
         /// <summary>
-        /// Returns null when the row has no cells or cell 0 holds no HistoryEvent, and only sub
-        /// rows whose cell 0 holds a Note go into the note list.
+        /// Returns null when the row has no cells or cell 1 holds no HistoryEvent, and only sub
+        /// rows whose cell 1 holds a Note go into the note list (TurboVuiRow's layout).
         /// </summary>
         public HistoryEventWrapper ExtractHistoryEventFromRow(XPTable.Models.Row parent)
         {
             HistoryEventWrapper he = null;
             
             if (parent.Cells.Count > 0) {
-                object o = parent.Cells[0].Data;
+                object o = parent.Cells[1].Data;
                 if (o is TurboVUi.HistoryEvent) {
                     // As in selectCell, a HistoryEvent that is not a HistoryEventV2 makes this
                     // cast throw.
@@ -336,7 +334,7 @@ namespace DatabaseViewer
                     List<DBManagerLib.Note> notes = new List<DBManagerLib.Note>();
                     foreach (XPTable.Models.Row subRow in parent.SubRows) {
                         if (subRow.Cells.Count > 0) {
-                            object o2 = subRow.Cells[0].Data;
+                            object o2 = subRow.Cells[1].Data;
                             if (o2 is DBManagerLib.Note) {
                                 DBManagerLib.Note note = (DBManagerLib.Note)o2;
                                 notes.Add(note);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using TurboVUi;
-using FileLog;
+using FileLogLib;
 using DBManagerLib;
 
 namespace DatabaseViewer
@@ -13,7 +13,7 @@ namespace DatabaseViewer
         /// The main entry point for the application.
         /// </summary>
         [STAThread]
-        static void Main()
+        internal static void Main()
         {
 
             Application.EnableVisualStyles();

@@ -7,9 +7,10 @@ namespace DatabaseViewer
     class ProgramDatabaseBuilder
     {
         [STAThread]
-        private static void Main()
+        private static void Main(string[] args)
         {
-            var path = @"X:\";
+            // The archive root: the first argument, X:\ when none is given.
+            var path = args.Length > 0 ? args[0] : @"X:\";
 
             // start plus length days lands on the present moment; the builder rounds both down to
             // midnight, so the last partial day is left out.

@@ -354,12 +354,12 @@ namespace DatabaseViewer
         /// </summary>
         public void AddEvent(HistoryEventV2 evt, IEnumerable<Note> notes)
         {
-            this.AddEvent(new DBObject(evt.timestamp, evt), evt, notes);
+            this.AddEvent(new DBObject(evt.timestamp, evt, null, null), evt, notes);
         }
 
         public void InsertEvent(HistoryEventV2 evt, IEnumerable<Note> notes, int insertIdx)
         {
-            this.InsertEvent(new DBObject(evt.timestamp, evt), evt, notes, insertIdx);
+            this.InsertEvent(new DBObject(evt.timestamp, evt, null, null), evt, notes, insertIdx);
         }
 
         /// <summary>
