@@ -1162,10 +1162,11 @@ namespace DatabaseViewer
                     if (info != null)
                     {
                         // The page callback runs off the UI thread, so every control change is
-                        // marshalled through Invoke. The first page is fetched with GetPage(1) and
-                        // shown once, and firstPageLoaded then keeps later pages from replacing
-                        // what the user is viewing.
-                        this.pagePanel.Invoke((MethodInvoker)delegate() {
+                        // marshalled through the form's Invoke (the hidden pager may have no handle,
+                        // and Mono then runs its Invoke on the calling thread). The first page is
+                        // fetched with GetPage(1) and shown once, and firstPageLoaded then keeps
+                        // later pages from replacing what the user is viewing.
+                        this.Invoke((MethodInvoker)delegate() {
                             this.pagePanel.MaxNumber = newPage.PageIndex;
                             this.pagePanel.SelectedNum = 1;
                             this.pagePanel.Visible = true;
@@ -1180,7 +1181,7 @@ namespace DatabaseViewer
 
                 // This runs for every completed page, including the first. MaxNumber follows the
                 // index of the newest page, so the pager grows as the query proceeds.
-                this.pagePanel.Invoke((MethodInvoker)delegate() { this.pagePanel.MaxNumber = newPage.PageIndex; });
+                this.Invoke((MethodInvoker)delegate() { this.pagePanel.MaxNumber = newPage.PageIndex; });
             }
             else
             {

@@ -104,7 +104,8 @@ public class ViewerTests : GuiTestBase
         Dialogs(() => Search(form, "big or world"));
         Assert.Equal("Invalid search term: 'or'. Please remove this search term.", boxes.Single());
         var txtSearch = Field<KryptonTextBox>(form, "txtSearch");
-        txtSearch.Text = "fa;ir";
+        txtSearch.Text = "fa";
+        txtSearch.AppendText(";ir");
         Assert.Equal("fair", txtSearch.Text);
 
         // Only GPS: the fix and the stop.
