@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 
 namespace DatabaseViewer
 {
@@ -28,9 +29,9 @@ namespace DatabaseViewer
         public void ExportAudio(TurboVUi.AudioHistoryEventV2 evt2)
         {
             string path = SelvoRix.DispatchController.GetDBPathFromAudioEvent(dbManager, evt2);
-            CopyToNewFile(path);
+            CopyToNewFile(path, evt2.audio_id);
         }
-        private void CopyToNewFile(string path)
+        private void CopyToNewFile(string path, TurboVUi.AudioID aid)
         {
             // Events whose audio file is absent add nothing to the output.
             bool fileExist = File.Exists(path);
@@ -40,13 +41,15 @@ namespace DatabaseViewer
                 {
                     using (NAudio.Wave.WaveFileReader reader = new NAudio.Wave.WaveFileReader(path))
                     {
-                        byte[] buf = new byte[1024];
+                        byte[] buf = new byte[reader.BlockAlign * 1024];
                         int byteCnt = -1;
                         while ((byteCnt = reader.Read(buf, 0, buf.Length)) > 0)
                         {
-                            // Copies only decoded data bytes, so the source headers do not end up
-                            // inside the merged audio.
-                            newAudioFileStream.Write(buf, 0, byteCnt);
+                            // Copies only data bytes, so the source headers do not end up inside the
+                            // merged audio; the archive's GSM 6.10 recordings are decoded to PCM first.
+                            byte[] data = buf.Take(byteCnt).ToArray();
+                            if (reader.WaveFormat.Encoding == NAudio.Wave.WaveFormatEncoding.Gsm610) data = TurboVUi.ConvertAudio.Decode(aid, data, TurboVUi.AudioFormatCompression.MSGSM610);
+                            newAudioFileStream.Write(data, 0, data.Length);
                         }
 
                     }

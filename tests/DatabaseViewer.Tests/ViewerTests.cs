@@ -108,40 +108,41 @@ public class ViewerTests : GuiTestBase
         txtSearch.AppendText(";ir");
         Assert.Equal("fair", txtSearch.Text);
 
-        // Only GPS: the fix and the stop.
-        foreach (var b in new[] { "btnAudio", "btnEmergency", "btnAlert", "btnGeoFence" }) Field<KryptonRibbonGroupButton>(form, b).Checked = false;
-        Field<KryptonRibbonGroupButton>(form, "btnText").Enabled = false;
-        Assert.Equal(new[] { typeof(GPSHistoryEventV2), typeof(StopHistoryEvent) }, Search(form).Select(w => w.HistoryEvent.GetType()).OrderBy(x => x.Name));
-        Field<KryptonRibbonGroupButton>(form, "btnText").Enabled = true;
-
-        // Custom range four to two days back: the older text only.
-        var items = Field<List<KryptonContextMenuItemBase>>(form, "timeIntervalMenuItems");
-        Call(form, "wrapper_Click", items[0], EventArgs.Empty);
-        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeStartDate").Value = DateTime.Now.AddDays(-4).Date;
-        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeEndDate").Value = DateTime.Now.AddDays(-2).Date;
-        Assert.Equal("older", ((TextHistoryEventV2)Search(form).Single().HistoryEvent).text);
-
-        // Detail pane: a GPS fix on the map, the call in the WAV player (and played), a text in the box.
-        Call(form, "wrapper_Click", items.OfType<KryptonContextMenuItem>().First(i => i.ToString() == new TodayInterval().ToString()), EventArgs.Empty);
-        foreach (var b in new[] { "btnAudio", "btnEmergency", "btnAlert", "btnGeoFence" }) Field<KryptonRibbonGroupButton>(form, b).Checked = true;
-        Search(form, "Alice Bob");
+        // Detail pane: a text in the box; with only GPS, the fix and the stop, the fix on the map; with only calls, the
+        // call in the WAV player (and played).
         var split = Field<KryptonSplitContainer>(form, "splitContainer");
         Func<Type, Control> select = t =>
         {
-            var row = list.Table.TableModel.Rows.Cast<XPTable.Models.Row>().First(r => r.Cells.Count > 1 && r.Cells[1].Data.GetType() == t);
+            var row = list.Table.TableModel.Rows.Cast<XPTable.Models.Row>().First(r => r.Cells.Count > 1 && r.Cells[1].Data?.GetType() == t);
             Call(list, "selectCell", row.Cells[1], false);
             return split.Panel2Collapsed ? null : split.Panel2.Controls[0];
         };
+        var text = Search(form, "\"big world\"").Single().HistoryEvent;
+        Assert.Equal("(" + text.timestamp + ") meet at the big world fair", select(typeof(TextHistoryEventV2)).Text);
+        foreach (var b in new[] { "btnAudio", "btnEmergency", "btnAlert", "btnGeoFence" }) Field<KryptonRibbonGroupButton>(form, b).Checked = false;
+        Field<KryptonRibbonGroupButton>(form, "btnText").Enabled = false;
+        Assert.Equal(new[] { typeof(GPSHistoryEventV2), typeof(StopHistoryEvent) }, Search(form).Select(w => w.HistoryEvent.GetType()).OrderBy(x => x.Name));
         var map = Field<GPSDisplay.FullGPSControl>(form, "map");
         Assert.Same(map, select(typeof(GPSHistoryEventV2)));
         Assert.Equal(Bob.id, map.Map.SelectedUser.id);
+        Field<KryptonRibbonGroupButton>(form, "btnGPS").Checked = false;
+        Field<KryptonRibbonGroupButton>(form, "btnAudio").Checked = true;
+        Search(form);
         var player = Field<AudioFilePlayer>(form, "audioPlayer");
         Assert.Same(player, select(typeof(AudioHistoryEventV2)));
         Assert.True(player.Enabled);
         Call(form, "Table_CellDoubleClick", null, null);
         Assert.True(Field<System.Windows.Forms.Timer>(player, "progressTimer").Enabled);
         Until(() => !Field<System.Windows.Forms.Timer>(player, "progressTimer").Enabled);
-        Assert.Equal("(" + list.HistoryEvents.First(w => w.HistoryEvent is TextHistoryEventV2).HistoryEvent.timestamp + ") meet at the big world fair", select(typeof(TextHistoryEventV2)).Text);
+
+        // Custom range four to two days back: the older text only.
+        foreach (var b in new[] { "btnGPS", "btnEmergency", "btnAlert", "btnGeoFence" }) Field<KryptonRibbonGroupButton>(form, b).Checked = true;
+        Field<KryptonRibbonGroupButton>(form, "btnText").Enabled = true;
+        var items = Field<List<KryptonContextMenuItemBase>>(form, "timeIntervalMenuItems");
+        Call(form, "wrapper_Click", items[0], EventArgs.Empty);
+        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeStartDate").Value = DateTime.Now.AddDays(-4).Date;
+        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeEndDate").Value = DateTime.Now.AddDays(-2).Date;
+        Assert.Equal("older", ((TextHistoryEventV2)Search(form).Single().HistoryEvent).text);
     }
 
     [Fact]
@@ -166,14 +167,17 @@ public class ViewerTests : GuiTestBase
         Assert.Equal("checked by supervisor", found.Notes.Single().Value);
         Field<KryptonRibbonGroupButton>(form, "btnNotesOnly").Checked = false;
 
-        // J10: a page, then all pages, with the audio one file per event and then combined.
+        // J10: page 2 (it holds the call), then all pages, with the audio one file per event and then combined.
         Search(form);
+        Field<CustomScrollTest.CustomScroller>(form, "pagePanel").SelectedNum = 2;
         foreach (var test in new[] { Tuple.Create("page", false, false), Tuple.Create("all", true, true) })
         {
             string path = Path.Combine(dir, test.Item1 + ".bravobex");
+            bool started = false;
             Dialogs(() => Call(form, "itmExportBRAVOBEX_Click", null, EventArgs.Empty), f =>
             {
-                if (!(f is ExportDataForm) || Field<bool>(f, "active")) return false;
+                if (!(f is ExportDataForm) || started) return false;
+                started = true;
                 Field<KryptonTextBox>(f, "txtExportPath").Text = path;
                 Field<KryptonRadioButton>(f, "radAllPages").Checked = test.Item2;
                 Field<KryptonRadioButton>(f, "radCurrentPage").Checked = !test.Item2;
@@ -185,13 +189,13 @@ public class ViewerTests : GuiTestBase
             Assert.Equal("Successfully exported data.", boxes.Last());
             var lines = File.ReadAllLines(path);
             Assert.Equal("\"Radio Type\",\"Username\",\"ID\",\"Gateway\"", string.Join(",", lines[0].Split(',').Take(4)));
-            Assert.Equal(test.Item2 ? 158 : 101, lines.Length);
+            Assert.Equal(test.Item2 ? 158 : 58, lines.Length);
         }
         Assert.True(File.Exists(Path.Combine(dir, new AudioID(Alice, 7, 1) + ".wav")));
         using (var wav = new NAudio.Wave.WaveFileReader(Path.Combine(dir, "all.wav")))
         {
             Assert.Equal(NAudio.Wave.WaveFormatEncoding.Pcm, wav.WaveFormat.Encoding);
-            Assert.Equal(44100, wav.Length);
+            Assert.Equal(22050 / 320 * 640, wav.Length); // the whole GSM frames of the call, decoded
         }
 
         // J11: the about box.
