@@ -73,14 +73,9 @@ namespace SelvoRix
             }
 
             ClientManager = new ClientManager(license.MaxConnections);
-            int order = 0;
             foreach (GatewayConnectionSettings gateway in settings.gateways ?? new List<GatewayConnectionSettings>())
             {
-                ClientHolder holder = new ClientHolder(TurboVUiEndPoint.Parse(gateway.address), TurboVUiEndPoint.Parse(gateway.secondaryAddress), "Dispatch", gateway.password, order++);
-                gatewaySettings[holder.Client] = gateway;
-                radioConnected[holder.Client] = false;
-                AddClientHandlers(holder.Client);
-                ClientManager.Add(holder);
+                AddGateway(gateway);
             }
             TMSHistory = new TMSHistory();
             if (DBManager != null)
@@ -217,6 +212,19 @@ namespace SelvoRix
         }
 
         /// <summary>
+        /// Connects a gateway of the settings, after the others (also one added to the settings
+        /// while the console runs).
+        /// </summary>
+        public void AddGateway(GatewayConnectionSettings gateway)
+        {
+            ClientHolder holder = new ClientHolder(TurboVUiEndPoint.Parse(gateway.address), TurboVUiEndPoint.Parse(gateway.secondaryAddress), "Dispatch", gateway.password, ClientManager.GetAllClientHolders().Length);
+            lock (gatewaySettings) gatewaySettings[holder.Client] = gateway;
+            lock (radioConnected) radioConnected[holder.Client] = false;
+            AddClientHandlers(holder.Client);
+            ClientManager.Add(holder);
+        }
+
+        /// <summary>
         /// Sends the text to the user through each gateway (SendTextMsgV2); each goes into the text
         /// history as sent from the console's user at that gateway.
         /// </summary>
@@ -281,7 +289,9 @@ namespace SelvoRix
         {
             if (client.IsConnected())
             {
-                SharedClientProperties.GetProperties(client).SetSettings(gatewaySettings[client].properties);
+                GatewayConnectionSettings gateway;
+                lock (gatewaySettings) gateway = gatewaySettings[client];
+                SharedClientProperties.GetProperties(client).SetSettings(gateway.properties);
             }
             if (OnClientConnectionChange != null) OnClientConnectionChange(client, reply);
         }
