@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Ribbon;
+using ComponentFactory.Krypton.Toolkit;
+using DatabaseViewer;
+using DBManagerLib;
+using DispatchCore;
+using GPSDisplay;
+using SelvoRix.Config_Wizard;
+using SelvoRix.Config_Wizard.GUI;
+using SelvoRix.UserListDockingPanel;
+using SettingsEditor;
+using TurboVUi;
+using XPTable.Models;
+
+namespace SelvoRix
+{
+    /// <summary>
+    /// The console's main window: lays out the console's parts on the controller and joins them. A click on a
+    /// subscriber's row selects the user; the gateway table's selected rows are the selected gateways; PTT and Text
+    /// act on the selected user as the Quick Map does; the toolbar holds the settings' buttons. The gateway table,
+    /// the missed calls and the system warnings are read again each second. The menu opens the dialogs and windows.
+    /// </summary>
+    public class ConsoleForm : Form
+    {
+        private readonly DispatchFileSettings settings;
+        private readonly DispatchLicenseSettings license;
+        private readonly DispatchController controller;
+        private readonly DefaultDispatchControl dispatch;
+        private readonly TurboVUiGroupListView subscribers;
+        private readonly Table gateways = new Table { Dock = DockStyle.Fill, FullRowSelect = true, TableModel = new TableModel(), ColumnModel = new ColumnModel() };
+        private readonly ListBox missedCalls = new ListBox { Dock = DockStyle.Fill };
+        private readonly ListBox warnings = new ListBox { Dock = DockStyle.Fill };
+        private readonly KryptonRibbonGroup toolbar = new KryptonRibbonGroup { TextLine1 = "Toolbar" };
+        private readonly KryptonButton btnPTT = new KryptonButton { Text = "PTT" };
+        private readonly KryptonRibbonGroupButton btnText = new KryptonRibbonGroupButton { TextLine1 = "Text" };
+        private readonly ToolStripStatusLabel selectedUser = new ToolStripStatusLabel();
+        private readonly Timer timer = new Timer { Interval = 1000 };
+
+        public ConsoleForm(DispatchFileSettings settings, DispatchLicenseSettings license, DispatchController controller)
+        {
+            this.settings = settings;
+            this.license = license;
+            this.controller = controller;
+            dispatch = new DefaultDispatchControl(controller);
+            Text = "SelvoRix Dispatch";
+            Size = new System.Drawing.Size(1100, 750);
+
+            subscribers = new TurboVUiGroupListView(controller.DispatchSubscriberList) { Dock = DockStyle.Fill };
+            subscribers.OnGroupCreated += g => g.SubscriberListView.OnSubscriberClicked += item => controller.SelectedUser = item.User;
+            foreach (string column in new[] { "", "Address", "Name", "Status", "Pri/Sec", "Radio", "Gateway Time", "Record", "Play", "Texts" })
+            {
+                gateways.ColumnModel.Columns.Add(new TextColumn(column));
+            }
+            gateways.SelectionChanged += (s, e) => controller.SetSelectedClients(gateways.SelectedItems.OfType<ClientTableRow>()
+                .Select(r => SharedClientProperties.GetProperties(r.ClientStatus.Client)).ToArray());
+
+            KryptonUtil.StyleAsRibbonButton(btnPTT);
+            btnPTT.MouseDown += (s, e) => dispatch.BeginPTT(controller.SelectedUser);
+            btnPTT.MouseUp += (s, e) => dispatch.EndPTT();
+            btnText.Click += btnText_Click;
+            KryptonRibbonGroupTriple call = new KryptonRibbonGroupTriple { MinimumSize = GroupItemSize.Large };
+            call.Items.Add(new KryptonRibbonGroupCustomControl { CustomControl = btnPTT });
+            call.Items.Add(btnText);
+            KryptonRibbonGroup callGroup = new KryptonRibbonGroup { TextLine1 = "Selected User" };
+            callGroup.Items.Add(call);
+            KryptonRibbonTab tab = new KryptonRibbonTab { Text = "Dispatch" };
+            tab.Groups.AddRange(new[] { callGroup, toolbar });
+            KryptonRibbon ribbon = new KryptonRibbon();
+            ribbon.RibbonAppButton.AppButtonVisible = false;
+            ribbon.RibbonTabs.Add(tab);
+            BuildToolbar();
+
+            MenuStrip menu = new MenuStrip();
+            ToolStripMenuItem console = new ToolStripMenuItem("Console");
+            console.DropDownItems.Add("Add Gateway...", null, (s, e) => AddGateway());
+            console.DropDownItems.Add("Quick Map", null, (s, e) => new GPSForm(controller).Show(this));
+            console.DropDownItems.Add("Settings...", null, (s, e) => EditSettings());
+            console.DropDownItems.Add("Action Wizard...", null, (s, e) => RunWizard());
+            console.DropDownItems.Add("Archive Viewer", null, (s, e) => OpenArchive());
+            console.DropDownItems.Add(new ToolStripSeparator());
+            console.DropDownItems.Add("Exit", null, (s, e) => Close());
+            menu.Items.Add(console);
+            MainMenuStrip = menu;
+            StatusStrip status = new StatusStrip();
+            status.Items.Add(selectedUser);
+
+            Controls.Add(Split(Orientation.Vertical, Titled("Subscribers", subscribers),
+                Split(Orientation.Horizontal, Titled("Gateways", gateways),
+                    Split(Orientation.Vertical, Titled("Missed Calls", missedCalls), Titled("System Warnings", warnings)))));
+            Controls.Add(ribbon);
+            Controls.Add(menu);
+            Controls.Add(status);
+
+            timer.Tick += (s, e) => RefreshState();
+            timer.Start();
+            // Subscribers reported before the list had its window are loaded here.
+            Shown += (s, e) => { subscribers.ReloadList(); RefreshState(); };
+        }
+
+        private static Control Titled(string title, Control control)
+        {
+            GroupBox box = new GroupBox { Text = title, Dock = DockStyle.Fill };
+            box.Controls.Add(control);
+            return box;
+        }
+
+        private static SplitContainer Split(Orientation orientation, Control first, Control second)
+        {
+            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Orientation = orientation };
+            split.Panel1.Controls.Add(first);
+            split.Panel2.Controls.Add(second);
+            return split;
+        }
+
+        private static void Fill(ListBox box, object[] items)
+        {
+            if (items.SequenceEqual(box.Items.Cast<object>())) return;
+            box.Items.Clear();
+            box.Items.AddRange(items);
+        }
+
+        private void RefreshState()
+        {
+            foreach (ClientHolder holder in controller.ClientManager.GetAllClientHolders())
+            {
+                GatewayStatusInfo info = new GatewayStatusInfo(holder, controller.ClientManager);
+                ClientTableRow row = gateways.TableModel.Rows.OfType<ClientTableRow>().FirstOrDefault(r => r.ClientStatus.ClientHolder == holder);
+                if (row == null) gateways.TableModel.Rows.Add(new ClientTableRow(info));
+                else row.UpdateStatus(info);
+            }
+            Fill(missedCalls, controller.MissedCallManager.GetAllMissedCalls());
+            Fill(warnings, controller.SystemWarningList.GetWarnings().ToArray());
+            selectedUser.Text = "Selected: " + controller.SelectedUser;
+        }
+
+        /// <summary>
+        /// One ribbon button per toolbar button of the settings, on the action it names.
+        /// </summary>
+        private void BuildToolbar()
+        {
+            toolbar.Items.Clear();
+            foreach (ToolbarButtonConfig button in settings.ToolbarButtons)
+            {
+                KryptonRibbonGroupTriple triple = new KryptonRibbonGroupTriple { MinimumSize = GroupItemSize.Large };
+                triple.Items.Add(button.IsButtonGroup ? (KryptonRibbonGroupCustomControl)new CustomRibbonGroupFeature(controller, button, this)
+                    : new CustomRibbonFeature(button.Name, controller.GetAction(button.ActionId), this));
+                toolbar.Items.Add(triple);
+            }
+        }
+
+        private void btnText_Click(object sender, EventArgs e)
+        {
+            User user = controller.SelectedUser;
+            if (user == null)
+            {
+                KryptonMessageBox.Show(this, "No user is selected.", "User Selection", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            using (SendTextForm textForm = new SendTextForm { TextLabel = "Send text to " + user })
+            {
+                if (textForm.ShowDialog(this) == DialogResult.OK) dispatch.SendText(user, textForm.TextMessage);
+            }
+        }
+
+        /// <summary>
+        /// The gateway of the dialog goes into the settings (saved) and is connected.
+        /// </summary>
+        private void AddGateway()
+        {
+            using (AddGatewayForm form = new AddGatewayForm())
+            {
+                if (form.ShowDialog(this) != DialogResult.OK) return;
+                GatewayConnectionSettings gateway = new GatewayConnectionSettings(form.Address.ToString(), form.SecondaryAddress.ToString(), form.Password, new SharedProperties());
+                if (settings.gateways == null) settings.gateways = new List<GatewayConnectionSettings>();
+                settings.gateways.Add(gateway);
+                settings.SaveSettings();
+                controller.AddGateway(gateway);
+            }
+        }
+
+        /// <summary>
+        /// The editor changes the controller's own settings: OK saves them (and the toolbar follows them), Cancel
+        /// reads the saved ones back.
+        /// </summary>
+        private void EditSettings()
+        {
+            SettingsEditorControl editor = new SettingsEditorControl(settings, license, controller) { Dock = DockStyle.Fill };
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK }, cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            using (Form dialog = new Form { Text = "Settings", ClientSize = new System.Drawing.Size(editor.Width, editor.Height + 36), CancelButton = cancel })
+            {
+                dialog.Controls.AddRange(new Control[] { editor, buttons });
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    editor.CommitSelected();
+                    settings.SaveSettings();
+                    BuildToolbar();
+                }
+                else
+                {
+                    settings.LoadSettings();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The wizard's action is added to the settings' actions and gets a toolbar button (saved).
+        /// </summary>
+        private void RunWizard()
+        {
+            ActionControlSettings action = new ActionControlSettings();
+            using (WizardForm wizard = new WizardForm(action, settings, license, new ClientManagerReadOnly(controller.ClientManager)))
+            {
+                if (wizard.ShowDialog(this) != DialogResult.OK) return;
+            }
+            action.UID = settings.Actions.ActionList.Select(a => a.UID).DefaultIfEmpty().Max() + 1;
+            action.Name = "Action " + action.UID;
+            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { action }).ToArray();
+            settings.ToolbarButtons = settings.ToolbarButtons.Concat(new[] { new ToolbarButtonConfig { Name = action.Name, ActionId = action.UID } }).ToArray();
+            settings.SaveSettings();
+            BuildToolbar();
+        }
+
+        /// <summary>
+        /// The archive viewer on the console's archive folder, with its own manager (the viewer shuts its manager
+        /// down when it closes).
+        /// </summary>
+        private void OpenArchive()
+        {
+            GPSFileSettings gps = settings.gpsSettings;
+            new DatabaseViewerForm(new DBManager(controller.DBHistoryPath ?? "", new SQLiteDBFileFactory()),
+                new GPSMapSettings(gps.SelectedMapType, gps.AllowedMapTypesCopy.ToArray(), gps.PresetsCopy.ToArray(), gps.SpeedUnits), license).Show(this);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) timer.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}
