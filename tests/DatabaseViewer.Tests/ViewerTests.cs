@@ -20,7 +20,6 @@ public class ViewerTests : GuiTestBase
 {
     static readonly User Alice = new User(100, "Alice") { isMototrboRadio = true }, Bob = new User(200, "Bob") { isMototrboRadio = true };
     readonly string root;
-    readonly List<string> boxes = new List<string>();
 
     public ViewerTests()
     {
@@ -59,24 +58,6 @@ public class ViewerTests : GuiTestBase
         return (DatabaseViewerForm)Shown(new DatabaseViewerForm(new DBManager(path, new SQLiteDBFileFactory()), new GPSMapSettings(), licence));
     }
 
-    /// <summary>Runs the action with message boxes and the dialogs closed as they open (into boxes, by the handler).</summary>
-    void Dialogs(Action action, Func<Form, bool> handle = null)
-    {
-        using (var timer = new Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (f.GetType().Name == "MessageBoxForm") { boxes.Add(Field<string>(f, "msgbox_text")); f.Close(); }
-                    else if (handle != null && f.Modal && handle(f)) { }
-                }
-            };
-            timer.Start();
-            action();
-        }
-    }
-
     /// <summary>Searches as the button does and waits for the first page; returns the shown events.</summary>
     List<HistoryEventWrapper> Search(DatabaseViewerForm form, string text = "")
     {
@@ -101,8 +82,7 @@ public class ViewerTests : GuiTestBase
 
         // A quoted phrase; " or " is refused; a bad character is dropped from the box.
         Assert.Equal("meet at the big world fair", ((TextHistoryEventV2)Search(form, "\"big world\"").Single().HistoryEvent).text);
-        Dialogs(() => Search(form, "big or world"));
-        Assert.Equal("Invalid search term: 'or'. Please remove this search term.", boxes.Single());
+        Assert.Equal("Invalid search term: 'or'. Please remove this search term.", Boxed(() => Search(form, "big or world")));
         var txtSearch = Field<KryptonTextBox>(form, "txtSearch");
         txtSearch.Text = "fa";
         txtSearch.AppendText(";ir");
@@ -155,7 +135,7 @@ public class ViewerTests : GuiTestBase
         // J9: a note on the text, found again by a notes-only search.
         var row = (TurboVuiRow)list.Table.TableModel.Rows[0];
         var item = Activator.CreateInstance(typeof(DatabaseViewerForm).GetNestedType("AddNoteItem", BindingFlags.NonPublic), row);
-        Dialogs(() => Call(form, "AddNoteItem_Click", item, EventArgs.Empty), f =>
+        Boxed(() => Call(form, "AddNoteItem_Click", item, EventArgs.Empty), handle: f =>
         {
             if (!(f is AddNoteForm)) return false;
             f.Controls.OfType<TextBox>().Single().Text = "checked by supervisor";
@@ -173,11 +153,9 @@ public class ViewerTests : GuiTestBase
         foreach (var test in new[] { Tuple.Create("page", false, false), Tuple.Create("all", true, true) })
         {
             string path = Path.Combine(dir, test.Item1 + ".bravobex");
-            bool started = false;
-            Dialogs(() => Call(form, "itmExportBRAVOBEX_Click", null, EventArgs.Empty), f =>
+            string box = Boxed(() => Call(form, "itmExportBRAVOBEX_Click", null, EventArgs.Empty), handle: f =>
             {
-                if (!(f is ExportDataForm) || started) return false;
-                started = true;
+                if (!(f is ExportDataForm)) return false;
                 Field<KryptonTextBox>(f, "txtExportPath").Text = path;
                 Field<KryptonRadioButton>(f, "radAllPages").Checked = test.Item2;
                 Field<KryptonRadioButton>(f, "radCurrentPage").Checked = !test.Item2;
@@ -186,7 +164,7 @@ public class ViewerTests : GuiTestBase
                 Call(f, "btnOK_Click", null, EventArgs.Empty);
                 return true;
             });
-            Assert.Equal("Successfully exported data.", boxes.Last());
+            Assert.Equal("Successfully exported data.", box);
             var lines = File.ReadAllLines(path);
             Assert.Equal("\"Radio Type\",\"Username\",\"ID\",\"Gateway\"", string.Join(",", lines[0].Split(',').Take(4)));
             Assert.Equal(test.Item2 ? 158 : 58, lines.Length);
@@ -200,12 +178,11 @@ public class ViewerTests : GuiTestBase
 
         // J11: the about box.
         bool about = false;
-        Dialogs(() => Call(form, "btnAbout_Click", null, EventArgs.Empty), f => about = f is AboutDabaseViewerForm && (f.Close() is object || true));
+        Boxed(() => Call(form, "btnAbout_Click", null, EventArgs.Empty), handle: f => { about = f is AboutDabaseViewerForm; f.Close(); return true; });
         Assert.True(about);
 
         // J1: a folder with no archive is refused; an archive opens and is remembered after closing.
-        Dialogs(() => Call(form, "OpenDatabase", dir));
-        Assert.Equal("Unable to locate a database under this directory.", boxes.Last());
+        Assert.Equal("Unable to locate a database under this directory.", Boxed(() => Call(form, "OpenDatabase", dir)));
         Call(form, "OpenDatabase", root);
         Assert.Equal("Archive Viewer - " + root, form.Text);
         form.Close();
@@ -216,8 +193,7 @@ public class ViewerTests : GuiTestBase
     public void WithoutALicenceTheWindowClosesWithItsMessage()
     {
         DatabaseViewerForm form = null;
-        Dialogs(() => { form = Viewer(root, null); Until(() => form.IsDisposed); });
-        Assert.Equal("Missing software license. Please launch dispatch and import a software license.", boxes.Single());
+        Assert.Equal("Missing software license. Please launch dispatch and import a software license.", Boxed(() => { form = Viewer(root, null); Until(() => form.IsDisposed); }));
     }
 
     [Fact]

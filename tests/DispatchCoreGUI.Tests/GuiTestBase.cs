@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -32,20 +33,25 @@ public abstract class GuiTestBase : ConsoleTestBase
     }
 
     /// <summary>
-    /// Runs the action, closing each message box it shows (waiting for one when waitForBox); returns the last box's
-    /// text, or null.
+    /// Runs the action, closing each message box it shows (waiting for one when waitForBox) and giving each other
+    /// modal form it opens to the handler until it handles it (returns true); returns the last box's text, or null.
     /// </summary>
-    protected static string Boxed(Action action, bool waitForBox = false)
+    protected static string Boxed(Action action, bool waitForBox = false, Func<Form, bool> handle = null)
     {
         string shown = null;
+        var handled = new HashSet<Form>();
         using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
         {
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    shown = Field<string>(box, "msgbox_text");
-                    box.Close();
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        shown = Field<string>(f, "msgbox_text");
+                        f.Close();
+                    }
+                    else if (handle != null && f.Modal && !handled.Contains(f) && handle(f)) handled.Add(f);
                 }
             };
             timer.Start();

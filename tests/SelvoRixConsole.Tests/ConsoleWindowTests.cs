@@ -38,22 +38,6 @@ public class ConsoleWindowTests : GuiTestBase
         form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripItem>()).Single(i => i.Text == item).PerformClick();
     }
 
-    /// <summary>Runs the action, giving each modal form it opens once to handle (true: handled).</summary>
-    static void Dialogs(Action action, Func<Form, bool> handle)
-    {
-        var handled = new HashSet<Form>();
-        using (var timer = new Timer { Interval = 100 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !handled.Contains(f)).ToArray())
-                    if (handle(f)) handled.Add(f);
-            };
-            timer.Start();
-            action();
-        }
-    }
-
     static void Press(Control button, bool down)
     {
         Call(button, down ? "OnMouseDown" : "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
@@ -75,7 +59,7 @@ public class ConsoleWindowTests : GuiTestBase
         RowCollection rows = Field<Table>(form, "gateways").TableModel.Rows;
         Until(() => rows.Count == 1 && rows[0].Cells[3].Text.StartsWith("Connected (Pri)"));
 
-        Dialogs(() => Menu(form, "Add Gateway..."), f =>
+        Boxed(() => Menu(form, "Add Gateway..."), handle: f =>
         {
             Field<IPAddressControl>(f, "gatewayTxt").Text = "127.0.0.1";
             Field<KryptonNumericUpDown>(f, "portNumber").Value = second.Port;
@@ -110,7 +94,7 @@ public class ConsoleWindowTests : GuiTestBase
         Until(() => list.GetSubscriberItem(Unit2).StatusIcons.Any(i => (string)((AbstractStatusIcon)i).Tag == "rxCallTag"));
         Until(() => Field<ListBox>(form, "missedCalls").Items.Cast<User>().Any(u => u.IsEqualTo(Unit2)));
 
-        Dialogs(() => Call(form, "btnText_Click", null, EventArgs.Empty), f =>
+        Boxed(() => Call(form, "btnText_Click", null, EventArgs.Empty), handle: f =>
         {
             Field<TextBox>(f, "textBox").Text = "hello console";
             f.DialogResult = DialogResult.OK;
@@ -136,7 +120,7 @@ public class ConsoleWindowTests : GuiTestBase
         var toolbar = Field<KryptonRibbonGroup>(form, "toolbar");
 
         // A toolbar button on the All-Call action, saved for the next start and shown at once.
-        Dialogs(() => Menu(form, "Settings..."), f =>
+        Boxed(() => Menu(form, "Settings..."), handle: f =>
         {
             var editor = f.Controls.OfType<SettingsEditorControl>().Single();
             var root = editor.RootNodes.Single(n => n.Text == "Toolbar Buttons");
@@ -153,7 +137,7 @@ public class ConsoleWindowTests : GuiTestBase
         console.SelectedUser = Unit1;
         Until(() => Field<Table>(form, "gateways").TableModel.Rows.Count == 1);
         Field<Table>(form, "gateways").TableModel.Selections.SelectCells(0, 0, 0, 9);
-        Dialogs(() => Menu(form, "Action Wizard..."), f =>
+        Boxed(() => Menu(form, "Action Wizard..."), handle: f =>
         {
             var wizard = (WizardForm)f;
             Field<KryptonCheckButton>(wizard.CurrentPage, "AudioCallButton").Checked = true;
