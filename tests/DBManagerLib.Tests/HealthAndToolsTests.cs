@@ -133,10 +133,13 @@ public class MonitorTests
                 Assert.True(first >= 8192);
                 Assert.Equal(0, first % 4096);
 
-                // Wait for the watcher, then add a file.
-                Thread.Sleep(2500);
-                File.WriteAllBytes(Path.Combine(archive.Root, "b.wav"), new byte[10000]);
-                Assert.True(SpinWait.SpinUntil(() => monitor.SizeOfDirectory(archive.Root) == first + 12288, 20000));
+                // A file added: the monitor re-creates its watcher at each empty flush (every 2 s), and a write between
+                // two watchers is not seen, so the file is written again until it is.
+                Assert.True(SpinWait.SpinUntil(() =>
+                {
+                    File.WriteAllBytes(Path.Combine(archive.Root, "b.wav"), new byte[10000]);
+                    return SpinWait.SpinUntil(() => monitor.SizeOfDirectory(archive.Root) == first + 12288, 5000);
+                }, 30000));
             } finally {
                 monitor.Stop();
             }

@@ -153,10 +153,11 @@ public class GuiTests : GuiTestBase
         Gateway gateway = StandIn();
         DispatchController console = Console(0, null, To(gateway));
         Until(() => console.ClientManager.GetAllClients().Single().IsConnected());
-        gateway.Execute("gps 1001 45.05 -121.95 10");
         var button = new LocationRequestRibbonButton("Locate", console.GPSImmediateLocationRequester, Shown(new Panel()));
         console.GPSImmediateLocationRequester.Request(Unit1, console.GetAllClients(), TimeSpan.FromSeconds(10));
         Until(() => button.TextLine1 == Unit1.ToString() && button.TextLine2.StartsWith("("));
+        // The fix comes after the countdown is shown (the button reads the state when its update runs).
+        gateway.Execute("gps 1001 45.05 -121.95 10");
         Until(() => !console.GPSImmediateLocationRequester.IsRequesting && button.TextLine2 == "");
         Until(() => button.TextLine1 == "Locate");
     }
