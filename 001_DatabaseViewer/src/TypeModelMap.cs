@@ -14,6 +14,7 @@ namespace DatabaseViewer
         private readonly Dictionary<Type, PresentationModel> models = new Dictionary<Type, PresentationModel>();
         private readonly GPSHistoryEventModel gpsModel = new GPSHistoryEventModel();
         private readonly PresentationModel defaultModel = new DefaultPresentationModel();
+        private SelvoRix.DistanceUnit speedUnits;
 
         public TypeModelMap()
         {
@@ -30,8 +31,12 @@ namespace DatabaseViewer
 
         public SelvoRix.DistanceUnit SpeedUnits
         {
-            get { return gpsModel.SpeedUnits; }
-            set { gpsModel.SpeedUnits = value; }
+            get { return speedUnits; }
+            set
+            {
+                speedUnits = value;
+                gpsModel.SpeedConverter = SelvoRix.DistanceConvertUtil.GetConvertFor(value);
+            }
         }
 
         public PresentationModel GetModel(Type t)
@@ -86,16 +91,16 @@ namespace DatabaseViewer
     }
 
     /// <summary>
-    /// The user, the fix and the speed (archived in mph) in SpeedUnits.
+    /// The user, the fix and the speed (archived in mph) through SpeedConverter.
     /// </summary>
-    public class GPSHistoryEventModel : PresentationModel
+    public class GPSHistoryEventModel : PresentationModel, ISpeedDisplay
     {
-        public SelvoRix.DistanceUnit SpeedUnits;
+        public SelvoRix.IDistanceConvert SpeedConverter { get; set; }
 
         public override IEnumerable<ISprite> GetRenderInformation(object obj)
         {
             GPSHistoryEventV2 evt = (GPSHistoryEventV2)obj;
-            SelvoRix.IDistanceConvert convert = SelvoRix.DistanceConvertUtil.GetConvertFor(SpeedUnits);
+            SelvoRix.IDistanceConvert convert = SpeedConverter;
             List<ISprite> sprites = new List<ISprite>();
             sprites.Add(PresentationModel.GetImageFor(evt.user));
             sprites.Add(new TextSprite(PresentationModel.UserToString(evt.user)));
