@@ -419,14 +419,16 @@ namespace DatabaseViewer
             if (IsValidDirectory(dirpath))
             {
                 // This does the same reset as the DatabaseManager setter, but stores the path as
-                // given. The setter stores the manager's RootPath instead.
-                this.manager = new DBManagerLib.DBManager(dirpath, new DBManagerLib.SQLiteDBFileFactory());
-
+                // given. The setter stores the manager's RootPath instead. The query reads the old
+                // manager's files, so it is cancelled before that manager is disposed.
                 if (this.result != null)
                 {
                     this.result.CancelQuery();
                 }
                 this.result = null;
+
+                this.manager.Dispose();
+                this.manager = new DBManagerLib.DBManager(dirpath, new DBManagerLib.SQLiteDBFileFactory());
 
                 this.splitContainer.Panel2Collapsed = true;
                 this.ResetSearchGUI();
@@ -1265,19 +1267,20 @@ namespace DatabaseViewer
         }
 
         /// <summary>
-        /// This is the closing handler registered by the designer. It shuts the manager down,
-        /// cancels any running query, and saves the recent list.
+        /// This is the closing handler registered by the designer. It cancels any running query,
+        /// disposes the manager (its day files are closed here, not by the cache's finalizer after
+        /// their connections were finalized), and saves the recent list.
         /// </summary>
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (manager != null)
-            {
-                this.manager.Shutdown();
-            }
-
             if (this.result != null)
             {
                 this.result.CancelQuery();
+            }
+
+            if (manager != null)
+            {
+                this.manager.Dispose();
             }
 
             SaveRecentDocs();
