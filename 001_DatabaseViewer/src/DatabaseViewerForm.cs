@@ -938,6 +938,9 @@ namespace DatabaseViewer
             }
             catch (ArgumentException)
             {
+                // Search turned the busy ring and the search timer on before the query refused
+                // the range.
+                this.ResetSearchGUI();
                 KryptonMessageBox.Show(this, "Start time must be before end time.", "Invalid Time Range", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
