@@ -14,9 +14,13 @@ namespace DatabaseViewer
             this.text = text ?? "";
         }
 
+        /// <summary>
+        /// The text's width plus a gap after it (ICON_REP_PADDING, as an icon's padding), so
+        /// the next sprite does not touch the text.
+        /// </summary>
         public int GetWidth(Graphics g, Font font)
         {
-            return (int)System.Math.Ceiling(g.MeasureString(text, font).Width);
+            return (int)System.Math.Ceiling(g.MeasureString(text, font).Width) + PresentationModel.ICON_REP_PADDING;
         }
 
         public int GetHeight(Graphics g, Font font)
