@@ -190,6 +190,45 @@ public class ViewerTests : GuiTestBase
     }
 
     [Fact]
+    public void AfterASearchOpeningAnotherArchiveAndClosingLeaveNoFileForTheCachesFinalizer()
+    {
+        var form = Viewer(root, Licence());
+        Func<DBManager, int> cached = m => Field<LRUCache<string, DBFileAccessor>>(m, "dbFileCache").Count;
+        Search(form);
+        var first = Field<DBManager>(form, "manager");
+        Assert.NotEqual(0, cached(first));
+        Call(form, "OpenDatabase", root);
+        Assert.Equal(0, cached(first));
+        Search(form);
+        form.Close();
+        Assert.Equal(0, cached(Field<DBManager>(form, "manager")));
+    }
+
+    [Fact]
+    public void TheEventTableKeepsAGapAfterEachText()
+    {
+        var table = Field<HistoryEventListControl>(Viewer(root, Licence()), "lstDatabaseView").Table;
+        var sprites = Field<TypeModelMap>(table, "typeMap").GetModel(typeof(GPSHistoryEventV2))
+            .GetRenderInformation(new GPSHistoryEventV2(DateTime.UtcNow, Bob, 1, 2, 39.125f, -89.199997f, 0)).ToList();
+        Assert.Equal("0 MPH", sprites.Last().ToString());
+        // The columns the table's renderer inks for the row without the speed and with it.
+        Func<int, bool[]> ink = n =>
+        {
+            using (var bmp = new System.Drawing.Bitmap(600, 30))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                g.Clear(System.Drawing.Color.White);
+                Field<CustomRenderer>(table, "renderer").SubitemRenderer.Render(g, new System.Drawing.Rectangle(0, 0, 600, 30), sprites.Take(n), false);
+                return Enumerable.Range(0, 600).Select(x => Enumerable.Range(0, 30).Any(y => bmp.GetPixel(x, y).ToArgb() != -1)).ToArray();
+            }
+        };
+        int fixEnd = Array.LastIndexOf(ink(sprites.Count - 1), true);
+        int speedStart = Array.IndexOf(ink(sprites.Count), true, fixEnd + 1);
+        // More blank columns than the glyphs' own spacing (a column or two) between "-89.199997" and "0 MPH".
+        Assert.True(speedStart - fixEnd > PresentationModel.ICON_REP_PADDING / 2, fixEnd + " " + speedStart);
+    }
+
+    [Fact]
     public void WithoutALicenceTheWindowClosesWithItsMessage()
     {
         DatabaseViewerForm form = null;
