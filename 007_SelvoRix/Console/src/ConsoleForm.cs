@@ -80,6 +80,10 @@ namespace SelvoRix
             console.DropDownItems.Add("Settings...", null, (s, e) => EditSettings());
             console.DropDownItems.Add("Action Wizard...", null, (s, e) => RunWizard());
             console.DropDownItems.Add("Archive Viewer", null, (s, e) => OpenArchive());
+            console.DropDownItems.Add("Import License...", null, (s, e) =>
+            {
+                if (Program.ImportLicense(this)) KryptonMessageBox.Show(this, "The license was imported; it takes effect at the next start of the console.", "Import License", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            });
             console.DropDownItems.Add(new ToolStripSeparator());
             console.DropDownItems.Add("Exit", null, (s, e) => Close());
             menu.Items.Add(console);
