@@ -33,10 +33,10 @@ public abstract class GuiTestBase : ConsoleTestBase
     }
 
     /// <summary>
-    /// Runs the action, closing each message box it shows (waiting for one when waitForBox) and giving each other
-    /// modal form it opens to the handler until it handles it (returns true); returns the last box's text, or null.
+    /// Runs the action, closing each message box it shows with the answer (waiting for one when waitForBox) and giving
+    /// each other modal form it opens to the handler until it handles it (returns true); returns the last box's text, or null.
     /// </summary>
-    protected static string Boxed(Action action, bool waitForBox = false, Func<Form, bool> handle = null)
+    protected static string Boxed(Action action, bool waitForBox = false, Func<Form, bool> handle = null, DialogResult answer = DialogResult.Cancel)
     {
         string shown = null;
         var handled = new HashSet<Form>();
@@ -49,7 +49,7 @@ public abstract class GuiTestBase : ConsoleTestBase
                     if (f.GetType().Name == "MessageBoxForm")
                     {
                         shown = Field<string>(f, "msgbox_text");
-                        f.Close();
+                        f.DialogResult = answer;
                     }
                     else if (handle != null && f.Modal && !handled.Contains(f) && handle(f)) handled.Add(f);
                 }

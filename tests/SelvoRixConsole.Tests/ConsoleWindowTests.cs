@@ -46,7 +46,7 @@ public class ConsoleWindowTests : GuiTestBase
     [Fact]
     public void WithoutALicenceMainShowsTheMessageAndEnds()
     {
-        Assert.Equal("Missing software license: there is no License.key next to the program.", Boxed(SelvoRix.Program.Main));
+        Assert.Equal("Missing software license: there is no License.key next to the program. Import a software license?", Boxed(SelvoRix.Program.Main, answer: DialogResult.No));
     }
 
     [Fact]
