@@ -64,6 +64,17 @@ namespace ComponentFactory.Krypton.Toolkit
         public void EndInit()
         {
         }
+
+        /// <summary>
+        /// The panel takes the group's new size at once, not at the next layout (which a designer's
+        /// SuspendLayout holds back), so the children anchored in it keep their designed distances
+        /// to its edges.
+        /// </summary>
+        protected override void OnSizeChanged(System.EventArgs e)
+        {
+            Panel.Bounds = DisplayRectangle;
+            base.OnSizeChanged(e);
+        }
     }
 
     public class KryptonSplitContainer : SplitContainer, ISupportInitialize

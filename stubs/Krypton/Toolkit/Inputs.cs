@@ -210,8 +210,17 @@ namespace ComponentFactory.Krypton.Toolkit
         }
     }
 
+    /// <summary>
+    /// A list box of the height it is given: with integral height, Mono's list box kept its designed
+    /// height when its anchors shrank it, and covered the controls below it.
+    /// </summary>
     public class KryptonListBox : ListBox
     {
+        public KryptonListBox()
+        {
+            IntegralHeight = false;
+        }
+
         public ButtonStyle ItemStyle { get; set; }
     }
 
