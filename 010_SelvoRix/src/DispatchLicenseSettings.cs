@@ -14,6 +14,7 @@ namespace SelvoRix
         {
             MaxConnections = maxConnections;
             TelemetryOption = telemetry;
+            GPSSubscribers = gpsSubscribers;
             GPSOption = gpsSubscribers > 0;
             VoiceOption = voice;
             TextOption = textMessaging;
@@ -21,6 +22,9 @@ namespace SelvoRix
 
         ///<summary>Maximum number of gateways that can be connected at once.</summary>
         public int MaxConnections { get; private set; }
+
+        ///<summary>Number of subscriber IDs the licence allows GPS for.</summary>
+        public int GPSSubscribers { get; private set; }
 
         public bool GPSOption { get; private set; }
 

@@ -44,7 +44,7 @@ namespace SettingsEditor
             Add(new USBDeviceListNode("USB Devices", new HIDLib.HIDButtonManager(), settings, license, "USB"));
             Add(new MasterTelemetryNode(settings, subscribers, endpoints, license.TelemetryOption, "Telemetry"));
             Add(new SimpleSettingsTreeNode<GPSFileSettings>("GPS" + (license.GPSOption ? "" : " (unlicensed)"), new GPSSettingsRootControl(gps), gps, "GPS"));
-            Add(new SimpleSettingsTreeNode<GPSFileSettings>("Licensed GPS Subscribers", new GPSLicensedSubscribersSettingsControl(), gps, "GPS"));
+            Add(new SimpleSettingsTreeNode<GPSFileSettings>("Licensed GPS Subscribers", new GPSLicensedSubscribersSettingsControl(license.GPSSubscribers), gps, "GPS"));
             Add(new MasterGPSViewPresetNode("View Presets", gps, this, "Preset"));
             Add(new MasterImageOverlayNode(gps, "Image"));
             SettingsTreeNode fences = new SettingsTreeNode("Geofences") { ImageKey = "Fence" };
