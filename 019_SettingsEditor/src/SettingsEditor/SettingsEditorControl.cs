@@ -47,12 +47,7 @@ namespace SettingsEditor
             Add(new SimpleSettingsTreeNode<GPSFileSettings>("Licensed GPS Subscribers", new GPSLicensedSubscribersSettingsControl(license.GPSSubscribers), gps, "GPS"));
             Add(new MasterGPSViewPresetNode("View Presets", gps, this, "Preset"));
             Add(new MasterImageOverlayNode(gps, "Image"));
-            SettingsTreeNode fences = new SettingsTreeNode("Geofences") { ImageKey = "Fence" };
-            foreach (GeoFenceData fence in gps.geofences)
-            {
-                fences.AddNode(new GeoFenceNode(fence, settings.ContactSettings, gps, subscribers));
-            }
-            Add(fences);
+            Add(new MasterGeoFenceNode(gps, settings.ContactSettings, subscribers, controller.GPSController.RouteRequestManager, "Fence"));
             Add(new EmailContactRootNode(settings.ContactSettings, "Email"));
             Add(new SimpleSettingsTreeNode<ProxySettings>("Proxy", new ProxySettingsControl(), settings.settings.ProxySettings, "Proxy"));
             Add(new SimpleSettingsTreeNode<DBSettings>("History Logging", new HistoryLoggingSettingsControl(), settings.settings.HistoryLogging, "History"));

@@ -8,8 +8,8 @@ using DispatchCore.UserManager;
 namespace SettingsEditor.TreeNodes
 {
     /// <summary>
-    /// Tree node for one geofence; owns the polygon editor control and one child FenceConditionNode
-    /// per condition in the data.
+    /// Tree node for one geofence; owns the fence's editor control (the route editor for a route
+    /// fence, the polygon editor otherwise) and one child FenceConditionNode per condition in the data.
     /// </summary>
     public class GeoFenceNode : SimpleSettingsTreeNode<GeoFenceData>
     {
@@ -23,16 +23,16 @@ namespace SettingsEditor.TreeNodes
         ContactSettings contactSettings;
         DispatchSubscriberList subscriberList;
 
-        public GeoFenceNode(GeoFenceData data, ContactSettings contactSettings, GPSFileSettings settings, DispatchSubscriberList subscriberList)
-            : base(data.Name, new GeoFencePolygonEditorControl(settings, data), data)
+        public GeoFenceNode(GeoFenceData data, ContactSettings contactSettings, GPSFileSettings settings, DispatchSubscriberList subscriberList, GPSHandler.RouteRequestManager routeRequestManager)
+            : base(data.Name, data is GeoFenceRouteData ? new GeoFenceRouteEditorControl(settings, routeRequestManager, (GeoFenceRouteData)data)
+                : (ISettingsControl<GeoFenceData>)new GeoFencePolygonEditorControl(settings, data), data)
         {
             this.contactSettings = contactSettings;
             ImageKey = "Fence";
             this.subscriberList = subscriberList;
-            // The base constructor built this control, so the cast always matches; renames made in
-            // the editor are pushed back to the node text.
-            GeoFencePolygonEditorControl control = (GeoFencePolygonEditorControl)GetSettingsControl();
-            control.OnRenamed += control_OnRenamed;
+            // Renames made in the polygon editor are pushed back to the node text.
+            GeoFencePolygonEditorControl control = GetSettingsControl() as GeoFencePolygonEditorControl;
+            if (control != null) control.OnRenamed += control_OnRenamed;
 
             // Kept apart from SettingsObject so new conditions are added to the same data object
             // the node was built from.
@@ -100,8 +100,9 @@ namespace SettingsEditor.TreeNodes
         public override bool OnLabelEdit(string newLabel)
         {
             SettingsObject.Name = newLabel;
-            GeoFencePolygonEditorControl control = (GeoFencePolygonEditorControl)GetSettingsControl();
-            control.SetFenceName(newLabel);
+            GeoFencePolygonEditorControl control = GetSettingsControl() as GeoFencePolygonEditorControl;
+            if (control != null) control.SetFenceName(newLabel);
+            else ((GeoFenceRouteEditorControl)GetSettingsControl()).SetFenceName(newLabel);
             deleteItm.Text = "Delete";
             return true;
         }

@@ -13,7 +13,7 @@ using GMap.NET;
 
 namespace SettingsEditor.UserControls
 {
-	public partial class GeoFenceRouteEditorControl : UserControl, ISettingsControl<GeoFenceRouteData>
+	public partial class GeoFenceRouteEditorControl : UserControl, ISettingsControl<GeoFenceRouteData>, ISettingsControl<GeoFenceData>
     {
         GeoFenceRouteData routeData;
 		GeoFenceRouteEdit routeEdit;
@@ -249,6 +249,17 @@ namespace SettingsEditor.UserControls
 				RectLatLng extendedRect = Constants.LocalToGlobal(map.Map, rect);
 				map.Map.SetZoomToFitRect(extendedRect);
 			}
+		}
+
+		// A GeoFenceNode holds its fence as GeoFenceData; this editor is only given route fences.
+		void ISettingsControl<GeoFenceData>.FormToSettings(GeoFenceData settingsObject)
+		{
+			FormToSettings((GeoFenceRouteData)settingsObject);
+		}
+
+		void ISettingsControl<GeoFenceData>.SettingsToForm(GeoFenceData settingsObject)
+		{
+			SettingsToForm((GeoFenceRouteData)settingsObject);
 		}
 
 		private void colorPick_Click(object sender, EventArgs e)
