@@ -145,10 +145,8 @@ public class ActionsAlertsWarningsTests : ConsoleTestBase
     [Fact]
     public void AFenceAlertMailsTheContactGroupOnceInThirtyMinutes()
     {
-        int port = FreePort();
         string mails = Path.Combine(dir, "mail");
-        MethodInfo main = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpServer.exe")).GetType("SmtpServer.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
-        new Thread(() => main.Invoke(null, new object[] { new[] { port.ToString(), mails } })) { IsBackground = true }.Start();
+        int port = SmtpStandIn(mails);
 
         Gateway gateway = StandIn();
         DispatchController console = Connected(Console(0, s =>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using GatewayStandIn;
 using SelvoRix;
@@ -86,6 +87,15 @@ public abstract class ConsoleTestBase : IDisposable
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        return port;
+    }
+
+    /// <summary>The SMTP stand-in (SmtpServer.exe beside the tests) in this process on a free port, writing into the folder.</summary>
+    protected static int SmtpStandIn(string mails)
+    {
+        int port = FreePort();
+        MethodInfo main = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SmtpServer.exe")).GetType("SmtpServer.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+        new Thread(() => main.Invoke(null, new object[] { new[] { port.ToString(), mails } })) { IsBackground = true }.Start();
         return port;
     }
 

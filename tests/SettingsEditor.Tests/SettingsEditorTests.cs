@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -9,6 +10,8 @@ using SelvoRix.Config_Wizard;
 using SelvoRix.GPSSubscriberControls;
 using SettingsEditor;
 using SettingsEditor.TreeNodes;
+using SettingsEditor.UserControls;
+using GatewayStandIn;
 using Xunit;
 
 [Collection("Console")]
@@ -137,6 +140,45 @@ public class SettingsEditorTests : GuiTestBase
         Assert.Contains(reloaded.ContactSettings.contactGroups.Single().contacts, c => c.contactType == ContactType.Mobile && c.phoneNumber == "5551234567");
     }
 
+    /// <summary>The control that the form's hit test finds at the middle of the control, going down from the form.</summary>
+    static Control HitAtMiddleOf(Control control)
+    {
+        Point screen = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+        Control hit = control.FindForm();
+        for (Control child = hit; child != null; child = hit.GetChildAtPoint(hit.PointToClient(screen))) hit = child;
+        return hit;
+    }
+
+    [Fact]
+    public void GPSSubscribersCountTheLicenceLessTheIDsAndTheirButtonsAndTheFolderButtonTakeClicksWhereDrawn()
+    {
+        DispatchController console;
+        SettingsEditorControl editor = Editor(License(true, 100), out console);
+        settings.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings(2001, 2002) };
+        editor.SelectedTreeNode = Root(editor, "Licensed GPS Subscribers");
+        var ids = Field<GPSSubscribersEditorControl>(editor.SelectedTreeNode.GetSettingsControl(), "gpsSubscribersEditorControl");
+        Assert.Equal("98 remaining ID's", Field<KryptonLabel>(ids, "lblLicenseStatus").Text);
+        Field<KryptonListBox>(ids, "lstRanges").SelectedIndex = 0;
+        var seen = new List<string>();
+        // Add puts 100-109 first (selected), Edit keeps it, Remove takes it out.
+        foreach (var button in new[] { Tuple.Create("btnAdd", 88), Tuple.Create("btnEdit", 88), Tuple.Create("btnRemove", 98) })
+        {
+            Control hit = HitAtMiddleOf(Field<KryptonButton>(ids, button.Item1));
+            Assert.Same(Field<KryptonButton>(ids, button.Item1), hit);
+            Answered(() => Call(hit, "OnClick", EventArgs.Empty), null, seen);
+            Assert.Equal(button.Item2 + " remaining ID's", Field<KryptonLabel>(ids, "lblLicenseStatus").Text);
+        }
+
+        editor.SelectedTreeNode = Root(editor, "History Logging");
+        var history = editor.SelectedTreeNode.GetSettingsControl();
+        Field<KryptonCheckBox>(history, "EnableLogging").Checked = true;
+        string folder = Directory.CreateDirectory(Path.Combine(dir, "history")).FullName;
+        Control browse = HitAtMiddleOf(Field<KryptonButton>(history, "StorageLocationBrowse"));
+        Assert.Same(Field<KryptonButton>(history, "StorageLocationBrowse"), browse);
+        Answered(() => Call(browse, "OnClick", EventArgs.Empty), folder, seen);
+        Assert.Equal(folder, Field<KryptonTextBox>(history, "StorageLocation").Text);
+    }
+
     [Fact]
     public void UnlicensedSectionsSayItAndOfferNoAdd()
     {
@@ -233,6 +275,60 @@ public class SettingsEditorMapSections : GuiTestBase
         ((ViewPresetEditorControl)editor.SelectedTreeNode.GetSettingsControl()).SetNameField("Depot");
         editor.SelectedTreeNode = Root(editor, "General");
         Assert.Equal("Depot", settings.gpsSettings.PresetsCopy.Single().presetName);
+    }
+
+    [Fact]
+    public void GeofencesRootAddsAPolygonAndARouteFenceAndThePolygonsConditionMailsAfterARestart()
+    {
+        DispatchFileSettings settings = null;
+        string mails = Path.Combine(dir, "mail");
+        int port = SmtpStandIn(mails);
+        Gateway gateway = StandIn();
+        var console = Console(0, s =>
+        {
+            settings = s;
+            s.ContactSettings.smtpClientSettings = new SMTPClientSettings { mailServer = "127.0.0.1", port = port, senderEmailAddress = "console@example.com" };
+            var group = new ContactGroup(5, "Yard crew");
+            group.contacts.Add(new SettingsContact { emailAddress = "chief@example.com" });
+            s.ContactSettings.contactGroups.Add(group);
+        }, To(gateway));
+        var editor = (SettingsEditorControl)Shown(new SettingsEditorControl(settings, console.GetLicense(), console)).Controls[0];
+
+        // Each menu item adds its kind of fence, selected, with an inside condition mailing the group within 0 minutes.
+        foreach (string item in new[] { "Add Polygon Fence", "Add Route Fence" })
+        {
+            editor.NodeMenu(Root(editor, "Geofences")).Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+            var fence = (GeoFenceNode)editor.SelectedTreeNode;
+            Assert.True(fence.OnLabelEdit(item == "Add Route Fence" ? "Route" : "Yard"));
+            if (item == "Add Route Fence") Field<KryptonNumericUpDown>(fence.GetSettingsControl(), "spnWidthMiles").Value = 0.5m;
+            fence.ContextMenu.MenuItems[0].PerformClick();
+            editor.SelectedTreeNode = fence.Nodes.Single();
+            var condition = editor.SelectedTreeNode.GetSettingsControl();
+            Field<KryptonNumericUpDown>(condition, "spnTimeInState").Value = 0;
+            Field<EmailContactList>(condition, "lstContactGroups").SetChecked(new[] { 5 });
+        }
+        Assert.IsType<GeoFencePolygonEditorControl>(Root(editor, "Geofences").Nodes[0].GetSettingsControl());
+        Assert.IsType<GeoFenceRouteEditorControl>(Root(editor, "Geofences").Nodes[1].GetSettingsControl());
+
+        // OK, then a restart on the saved settings: the fences come back, each with its editor, and a fix inside the polygon mails.
+        editor.CommitSelected();
+        settings.SaveSettings();
+        console.Dispose();
+        var saved = new DispatchFileSettings(settings.GetFilename());
+        saved.LoadSettings();
+        var restarted = Own(new DispatchController(saved, console.GetLicense(), dir));
+        var fences = Root((SettingsEditorControl)Shown(new SettingsEditorControl(saved, restarted.GetLicense(), restarted)).Controls[0], "Geofences").Nodes;
+        Assert.Equal(new[] { "Yard", "Route" }, fences.Select(n => n.Text));
+        Assert.IsType<GeoFencePolygonEditorControl>(fences[0].GetSettingsControl());
+        Assert.IsType<GeoFenceRouteEditorControl>(fences[1].GetSettingsControl());
+        Assert.All(fences, f => Assert.IsType<FenceConditionNode>(f.Nodes.Single()));
+        Assert.Equal(0.5 * 1.609344, ((GeoFenceRouteData)((GeoFenceNode)fences[1]).SettingsObject).SizeInKilometers, 6);
+        Until(() => restarted.DispatchSubscriberList.GetAllUserStatuses().Length == 2);
+        gateway.Execute("gps 1001 39.9 -98.35 10");
+        string mail = Path.Combine(mails, "message-1.eml");
+        Until(() => File.Exists(mail));
+        Assert.Contains("chief@example.com", File.ReadAllText(mail));
+        Assert.Contains("On Geo-Fence: Yard", File.ReadAllText(mail));
     }
 
     static SettingsTreeNode Root(SettingsEditorControl editor, string text)
