@@ -98,6 +98,8 @@ namespace SelvoRix
             Controls.Add(menu);
             Controls.Add(status);
 
+            // DirectSound's players (the PTT chirps) take this window: under Mono the process has no main-window handle.
+            HandleCreated += (s, e) => SlimDirectSoundAudio.DSPlayer.WindowHandle = Handle;
             timer.Tick += (s, e) => RefreshState();
             timer.Start();
             // Subscribers reported before the list had its window are loaded here.
