@@ -39,6 +39,7 @@ namespace SelvoRix
         private readonly System.Threading.Timer connectTimer;
         private SharedClientProperties[] selectedClients = new SharedClientProperties[0];
         private User selectedUser;
+        private User transmitTo, transmitting;
 
         public event OnRadioConnectionChangeDel OnRadioConnectionChange;
         public event OnConnectDel OnClientConnectionChange;
@@ -87,6 +88,8 @@ namespace SelvoRix
             SystemWarningList = new SystemWarningList();
             SystemWarningUpdater = new SystemWarningUpdater(this, SystemWarningList);
             connectTimer = new System.Threading.Timer(state => ConnectAndWatch(), null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+            RadioTransmit.OnBeforeTransmit += RadioTransmit_OnBeforeTransmit;
+            RadioTransmit.OnEndTransmit += RadioTransmit_OnEndTransmit;
         }
 
         /// <summary>
@@ -179,13 +182,33 @@ namespace SelvoRix
 
         /// <summary>
         /// Transmits to the user on the gateways with the selected preset's microphone (see
-        /// RadioTransmit.BeginCall); calling a user back answers their missed call.
+        /// RadioTransmit.BeginCall); calling a user back answers their missed call. The user shows
+        /// transmitting while the transmit lasts.
         /// </summary>
         public void BeginCall(SharedClientProperties[] clients, User user, bool transmitAfterDekey, bool waitForFreeChannel, byte[] preAudio, bool intercom = false)
         {
             AudioPresetSettings preset = AudioSettings.AudioPresets.ElementAtOrDefault(AudioSettings.LastSelectedPreset) ?? new AudioPresetSettings();
             if (user != null) MissedCallManager.RemoveMissedCall(user);
+            transmitTo = user;
             RadioTransmit.BeginCall(preset.InputDevice, clients, user, transmitAfterDekey, waitForFreeChannel, preAudio, intercom);
+            transmitTo = null;
+        }
+
+        /// <summary>
+        /// A transmit begins within this controller's BeginCall only (transmitTo is set meanwhile).
+        /// </summary>
+        private void RadioTransmit_OnBeforeTransmit()
+        {
+            if (transmitTo == null) return;
+            transmitting = transmitTo;
+            DispatchSubscriberList.UpdateStatus(transmitting, s => s.IsTransmitting = true);
+        }
+
+        private void RadioTransmit_OnEndTransmit()
+        {
+            User user = transmitting;
+            transmitting = null;
+            if (user != null) DispatchSubscriberList.UpdateStatus(user, s => s.IsTransmitting = false);
         }
 
         public void EndCall()
@@ -425,6 +448,8 @@ namespace SelvoRix
         public void Dispose()
         {
             connectTimer.Dispose();
+            RadioTransmit.OnBeforeTransmit -= RadioTransmit_OnBeforeTransmit;
+            RadioTransmit.OnEndTransmit -= RadioTransmit_OnEndTransmit;
             AlertMailManager.Dispose();
             lock (actions)
             {
