@@ -28,6 +28,7 @@ namespace GatewayStandIn
     /// </summary>
     public class Gateway : IDisposable
     {
+        /// <summary>The gateway's name unless given.</summary>
         public const string Name = "Gateway Stand-in";
         public const string Firmware = "R02.10.00";
         public const int MajorVersion = 1, MinorVersion = 0, BuildVersion = 1;
@@ -49,7 +50,7 @@ namespace GatewayStandIn
 
         readonly TCPAcceptSocket listener;
         readonly Timer pingTimer;
-        readonly string password;
+        readonly string password, name;
         readonly TextWriter log;
         readonly List<Client> clients = new List<Client>();
         readonly Dictionary<ulong, UserAvailabilityStructV2> subscribers = new Dictionary<ulong, UserAvailabilityStructV2>();
@@ -75,10 +76,11 @@ namespace GatewayStandIn
             public int UnansweredPings;
         }
 
-        public Gateway(int port, string password, User[] subscriberList, TextWriter log)
+        public Gateway(int port, string password, User[] subscriberList, TextWriter log, string name = Name)
         {
             RegisterTypes.Init();
             this.password = password;
+            this.name = name;
             this.log = log;
             foreach (User u in subscriberList)
             {
@@ -156,7 +158,7 @@ namespace GatewayStandIn
             h.timestamp = Now;
             h.user = user;
             h.gatewayMAC = MAC;
-            h.gatewayName = Name;
+            h.gatewayName = name;
             h.gatewayIPAddress = IPAddress.Loopback.ToString();
             return h;
         }
@@ -211,7 +213,7 @@ namespace GatewayStandIn
 
             c.User = user;
             c.Compression = req.receiveAudioCompression;
-            c.Conn.SendObject(new GatewayNameMsg(Name));
+            c.Conn.SendObject(new GatewayNameMsg(name));
             c.Conn.SendObject(new RadioFirmwareVersMsg(new FirmwareVersion(Firmware)));
             c.Conn.SendObject(new RadioStateChangeMsg(true));
             c.Conn.SendObject(new UpdateGatewayTimeMsg(Now));
@@ -314,7 +316,7 @@ namespace GatewayStandIn
             }
             else if (cmd == "gps" && w.Length == 5)
             {
-                GPSDataMsg fix = new GPSDataMsg() { DateTime = Now, User = u, Lat = (float)Number(w[2]), Lon = (float)Number(w[3]), SpeedMph = (float)Number(w[4]), GatewayName = Name, GatewayIPAddress = IPAddress.Loopback.ToString() };
+                GPSDataMsg fix = new GPSDataMsg() { DateTime = Now, User = u, Lat = (float)Number(w[2]), Lon = (float)Number(w[3]), SpeedMph = (float)Number(w[4]), GatewayName = name, GatewayIPAddress = IPAddress.Loopback.ToString() };
                 lock (fixes) fixes[u.id] = fix;
                 Broadcast(fix);
                 Broadcast(Stamp(new GWGPSHistoryEventV2(Now, u, 0, 0, fix.Lat, fix.Lon, fix.SpeedMph), u));
@@ -412,12 +414,15 @@ namespace GatewayStandIn
         }
 
         /// <summary>
-        /// GatewayStandIn [port] [password] [subscriber ...]: port 48222, password "password" and
-        /// subscribers 1001:Unit 1 and 1002:Unit 2 unless given; "@file" reads a file of
-        /// subscribers, one a line.
+        /// GatewayStandIn [--name <gateway name>] [port] [password] [subscriber ...]: name "Gateway
+        /// Stand-in", port 48222, password "password" and subscribers 1001:Unit 1 and 1002:Unit 2
+        /// unless given; "@file" reads a file of subscribers, one a line.
         /// </summary>
         static void Main(string[] args)
         {
+            int at = Array.IndexOf(args, "--name");
+            string name = at >= 0 ? args[at + 1] : Name;
+            if (at >= 0) args = args.Take(at).Concat(args.Skip(at + 2)).ToArray();
             int port = args.Length > 0 ? int.Parse(args[0]) : 48222;
             string pass = args.Length > 1 ? args[1] : "password";
             List<string> subs = new List<string>();
@@ -429,9 +434,9 @@ namespace GatewayStandIn
             if (subs.Count == 0) subs.AddRange(new string[] { "1001:Unit 1", "1002:Unit 2" });
 
             User[] list = subs.Select(ParseSubscriber).ToArray();
-            using (Gateway gateway = new Gateway(port, pass, list, Console.Out))
+            using (Gateway gateway = new Gateway(port, pass, list, Console.Out, name))
             {
-                Console.WriteLine("Gateway stand-in on 127.0.0.1:{0}, password \"{1}\", subscribers: {2}", gateway.Port, pass, string.Join(", ", list.Select(u => u.ToString())));
+                Console.WriteLine("Gateway stand-in \"{3}\" on 127.0.0.1:{0}, password \"{1}\", subscribers: {2}", gateway.Port, pass, string.Join(", ", list.Select(u => u.ToString())), name);
                 Console.WriteLine(Help);
                 string line;
                 while ((line = Console.ReadLine()) != null)
