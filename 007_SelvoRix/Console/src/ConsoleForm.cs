@@ -50,6 +50,12 @@ namespace SelvoRix
 
             subscribers = new TurboVUiGroupListView(controller.DispatchSubscriberList) { Dock = DockStyle.Fill };
             subscribers.OnGroupCreated += g => g.SubscriberListView.OnSubscriberClicked += item => controller.SelectedUser = item.User;
+            // A click on an emergency or call-alert icon clears that alert.
+            subscribers.OnSubscriberStatusUIClicked += (item, icon) =>
+            {
+                if ("userEmergencyTag".Equals(icon.Tag)) controller.RemoveAlert(item.User, ALERT_TYPE.EMERGENCY);
+                else if ("userCallAlertTag".Equals(icon.Tag)) controller.RemoveAlert(item.User, ALERT_TYPE.CALL_ALERT);
+            };
             foreach (string column in new[] { "", "Address", "Name", "Status", "Pri/Sec", "Radio", "Gateway Time", "Record", "Play", "Texts" })
             {
                 gateways.ColumnModel.Columns.Add(new TextColumn(column));

@@ -358,6 +358,15 @@ namespace SelvoRix
         }
 
         /// <summary>
+        /// Clears the user's alert of this type from every gateway that holds it.
+        /// </summary>
+        public void RemoveAlert(User user, ALERT_TYPE type)
+        {
+            foreach (SharedClientProperties client in GetAllClients()) client.RemoveAlert(new AlertData(type, client.client, user));
+            UpdateAlerts(user);
+        }
+
+        /// <summary>
         /// A subscriber has an emergency or a call alert while any gateway's alert list holds one.
         /// </summary>
         private void UpdateAlerts(User user)
