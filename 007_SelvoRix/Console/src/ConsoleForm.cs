@@ -156,11 +156,28 @@ namespace SelvoRix
             toolbar.Items.Clear();
             foreach (ToolbarButtonConfig button in settings.ToolbarButtons)
             {
-                KryptonRibbonGroupTriple triple = new KryptonRibbonGroupTriple { MinimumSize = GroupItemSize.Large };
+                AddButton(button);
+            }
+        }
+
+        /// <summary>
+        /// The toolbar button's ribbon button; an action that can't be made shows its message instead (false).
+        /// </summary>
+        private bool AddButton(ToolbarButtonConfig button)
+        {
+            KryptonRibbonGroupTriple triple = new KryptonRibbonGroupTriple { MinimumSize = GroupItemSize.Large };
+            try
+            {
                 triple.Items.Add(button.IsButtonGroup ? (KryptonRibbonGroupCustomControl)new CustomRibbonGroupFeature(controller, button, this)
                     : new CustomRibbonFeature(button.Name, controller.GetAction(button.ActionId), this));
-                toolbar.Items.Add(triple);
             }
+            catch (Exception e)
+            {
+                KryptonMessageBox.Show(e.Message, "Toolbar Button", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            toolbar.Items.Add(triple);
+            return true;
         }
 
         private void btnText_Click(object sender, EventArgs e)
@@ -220,7 +237,8 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The wizard's action is added to the settings' actions and gets a toolbar button (saved).
+        /// The wizard's action is added to the settings' actions and gets a toolbar button, saved once the button is
+        /// made; an action that can't be made is not kept.
         /// </summary>
         private void RunWizard()
         {
@@ -231,10 +249,16 @@ namespace SelvoRix
             }
             action.UID = settings.Actions.ActionList.Select(a => a.UID).DefaultIfEmpty().Max() + 1;
             action.Name = "Action " + action.UID;
-            settings.Actions.ActionList = settings.Actions.ActionList.Concat(new[] { action }).ToArray();
-            settings.ToolbarButtons = settings.ToolbarButtons.Concat(new[] { new ToolbarButtonConfig { Name = action.Name, ActionId = action.UID } }).ToArray();
+            ToolbarButtonConfig button = new ToolbarButtonConfig { Name = action.Name, ActionId = action.UID };
+            ActionControlSettings[] actions = settings.Actions.ActionList;
+            settings.Actions.ActionList = actions.Concat(new[] { action }).ToArray();
+            if (!AddButton(button))
+            {
+                settings.Actions.ActionList = actions;
+                return;
+            }
+            settings.ToolbarButtons = settings.ToolbarButtons.Concat(new[] { button }).ToArray();
             settings.SaveSettings();
-            BuildToolbar();
         }
 
         /// <summary>
