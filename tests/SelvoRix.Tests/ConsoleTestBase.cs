@@ -50,9 +50,9 @@ public abstract class ConsoleTestBase : IDisposable
         get { lock (logWriter) return log.ToString(); }
     }
 
-    protected Gateway StandIn(int port = 0)
+    protected Gateway StandIn(int port = 0, string name = Gateway.Name)
     {
-        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, logWriter));
+        return Own(new Gateway(port, "secret", new[] { Unit1, Unit2 }, logWriter, name));
     }
 
     protected static string At(int port)

@@ -86,6 +86,10 @@ public class ConsoleWindowTests : GuiTestBase
         Assert.True(Unit1.IsEqualTo(console.SelectedUser));
         Press(Field<KryptonButton>(form, "btnPTT"), true);
         Until(() => Log.Contains("Dispatch asks to transmit to 1001 Unit 1: granted"));
+        // The PTT chirp's DirectSound player takes the window's handle (under Mono the process has no main-window
+        // handle). Without it the player throws on the thread pool, which ends the program; the test host
+        // (legacyUnhandledExceptionPolicy) would carry on, so the handle is checked here.
+        Assert.Equal(form.Handle, SlimDirectSoundAudio.DSPlayer.WindowHandle);
         Press(Field<KryptonButton>(form, "btnPTT"), false);
         Until(() => Log.Contains("Dispatch ended its transmit"));
 
