@@ -178,8 +178,8 @@ namespace GPSDisplay
                     // geocoder leaves State null or empty.
                     State = !string.IsNullOrEmpty(address.State) ? address.State : address.StateAbbreviated;
                     Zipcode = address.PostalCode;
-                    // The location comes from the geocoder's result, not the clicked point, so
-                    // distances are measured from the resolved address.
+                    // The location comes from the geocoder's result (the clicked point when it
+                    // found none), so distances are measured from the resolved address.
                     AddressLocation = new Location(address.Latitude, address.Longitude);
                     ReCreateDistanceRows(AddressLocation);
                 }
@@ -240,8 +240,8 @@ namespace GPSDisplay
                 }
                 catch (GeocodingException)
                 {
-                    // use empty address for unknown
-                    Address = new Address();
+                    // use empty address for unknown, at the clicked point
+                    Address = new Address { Latitude = lat, Longitude = lon };
                 }
 
             }
