@@ -8,8 +8,8 @@ using SelvoRix;
 namespace GPSDisplay
 {
     /// <summary>
-    /// A drop button listing the view presets and then the placemarkers; picking one raises OnPresetSelected
-    /// (the same pattern as MapTypeDropButton).
+    /// A drop button listing the view presets and then the placemarkers, enabled while it lists any; picking one
+    /// raises OnPresetSelected (the same pattern as MapTypeDropButton).
     /// </summary>
     public class ViewPresetButton : UserControl
     {
@@ -88,6 +88,7 @@ namespace GPSDisplay
                 items.Items.Add(menuItem);
             }
             menu.Items.Add(items);
+            Enabled = views.Count > 0;
         }
 
         private void Select(ViewItem item)
