@@ -20,6 +20,7 @@ namespace GPSDisplay.MapGUI
         private static readonly Font LABEL_FONT = new Font(FontFamily.GenericSansSerif, 9f, FontStyle.Bold);
         private static readonly StopSignRenderer stopRenderer = new StopSignRenderer(LABEL_FONT);
         private static readonly EmergencyRenderer emergencyRenderer = new EmergencyRenderer(LABEL_FONT);
+        private static readonly Graphics measureGraphics = Graphics.FromImage(new Bitmap(1, 1));
 
         public UserMarker(GMapControl map, GPSUser gpsUser, DispatchSubscriberList subscriberList, SubscriberGPSStatusManager statusManager)
             : base(map)
@@ -58,12 +59,32 @@ namespace GPSDisplay.MapGUI
             cachedState = new CachedUserState(State, available, gpsStatus != null && gpsStatus.IsStopped, EmergencyMode);
         }
 
+        /// <summary>
+        /// The dot (with its outline) and the name above it, so a moved marker repaints its name at both places.
+        /// </summary>
+        public override Rectangle InvadateBounds
+        {
+            get
+            {
+                Rectangle dot = LocalBounds();
+                RectangleF name;
+                lock (measureGraphics)
+                    name = GraphicsUtil.GetAccurateTextBounds(measureGraphics, GPSUser.User.ToString(), LABEL_FONT, NameAnchor(dot), TextHorizontalAlign.Center, TextVerticalAlign.Above);
+                return Rectangle.Inflate(Rectangle.Union(dot, Rectangle.Round(name)), 2, 2);
+            }
+        }
+
+        private static Point NameAnchor(Rectangle dot)
+        {
+            return new Point(dot.X + dot.Width / 2, dot.Y - 2);
+        }
+
         public override void Render(Graphics g)
         {
             if (!IsVisible)
                 return;
             UpdateImage();
-            Rectangle r = InvadateBounds;
+            Rectangle r = LocalBounds();
             if (cachedState.IsEmergency)
                 emergencyRenderer.Render(g, r.X, r.Y, r.Width, r.Height);
             else if (cachedState.IsStopped)
@@ -78,7 +99,7 @@ namespace GPSDisplay.MapGUI
             }
             string name = GPSUser.User.ToString();
             GraphicsUtil.DrawAccurateText(g, name, LABEL_FONT, State == UserMarkerState.Normal ? Brushes.Black : Brushes.RoyalBlue,
-                new Point(r.X + r.Width / 2, r.Y - 2), TextHorizontalAlign.Center, TextVerticalAlign.Above);
+                NameAnchor(r), TextHorizontalAlign.Center, TextVerticalAlign.Above);
         }
     }
 }
