@@ -102,7 +102,7 @@ public class MapTests : GuiTestBase
     /// <summary>A geocoder that knows one street (no geocoding service is reachable here).</summary>
     class OneStreet : IReverseGeocoder
     {
-        public Address LocationToAddress(GeocodeAccuracyHint hint, Location loc) { return null; }
+        public Address LocationToAddress(GeocodeAccuracyHint hint, Location loc) { throw new GeocodingException("Failed to contact server."); }
         public Location AddressToLocation(Address a) { return a.Street == "1 Main St" ? new Location(45.0, -122.0) : null; }
     }
 
@@ -135,6 +135,52 @@ public class MapTests : GuiTestBase
         failing.Show();
         Assert.Equal("Could not get location of address.", MessageOf(() => Call(failing, "findAddressBtn_Click", null, EventArgs.Empty)));
         Assert.Null(failing.AddressLocation);
+    }
+
+    [Fact]
+    public void WhatsThisAddressWithNoAddressFoundMeasuresFromTheClickedPoint()
+    {
+        var gps = new DefaultGPSControl(new GPSFileSettings(), new DispatchSubscriberList(new GatewaySubscriberList()), new OneStreet(), "");
+        var map = new GPSMapControl { DispatchController = new NullDispatchControl(gps) };
+        Shown(map);
+        map.Map.Zoom = 12;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 45.0f, -122.0f, 50, true);
+        Until(() => map.SubscriberGPSVisibilityManager.IsVisible(Unit1));
+
+        // Right-click about 1 km (0.62 miles) north of the user, then "What's this address?".
+        Point click = Local(map, 45.009, -122.0);
+        Call(map, "map_MouseUp", map.Map, new MouseEventArgs(MouseButtons.Right, 1, click.X, click.Y, 0));
+        var popup = Field<ContextMenuStrip>(map, "rightclickPopup");
+        popup.Items.OfType<GeocodeMenuItem>().Single().PerformClick();
+        popup.Close();
+        var rows = Field<XPTable.Models.TableModel>(Own(Field<AddressLookupForm>(map, "addressLookupForm")), "tableModel").Rows;
+        Until(() => rows.Count == 1);
+        Assert.InRange((double)rows[0].Cells[1].Data, 0.55, 0.7);
+    }
+
+    [Fact]
+    public void AMovingMarkerRepaintsAllItDrawsAtBothPlaces()
+    {
+        var gps = new DefaultGPSControl(new GPSFileSettings(), new DispatchSubscriberList(new GatewaySubscriberList()), new NullReverseGeocoder(), dir);
+        var map = new GPSMapControl { DispatchController = new NullDispatchControl(gps) };
+        Shown(map);
+        map.Map.Zoom = 12;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow.AddSeconds(-30), 45.0f, -122.0f, 50, true);
+        Point from = Local(map, 45.0, -122.0), to = Local(map, 45.0, -121.99);
+        Until(() => Paint(map).GetPixel(from.X, from.Y).ToArgb() == Color.RoyalBlue.ToArgb());
+        Bitmap before = Paint(map);
+
+        // Every pixel the move changes (the dot and its name, at both places) lies in what the map invalidates.
+        var invalid = new Region(Rectangle.Empty);
+        map.Map.Invalidated += (s, e) => invalid.Union(e.InvalidRect);
+        gps.UpdateUserLocation(Unit1, DateTime.UtcNow, 45.0f, -121.99f, 50, true);
+        Until(() => Paint(map).GetPixel(to.X, to.Y).ToArgb() == Color.RoyalBlue.ToArgb());
+        Bitmap after = Paint(map);
+        for (int x = from.X - 100; x < to.X + 100; x++)
+            for (int y = from.Y - 50; y < from.Y + 50; y++)
+                Assert.True(before.GetPixel(x, y) == after.GetPixel(x, y) || invalid.IsVisible(x, y), x + "," + y);
     }
 
     [Fact]
@@ -222,7 +268,11 @@ public class GPSFormTests : GuiTestBase
     public void QuickMapFollowsFixesAndActsOnTheSelectedUser()
     {
         Gateway gateway = StandIn();
-        DispatchController console = Console(0, s => s.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings(1001, 1002) }, To(gateway));
+        DispatchController console = Console(0, s =>
+        {
+            s.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings(1001, 1002) };
+            s.gpsSettings.AddPreset(new GPSViewPreset("West", 40, -100, 6));
+        }, To(gateway));
         Until(() => console.DispatchSubscriberList.GetUserStatus(Unit1) != null);
         var form = Own(new GPSForm(console));
         form.Show();
@@ -263,13 +313,16 @@ public class GPSFormTests : GuiTestBase
         Until(() => locate.TextLine1 == Unit1.ToString());
         Until(() => locate.TextLine1 == "GPS Locate");
 
-        // Zoom, map type and view preset change the map.
+        // Zoom, map type and the settings' view preset, chosen from its button's menu, change the map.
         double zoom = map.Map.Zoom;
         Call(form, "btnZoomIn_Click", null, EventArgs.Empty);
         Assert.True(map.Map.Zoom > zoom);
         Field<MapTypeDropButton>(form, "btnMapTypes").SelectedMapType = MapType.Bing_Hybrid;
         Assert.Equal(MapType.Bing_Hybrid, map.MapType);
-        Call(form, "btnViewPresets_OnPresetSelected", new GPSViewPreset("West", 40, -100, 6));
+        var presets = Field<ViewPresetButton>(form, "btnViewPresets").Button;
+        Assert.True(presets.Enabled);
+        Call(presets, "OnClick", EventArgs.Empty);
+        Field<ContextMenuStrip>(presets.KryptonContextMenu, "strip").Items.Cast<ToolStripItem>().Single(i => i.Text == "West").PerformClick();
         Assert.Equal(40, map.Map.Position.Lat, 3);
     }
 }
