@@ -1030,7 +1030,23 @@ namespace DatabaseViewer
             return false;
         }
 
-        private void Search()
+        /// <summary>
+        /// A search run from outside the viewer (the console's Quick Reports): the custom interval from start to end,
+        /// the keywords in the search box, and of the filter buttons' event types only the given ones.
+        /// </summary>
+        public void Search(DateTime start, DateTime end, string keywords, params Type[] types)
+        {
+            wrapper_Click(timeIntervalMenuItems[0], null);
+            dateTimeStartDate.Value = dateTimeStartTime.Value = start;
+            dateTimeEndDate.Value = dateTimeEndTime.Value = end;
+            txtSearch.Text = keywords;
+            Search(types);
+        }
+
+        /// <summary>
+        /// only (when given) narrows the filter buttons' event types.
+        /// </summary>
+        private void Search(params Type[] only)
         {
             if (DBManagerLib.DBManager.IsDatabaseRootDirectory(this.manager.RootPath))
             {
@@ -1057,7 +1073,7 @@ namespace DatabaseViewer
                 //Initiate the timer to start checking how many records have been searched
                 this.startSearch = DateTime.Now;
 
-                List<Type> filters = this.GetSelectedFilters();
+                List<Type> filters = this.GetSelectedFilters().Where(t => only.Length == 0 || only.Contains(t)).ToList();
 
                 if (filters.Count == 0)
                 {
