@@ -374,6 +374,14 @@ namespace GPSDisplay
             map.SelectedUser = user;
         }
 
+        /// <summary>
+        /// The map's selected user, whom its Quick Reports are for.
+        /// </summary>
+        public User SelectedUser
+        {
+            get { return map.SelectedUser; }
+        }
+
         public void CenterUsers(User[] users)
         {
             map.CenterUsers(users);
