@@ -82,7 +82,7 @@ namespace SelvoRix
             MenuStrip menu = new MenuStrip();
             ToolStripMenuItem console = new ToolStripMenuItem("Console");
             console.DropDownItems.Add("Add Gateway...", null, (s, e) => AddGateway());
-            console.DropDownItems.Add("Quick Map", null, (s, e) => new GPSForm(controller).Show(this));
+            console.DropDownItems.Add("Quick Map", null, (s, e) => OpenQuickMap());
             console.DropDownItems.Add("Settings...", null, (s, e) => EditSettings());
             console.DropDownItems.Add("Action Wizard...", null, (s, e) => RunWizard());
             console.DropDownItems.Add("Archive Viewer", null, (s, e) => OpenArchive());
@@ -262,14 +262,28 @@ namespace SelvoRix
         }
 
         /// <summary>
+        /// The Quick Map; its Quick Reports open the archive viewer on the map's selected user's GPS fixes (Position)
+        /// or stops (Stopped) of the last hours.
+        /// </summary>
+        private void OpenQuickMap()
+        {
+            GPSForm map = new GPSForm(controller);
+            map.OnReportRequest += (report, hours) => OpenArchive().Search(DateTime.Now.AddHours(-hours), DateTime.Now, map.SelectedUser.id.ToString(),
+                report == QuickReport.Stop ? typeof(StopHistoryEvent) : typeof(GPSHistoryEventV2));
+            map.Show(this);
+        }
+
+        /// <summary>
         /// The archive viewer on the console's archive folder, with its own manager (the viewer shuts its manager
         /// down when it closes).
         /// </summary>
-        private void OpenArchive()
+        private DatabaseViewerForm OpenArchive()
         {
             GPSFileSettings gps = settings.gpsSettings;
-            new DatabaseViewerForm(new DBManager(controller.DBHistoryPath ?? "", new SQLiteDBFileFactory()),
-                new GPSMapSettings(gps.SelectedMapType, gps.AllowedMapTypesCopy.ToArray(), gps.PresetsCopy.ToArray(), gps.SpeedUnits), license).Show(this);
+            DatabaseViewerForm viewer = new DatabaseViewerForm(new DBManager(controller.DBHistoryPath ?? "", new SQLiteDBFileFactory()),
+                new GPSMapSettings(gps.SelectedMapType, gps.AllowedMapTypesCopy.ToArray(), gps.PresetsCopy.ToArray(), gps.SpeedUnits), license);
+            viewer.Show(this);
+            return viewer;
         }
 
         protected override void Dispose(bool disposing)
