@@ -207,7 +207,10 @@ namespace SelvoRix {
                 fireChange();
             }
         }
-        private void fireChange() {
+        /// <summary>
+        /// Raised by the setters below, and by the console once its settings dialog is closed.
+        /// </summary>
+        public void fireChange() {
             // Does nothing when there are no subscribers.
             if (this.OnGPSFileSettingsChanged != null) {
                 this.OnGPSFileSettingsChanged();

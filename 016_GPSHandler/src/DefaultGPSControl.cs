@@ -185,6 +185,8 @@ namespace GPSHandler
             // Must follow creation of the user hash, the fence and placemarker managers and the
             // route manager, because LoadSettings uses all of them.
             LoadSettings(gpsFileSettings);
+            // A change of the settings (the settings dialog's OK) is loaded again.
+            gpsFileSettings.OnGPSFileSettingsChanged += () => LoadSettings(gpsFileSettings);
             routeRequestManager.OnAnyRouteResolved += new RouteCallback(routeRequestManager_OnAnyRouteResolved);
         }
 

@@ -233,6 +233,8 @@ namespace SelvoRix
                 {
                     settings.LoadSettings();
                 }
+                // The GPS engine loads the GPS settings as saved (or read back).
+                settings.gpsSettings.fireChange();
             }
         }
 
