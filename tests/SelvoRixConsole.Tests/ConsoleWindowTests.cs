@@ -20,24 +20,28 @@ using TurboVUi;
 using XPTable.Models;
 using Xunit;
 
-/// <summary>The console's start and main window, on the gateway stand-in on 127.0.0.1.</summary>
-[Collection("Console")]
-public class ConsoleWindowTests : GuiTestBase
+/// <summary>The console's main window on a console with an archive, and its menu.</summary>
+public abstract class ConsoleWindowTestBase : GuiTestBase
 {
-    DispatchController console;
+    protected DispatchController console;
 
-    ConsoleForm Window(Action<DispatchFileSettings> configure, params GatewayConnectionSettings[] gateways)
+    protected ConsoleForm Window(Action<DispatchFileSettings> configure, params GatewayConnectionSettings[] gateways)
     {
         DispatchFileSettings settings = null;
         console = Console(0, s => { settings = s; if (configure != null) configure(s); }, gateways);
         return (ConsoleForm)Shown(new ConsoleForm(settings, console.GetLicense(), console));
     }
 
-    static void Menu(Form form, string item)
+    protected static void Menu(Form form, string item)
     {
         form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripItem>()).Single(i => i.Text == item).PerformClick();
     }
+}
 
+/// <summary>The console's start and main window, on the gateway stand-in on 127.0.0.1.</summary>
+[Collection("Console")]
+public class ConsoleWindowTests : ConsoleWindowTestBase
+{
     static void Press(Control button, bool down)
     {
         Call(button, down ? "OnMouseDown" : "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
