@@ -131,7 +131,9 @@ namespace SmtpServer
                 do {
                     name = "message-" + (++messageCount);
                 } while(File.Exists(Path.Combine(folder, name + ".eml")));
-                File.WriteAllText(Path.Combine(folder, name + ".eml"), message, Latin1);
+                // written whole, then moved into place, so a reader never sees a part of it (as a mail drop delivers)
+                File.WriteAllText(Path.Combine(folder, name + ".tmp"), message, Latin1);
+                File.Move(Path.Combine(folder, name + ".tmp"), Path.Combine(folder, name + ".eml"));
             }
 
             // The parts of a multipart message; a part with a file name and base64 content is an attachment.
