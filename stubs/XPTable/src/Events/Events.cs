@@ -12,6 +12,8 @@ namespace XPTable.Events
 
     public delegate void SelectionEventHandler(object sender, SelectionEventArgs e);
 
+    public delegate void CellCheckBoxEventHandler(object sender, CellCheckBoxEventArgs e);
+
     /// <summary>
     /// A mouse event on a cell; Location is in table coordinates, Row is the row's index.
     /// </summary>
@@ -33,11 +35,11 @@ namespace XPTable.Events
     }
 
     /// <summary>
-    /// A cell that has become the focused cell; Row is the row's index.
+    /// An event on a cell; Row is the row's index.
     /// </summary>
-    public class CellFocusEventArgs : EventArgs
+    public class CellEventArgs : EventArgs
     {
-        public CellFocusEventArgs(Cell cell, int row, int column)
+        public CellEventArgs(Cell cell, int row, int column)
         {
             Cell = cell;
             Row = row;
@@ -49,6 +51,26 @@ namespace XPTable.Events
         public int Row { get; private set; }
 
         public int Column { get; private set; }
+    }
+
+    /// <summary>
+    /// A cell that has become the focused cell.
+    /// </summary>
+    public class CellFocusEventArgs : CellEventArgs
+    {
+        public CellFocusEventArgs(Cell cell, int row, int column) : base(cell, row, column)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A check-box cell the user has ticked or unticked.
+    /// </summary>
+    public class CellCheckBoxEventArgs : CellEventArgs
+    {
+        public CellCheckBoxEventArgs(Cell cell, int row, int column) : base(cell, row, column)
+        {
+        }
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for XPTable's ColumnModel, Column, TextColumn and ImageColumn (XPTable is not served by NuGet).
+// Stand-in for XPTable's ColumnModel, Column, TextColumn, ImageColumn and CheckBoxColumn (XPTable is not served by NuGet).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -285,6 +285,42 @@ namespace XPTable.Models
         public override ICellRenderer CreateDefaultRenderer()
         {
             return new ImageCellRenderer();
+        }
+
+        public override string GetDefaultEditorName()
+        {
+            return null;
+        }
+
+        public override ICellEditor CreateDefaultEditor()
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// A column of check boxes: a click on a cell of an editable column flips its check state and
+    /// raises the table's CellCheckChanged.
+    /// </summary>
+    public class CheckBoxColumn : Column
+    {
+        public CheckBoxColumn(string text) : base(text)
+        {
+        }
+
+        public override Type DefaultComparerType
+        {
+            get { return null; }
+        }
+
+        public override string GetDefaultRendererName()
+        {
+            return "CHECKBOX";
+        }
+
+        public override ICellRenderer CreateDefaultRenderer()
+        {
+            return new CheckBoxCellRenderer();
         }
 
         public override string GetDefaultEditorName()

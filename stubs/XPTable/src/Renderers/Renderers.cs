@@ -140,6 +140,23 @@ namespace XPTable.Renderers
     }
 
     /// <summary>
+    /// Paints a cell's check box in the middle of the cell.
+    /// </summary>
+    public class CheckBoxCellRenderer : CellRenderer
+    {
+        protected override void OnPaint(PaintCellEventArgs e)
+        {
+            Rectangle r = ClientRectangle;
+            int side = Math.Min(13, r.Height - 2);
+            if (e.Cell != null && side > 0 && r.Width >= side)
+            {
+                ControlPaint.DrawCheckBox(e.Graphics, r.X + (r.Width - side) / 2, r.Y + (r.Height - side) / 2, side, side,
+                    e.Cell.Checked ? ButtonState.Checked : ButtonState.Normal);
+            }
+        }
+    }
+
+    /// <summary>
     /// Paints a column header: background, title and, on the sorted column, an arrow.
     /// </summary>
     public class HeaderRenderer
