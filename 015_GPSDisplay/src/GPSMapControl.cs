@@ -1259,10 +1259,9 @@ namespace GPSDisplay
 
                     control.OnSelectedUserChanged += control_OnSelectedUserChanged;
                     control.DispatchSubscriberList.OnStatusChange += DispatchSubscriberList_OnStatusChange;
-                    // A fresh visibility manager is built from every user in the subscriber list
-                    // each time the controller changes, so earlier visibility choices are not
-                    // carried over.
-                    visibilityManager = new GPSHandler.SubscriberGPSVisibilityManager(control.DispatchSubscriberList.GetAllUserStatuses().Select(s => s.User));
+                    // The controller's GPS engine keeps the visibility (the console's subscriber
+                    // list shows and hides users through it too).
+                    visibilityManager = control.GPSController.SubscriberGPSVisibilityManager;
                     visibilityManager.OnGPSVisibilityChanged += GPSVisibilityManager_OnGPSVisibilityChanged;
                 }
 
@@ -1682,10 +1681,11 @@ namespace GPSDisplay
             if (guiData != null)
             {
                 // Visibility changes raise events that touch controls, so they are marshalled to
-                // the UI thread.
+                // the UI thread. A user the manager already knows keeps its visibility.
                 UIHandler.Instance.Invoke(() =>
                 {
-                    visibilityManager.SetVisibilityFor(user.User, true);
+                    if (visibilityManager.GetVisibility().Any(v => v.User.IsEqualTo(user.User))) UpdateMarkerVisibility(user.User);
+                    else visibilityManager.SetVisibilityFor(user.User, true);
                 });
 
                 lock (routeHistoryMarkers)

@@ -223,6 +223,11 @@ namespace GPSHandler
             }
         }
 
+        /// <summary>
+        /// A user is shown from its first fix until hidden.
+        /// </summary>
+        public SubscriberGPSVisibilityManager SubscriberGPSVisibilityManager { get; } = new SubscriberGPSVisibilityManager(new User[0]);
+
         private void placemarkerManager_OnPlacemarkerRemoved(PlacemarkerFence marker)
         {
             UnloadFenceConditionLogic(marker.Geofence);
@@ -699,6 +704,7 @@ namespace GPSHandler
                 gpsUser.OnUserHistoryEventRemoved += new UserHistoryEventRemoved(gpsUser_OnUserHistoryEventRemoved);
 
                 gpsUserHash[user] = gpsUser;
+                SubscriberGPSVisibilityManager.SetVisibilityFor(user, true);
 
                 if (_OnGPSUserUpdate != null)
                 {

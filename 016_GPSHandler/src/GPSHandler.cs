@@ -49,6 +49,10 @@ namespace GPSHandler
 
 		SubscriberGPSStatusManager SubscriberGPSStatusManager { get; }
 		/// <summary>
+		/// Which users the maps show, shared with the console's subscriber list.
+		/// </summary>
+		SubscriberGPSVisibilityManager SubscriberGPSVisibilityManager { get; }
+		/// <summary>
 		/// Read as a time window in minutes, so fractional values such as 0.5 are allowed.
 		/// </summary>
 		double MinutesToTrackRoutes { get; }

@@ -48,6 +48,7 @@ namespace GPSHandler
         public GPSUser GetGPSUserFor(User user) { return null; }
         public IReverseGeocoder Geocoder { get; private set; }
         public SubscriberGPSStatusManager SubscriberGPSStatusManager { get; private set; }
+        public SubscriberGPSVisibilityManager SubscriberGPSVisibilityManager { get; } = new SubscriberGPSVisibilityManager(new User[0]);
         public double MinutesToTrackRoutes { get { return settings.MinutesToTrackRoutes; } }
         public IDistanceConvert DistanceConversion { get; set; }
         public IGPSPointFilter GPSPointFilter { get { return pointFilter; } }

@@ -343,6 +343,11 @@ namespace SelvoRix.UserListDockingPanel
 
         private void SubscriberListView_OnSubscriberStatusUIClicked(SubscriberItem item, IStatusIndicatorUI icon)
         {
+            // A subscriber's GPS box has flipped with the click: the manager takes its new state.
+            if (GPS_TAG.Equals(icon.Tag))
+            {
+                FireGPSVisibilityChangedFor(new[] { item }, ((CheckStatusIndicatorUI)icon).Checked);
+            }
             if (OnSubscriberStatusUIClicked != null)
             {
                 this.OnSubscriberStatusUIClicked(item, icon);
