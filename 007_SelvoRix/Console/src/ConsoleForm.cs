@@ -13,15 +13,19 @@ using SelvoRix.Config_Wizard.GUI;
 using SelvoRix.UserListDockingPanel;
 using SettingsEditor;
 using TurboVUi;
+using XPTable.Events;
 using XPTable.Models;
 
 namespace SelvoRix
 {
     /// <summary>
     /// The console's main window: lays out the console's parts on the controller and joins them. A click on a
-    /// subscriber's row selects the user; the gateway table's selected rows are the selected gateways; PTT and Text
-    /// act on the selected user as the Quick Map does; the toolbar holds the settings' buttons. The gateway table,
-    /// the missed calls and the system warnings are read again each second. The menu opens the dialogs and windows.
+    /// subscriber's row, or a double-click in the GPS status table, selects the user; the gateway table's ticked rows
+    /// are the selected gateways, its Record/Play/Texts boxes the gateways' switches, and its menu edits a gateway or
+    /// holds it on its primary or secondary; PTT and Text act on the selected user as the Quick Map does; the toolbar
+    /// holds the settings' buttons. The subscriber list and the Quick Map show and hide subscribers through the GPS
+    /// engine's one visibility manager. The gateway table, the missed calls and the system warnings are read again
+    /// each second. The menu opens the dialogs and windows.
     /// </summary>
     public class ConsoleForm : Form
     {
@@ -30,6 +34,7 @@ namespace SelvoRix
         private readonly DispatchController controller;
         private readonly DefaultDispatchControl dispatch;
         private readonly TurboVUiGroupListView subscribers;
+        private readonly SubscriberGPSStatusControl gpsStatus;
         private readonly Table gateways = new Table { Dock = DockStyle.Fill, FullRowSelect = true, TableModel = new TableModel(), ColumnModel = new ColumnModel() };
         private readonly ListBox missedCalls = new ListBox { Dock = DockStyle.Fill };
         private readonly ListBox warnings = new ListBox { Dock = DockStyle.Fill };
@@ -56,12 +61,29 @@ namespace SelvoRix
                 if ("userEmergencyTag".Equals(icon.Tag)) controller.RemoveAlert(item.User, ALERT_TYPE.EMERGENCY);
                 else if ("userCallAlertTag".Equals(icon.Tag)) controller.RemoveAlert(item.User, ALERT_TYPE.CALL_ALERT);
             };
-            foreach (string column in new[] { "", "Address", "Name", "Status", "Pri/Sec", "Radio", "Gateway Time", "Record", "Play", "Texts" })
+            subscribers.GPSLicenseManager = controller.GPSLicenseManager;
+            subscribers.GPSVisibilityManager = controller.GPSController.SubscriberGPSVisibilityManager;
+            gpsStatus = new SubscriberGPSStatusControl(controller.GPSController.SubscriberGPSStatusManager, DistanceConvertUtil.GetConvertFor(settings.gpsSettings.SpeedUnits)) { Dock = DockStyle.Fill };
+            gpsStatus.OnUserDoubleClicked += user => controller.SelectedUser = user;
+            // ClientTableRow's check-box cells: selected for transmit, then the gateway's Record, Play and Texts.
+            gateways.ColumnModel.Columns.Add(new CheckBoxColumn("") { Width = 24 });
+            foreach (string column in new[] { "Address", "Name", "Status", "Pri/Sec", "Radio", "Gateway Time" })
             {
                 gateways.ColumnModel.Columns.Add(new TextColumn(column));
             }
-            gateways.SelectionChanged += (s, e) => controller.SetSelectedClients(gateways.SelectedItems.OfType<ClientTableRow>()
-                .Select(r => SharedClientProperties.GetProperties(r.ClientStatus.Client)).ToArray());
+            foreach (string column in new[] { "Record", "Play", "Texts" })
+            {
+                gateways.ColumnModel.Columns.Add(new CheckBoxColumn(column));
+            }
+            gateways.CellCheckChanged += gateways_CellCheckChanged;
+            ContextMenuStrip gatewayMenu = new ContextMenuStrip();
+            gatewayMenu.Opening += (s, e) => e.Cancel = SelectedGateway() == null;
+            gatewayMenu.Items.Add("Edit...", null, (s, e) => EditGateway());
+            foreach (ConnectionPriSecEnum priSec in Enum.GetValues(typeof(ConnectionPriSecEnum)))
+            {
+                gatewayMenu.Items.Add(priSec.ToString(), null, (s, e) => SelectedGateway().PrimarySecondary = priSec);
+            }
+            gateways.ContextMenuStrip = gatewayMenu;
 
             KryptonUtil.StyleAsRibbonButton(btnPTT);
             btnPTT.MouseDown += (s, e) => dispatch.BeginPTT(controller.SelectedUser);
@@ -98,11 +120,12 @@ namespace SelvoRix
             status.Items.Add(selectedUser);
 
             Controls.Add(Split(Orientation.Vertical, Titled("Subscribers", subscribers),
-                Split(Orientation.Horizontal, Titled("Gateways", gateways),
+                Split(Orientation.Horizontal, Split(Orientation.Horizontal, Titled("Gateways", gateways), Titled("GPS Status", gpsStatus)),
                     Split(Orientation.Vertical, Titled("Missed Calls", missedCalls), Titled("System Warnings", warnings)))));
             Controls.Add(ribbon);
             Controls.Add(menu);
             Controls.Add(status);
+            ApplyGeneralSettings();
 
             // DirectSound's players (the PTT chirps) take this window: under Mono the process has no main-window handle.
             HandleCreated += (s, e) => SlimDirectSoundAudio.DSPlayer.WindowHandle = Handle;
@@ -132,6 +155,46 @@ namespace SelvoRix
             if (items.SequenceEqual(box.Items.Cast<object>())) return;
             box.Items.Clear();
             box.Items.AddRange(items);
+        }
+
+        /// <summary>
+        /// The General settings the window applies: its minimize, maximize and close buttons hidden, the gateway
+        /// selection locked, and the debounce of a released button (PTT, the toolbar's calls).
+        /// </summary>
+        private void ApplyGeneralSettings()
+        {
+            ControlBox = !settings.settings.HideMinMaxCloseButtons;
+            gateways.ColumnModel.Columns[0].Editable = !settings.settings.LockSelectedChannels;
+            RadioTransmit.DebounceTimeMs = settings.settings.ButtonDebounceTimeMs;
+        }
+
+        /// <summary>
+        /// A ticked first box selects its gateway for transmit; Record, Play and Texts set the gateway's shared
+        /// properties, which are saved into that gateway's settings.
+        /// </summary>
+        private void gateways_CellCheckChanged(object sender, CellCheckBoxEventArgs e)
+        {
+            ClientTableRow row = (ClientTableRow)gateways.TableModel.Rows[e.Row];
+            if (e.Column == 0)
+            {
+                controller.SetSelectedClients(gateways.TableModel.Rows.OfType<ClientTableRow>().Where(r => r.IsSelected)
+                    .Select(r => SharedClientProperties.GetProperties(r.ClientStatus.Client)).ToArray());
+                return;
+            }
+            SharedClientProperties properties = SharedClientProperties.GetProperties(row.ClientStatus.Client);
+            properties.AllowRecording = row.AllowRecording;
+            properties.VolumeMuted = row.VolumeMuted;
+            properties.AllowTexts = row.AllowTexts;
+            settings.gateways[row.ClientStatus.ClientHolder.Order].properties = properties.GetSettings();
+            settings.SaveSettings();
+        }
+
+        /// <summary>
+        /// The gateway of the row the table's menu was opened on, or null.
+        /// </summary>
+        private ClientHolder SelectedGateway()
+        {
+            return gateways.SelectedItems.OfType<ClientTableRow>().Select(r => r.ClientStatus.ClientHolder).FirstOrDefault();
         }
 
         private void RefreshState()
@@ -211,8 +274,27 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The editor changes the controller's own settings: OK saves them (and the toolbar follows them), Cancel
-        /// reads the saved ones back.
+        /// The add-gateway dialog on the gateway of the table's menu: its addresses and password reconnect the
+        /// gateway and are saved into its settings (the controller added the settings' gateways in order).
+        /// </summary>
+        private void EditGateway()
+        {
+            ClientHolder holder = SelectedGateway();
+            using (AddGatewayForm form = new AddGatewayForm { Text = "Edit IP Gateway", OKButtonText = "Save", Address = holder.Addr, SecondaryAddress = holder.SecondaryAddr, Password = holder.Password })
+            {
+                if (form.ShowDialog(this) != DialogResult.OK) return;
+                holder.SetConnectionParams(form.Address, form.SecondaryAddress, form.Password);
+                GatewayConnectionSettings gateway = settings.gateways[holder.Order];
+                gateway.address = form.Address.ToString();
+                gateway.secondaryAddress = form.SecondaryAddress.ToString();
+                gateway.password = form.Password;
+                settings.SaveSettings();
+            }
+        }
+
+        /// <summary>
+        /// The editor changes the controller's own settings: OK saves them (and the toolbar and the General switches
+        /// follow them), Cancel reads the saved ones back.
         /// </summary>
         private void EditSettings()
         {
@@ -228,6 +310,7 @@ namespace SelvoRix
                     editor.CommitSelected();
                     settings.SaveSettings();
                     BuildToolbar();
+                    ApplyGeneralSettings();
                 }
                 else
                 {

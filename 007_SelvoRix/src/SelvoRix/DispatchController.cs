@@ -31,7 +31,6 @@ namespace SelvoRix
         private readonly DispatchLicenseSettings license;
         private readonly GatewaySubscriberList gatewaySubscribers = new GatewaySubscriberList();
         private readonly TurboVUiAudioManager audioManager = new TurboVUiAudioManager(true);
-        private readonly Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings> gatewaySettings = new Dictionary<TurboVUi_Gateway_Client, GatewayConnectionSettings>();
         private readonly Dictionary<TurboVUi_Gateway_Client, bool> radioConnected = new Dictionary<TurboVUi_Gateway_Client, bool>();
         private readonly Dictionary<string, DBObject> storedConditions = new Dictionary<string, DBObject>();
         private readonly Dictionary<AudioID, User> receiving = new Dictionary<AudioID, User>();
@@ -236,14 +235,15 @@ namespace SelvoRix
 
         /// <summary>
         /// Connects a gateway of the settings, after the others (also one added to the settings
-        /// while the console runs).
+        /// while the console runs), with its saved shared properties (the client keeps them
+        /// across reconnects).
         /// </summary>
         public void AddGateway(GatewayConnectionSettings gateway)
         {
             ClientHolder holder = new ClientHolder(TurboVUiEndPoint.Parse(gateway.address), TurboVUiEndPoint.Parse(gateway.secondaryAddress), "Dispatch", gateway.password, ClientManager.GetAllClientHolders().Length);
-            lock (gatewaySettings) gatewaySettings[holder.Client] = gateway;
             lock (radioConnected) radioConnected[holder.Client] = false;
             AddClientHandlers(holder.Client);
+            SharedClientProperties.GetProperties(holder.Client).SetSettings(gateway.properties);
             ClientManager.Add(holder);
         }
 
@@ -310,12 +310,6 @@ namespace SelvoRix
 
         private void client_OnConnect(TurboVUi_Gateway_Client client, LoginReply reply)
         {
-            if (client.IsConnected())
-            {
-                GatewayConnectionSettings gateway;
-                lock (gatewaySettings) gateway = gatewaySettings[client];
-                SharedClientProperties.GetProperties(client).SetSettings(gateway.properties);
-            }
             if (OnClientConnectionChange != null) OnClientConnectionChange(client, reply);
         }
 
