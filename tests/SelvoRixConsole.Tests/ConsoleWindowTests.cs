@@ -141,10 +141,10 @@ public class ConsoleWindowTests : ConsoleWindowTestBase
         Assert.Equal(2u, SelvoRix.Program.LoadSettings(dir).ToolbarButtons.Single().ActionId);
         Assert.Single(toolbar.Items);
 
-        // The wizard: a call to the selected user on the selected gateway (the table's row), on a new button.
+        // The wizard: a call to the selected user on the selected gateway (the table's ticked row), on a new button.
         console.SelectedUser = Unit1;
         Until(() => Field<Table>(form, "gateways").TableModel.Rows.Count == 1);
-        Field<Table>(form, "gateways").TableModel.Selections.SelectCells(0, 0, 0, 9);
+        ConsoleGatewayAndGpsTests.Click(Field<Table>(form, "gateways"), 0, 0);
         Boxed(() => Menu(form, "Action Wizard..."), handle: f =>
         {
             var wizard = (WizardForm)f;
@@ -159,6 +159,7 @@ public class ConsoleWindowTests : ConsoleWindowTestBase
         Press(button, true);
         Until(() => Log.Contains("Dispatch asks to transmit to 1001 Unit 1: granted"));
         Press(button, false);
+        Until(() => Log.Contains("Dispatch ended its transmit"));
 
         // The archive viewer on the console's archive finds the call.
         Menu(form, "Archive Viewer");
