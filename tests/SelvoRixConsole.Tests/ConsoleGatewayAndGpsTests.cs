@@ -103,18 +103,22 @@ public class ConsoleGatewayAndGpsTests : ConsoleWindowTestBase
     }
 
     [Fact]
-    public void GPSStatusTableListsAFixAndItsDoubleClickSelectsTheSubscriber()
+    public void GPSStatusTableListsAFixAndItsDoubleClickSelectsTheSubscriberAndBringsItIntoViewOnTheQuickMap()
     {
         Gateway gateway = StandIn();
         ConsoleForm form = Window(null, To(gateway));
         Table table = Field<Table>(Field<SubscriberGPSStatusControl>(form, "gpsStatus"), "gpsStatusTable");
         Until(() => console.DispatchSubscriberList.GetAllUserStatuses().Length == 2);
+        Menu(form, "Quick Map");
+        var map = Field<GPSMapControl>(Own(Application.OpenForms.OfType<GPSForm>().Single()), "map");
 
         gateway.Execute("gps 1002 45.05 -121.95 10");
         Until(() => table.TableModel.Rows.OfType<GPSStatusRow>().Any(r => r.LastStatus.User.IsEqualTo(Unit2) && r.Cells[0].Text == "Unit 2"));
         Rectangle body = Field<Rectangle>(table, "bodyRect");
         Call(table, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, body.X + 3, body.Y + 3, 0));
         Assert.True(Unit2.IsEqualTo(console.SelectedUser));
+        Assert.Equal(45.05, map.Map.Position.Lat, 4);
+        Assert.Equal(-121.95, map.Map.Position.Lng, 4);
     }
 
     [Fact]

@@ -64,7 +64,12 @@ namespace SelvoRix
             subscribers.GPSLicenseManager = controller.GPSLicenseManager;
             subscribers.GPSVisibilityManager = controller.GPSController.SubscriberGPSVisibilityManager;
             gpsStatus = new SubscriberGPSStatusControl(controller.GPSController.SubscriberGPSStatusManager, DistanceConvertUtil.GetConvertFor(settings.gpsSettings.SpeedUnits)) { Dock = DockStyle.Fill };
-            gpsStatus.OnUserDoubleClicked += user => controller.SelectedUser = user;
+            // A double-click selects the user and brings it into view on the open Quick Maps.
+            gpsStatus.OnUserDoubleClicked += user =>
+            {
+                controller.SelectedUser = user;
+                foreach (GPSForm map in OwnedForms.OfType<GPSForm>()) map.CenterUser(user);
+            };
             // ClientTableRow's check-box cells: selected for transmit, then the gateway's Record, Play and Texts.
             gateways.ColumnModel.Columns.Add(new CheckBoxColumn("") { Width = 24 });
             foreach (string column in new[] { "Address", "Name", "Status", "Pri/Sec", "Radio", "Gateway Time" })
