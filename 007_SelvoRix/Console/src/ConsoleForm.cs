@@ -364,8 +364,8 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The archive viewer on the console's archive folder, with its own manager (the viewer shuts its manager
-        /// down when it closes).
+        /// The archive viewer on the console's archive folder, with its own manager (the viewer disposes its
+        /// manager when it closes); returned for a search run on it.
         /// </summary>
         private DatabaseViewerForm OpenArchive()
         {
