@@ -175,7 +175,7 @@ public class GuiTests : GuiTestBase
 
         Assert.Equal(new[] { "All", Gateway.Name }, ((KryptonNavigator)list.Controls[0]).Pages.Select(p => p.Text));
         Assert.Equal(new[] { Unit1, Unit2 }, list.GetGroupByName(Gateway.Name).SubscriberListView.GetAllSubscribers().Select(i => i.User));
-        Func<User, string[]> tags = u => list.GetSubscriberItem(u).StatusIcons.Select(i => (string)i.Tag).ToArray();
+        Func<User, string[]> tags = u => list.GetSubscriberItem(u).StatusIcons.ToArray().Select(i => (string)i.Tag).ToArray();
         Assert.Equal(new[] { TurboVUiGroupListView.GPS_TAG }, tags(Unit1));
         Assert.True(list.GetSubscriberItem(Unit1).StatusIcons.OfType<CheckStatusIndicatorUI>().Single().Checked);
         // Unit 2 is not licensed for GPS: no check box.

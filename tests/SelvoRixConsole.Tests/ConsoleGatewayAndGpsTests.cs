@@ -129,7 +129,7 @@ public class ConsoleGatewayAndGpsTests : ConsoleWindowTestBase
         var list = Field<TurboVUiGroupListView>(form, "subscribers");
         Until(() => list.GetSubscriberItem(Unit1) != null);
         gateway.Execute("gps 1001 45.05 -121.95 10");
-        Func<CheckStatusIndicatorUI> box = () => list.GetSubscriberItem(Unit1).StatusIcons.OfType<CheckStatusIndicatorUI>().SingleOrDefault();
+        Func<CheckStatusIndicatorUI> box = () => list.GetSubscriberItem(Unit1).StatusIcons.ToArray().OfType<CheckStatusIndicatorUI>().SingleOrDefault();
         Until(() => box() != null && box().Checked);
 
         // Unticked before the Quick Map opens: its marker is made hidden; ticked again, it shows.

@@ -29,7 +29,7 @@ public class ConsoleTransmitAndAlertTests : GuiTestBase
 
     static string[] Tags(TurboVUiGroupListView list, User user)
     {
-        return list.GetSubscriberItem(user).StatusIcons.Select(i => (string)i.Tag).ToArray();
+        return list.GetSubscriberItem(user).StatusIcons.ToArray().Select(i => (string)i.Tag).ToArray();
     }
 
     [Fact]

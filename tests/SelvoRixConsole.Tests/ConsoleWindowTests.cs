@@ -99,7 +99,7 @@ public class ConsoleWindowTests : ConsoleWindowTestBase
 
         // Unit 2 calls: shown receiving, then, unanswered, a missed call.
         gateway.Execute("call 1002 1");
-        Until(() => list.GetSubscriberItem(Unit2).StatusIcons.Any(i => (string)((AbstractStatusIcon)i).Tag == "rxCallTag"));
+        Until(() => list.GetSubscriberItem(Unit2).StatusIcons.ToArray().Any(i => (string)((AbstractStatusIcon)i).Tag == "rxCallTag"));
         Until(() => Field<ListBox>(form, "missedCalls").Items.Cast<User>().Any(u => u.IsEqualTo(Unit2)));
 
         Boxed(() => Call(form, "btnText_Click", null, EventArgs.Empty), handle: f =>
