@@ -6,6 +6,7 @@ namespace GPSDisplay
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing) DisposeMap();
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -557,17 +557,6 @@ namespace GPSDisplay
             return marker;
         }
 
-        ~GPSMapControl()
-        {
-            try
-            {
-                // The finalizer calls the public Dispose, which removes event handlers; any
-                // exception is ignored because the finalizer thread must not throw.
-                Dispose();
-            }
-            catch (Exception) { }
-        }
-
         private void DispatchController_OnSelectedUserChanged(TurboVUi.User user, SharedClientProperties assignedChannel)
         {
             this.SelectedUser = user;
@@ -2593,12 +2582,11 @@ namespace GPSDisplay
             }
         }
 
-        public void Dispose()
+        /// <summary>
+        /// The map's own clean-up, run by Dispose(bool) when the map is disposed.
+        /// </summary>
+        private void DisposeMap()
         {
-            // Finalization is suppressed first, so the finalizer will not run Dispose a second
-            // time.
-            GC.SuppressFinalize(this);
-
             if (DispatchController != null && DispatchController.GPSController != null)
             {
                 DispatchController.GPSController.OnRouteUpdate -= gpsManager_OnRouteUpdate;
@@ -2619,8 +2607,6 @@ namespace GPSDisplay
             }
 
             this.animationGroup.Dispose();
-
-            base.Dispose();
         }
 
         [DefaultValue(true)]

@@ -56,6 +56,7 @@ namespace GPSDisplay
             this.cellLastUpdated.Text = DateTime.Now.ToString("T");
             this.cellLocation.Text = GPSFormatter.FormatGPSCoords(status.Lat, status.Lon);
             this.cellSubscriberStatus.Text = status.IsStopped ? "Stopped " + TimeSpanFormat.ToShortString(status.StoppedFor) : "Moving";
+            this.cellSpeed.Text = (int)speedConvert.Convert(status.SpeedKph, DistanceUnit.Kilometer) + " " + speedConvert.PerHourAbbreviation;
         }
     }
 }

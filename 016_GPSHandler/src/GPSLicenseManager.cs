@@ -6,25 +6,30 @@ namespace GPSHandler
 {
     /// <summary>
     /// The subscribers licensed for GPS: the radio id ranges of GPSFileSettings.LicenseSubscribers
-    /// (both ends included).
+    /// (both ends included), read when asked so that ranges OK'd in the settings count at once.
     /// </summary>
     public class GPSLicenseManager
     {
-        private readonly SubscriberRangeSettings[] ranges;
+        private readonly GPSFileSettings settings;
 
         public GPSLicenseManager(GPSFileSettings settings)
         {
-            ranges = settings.LicenseSubscribers ?? new SubscriberRangeSettings[0];
+            this.settings = settings;
+        }
+
+        private SubscriberRangeSettings[] Ranges
+        {
+            get { return settings.LicenseSubscribers ?? new SubscriberRangeSettings[0]; }
         }
 
         public bool AnySubscribersLicensed
         {
-            get { return ranges.Length > 0; }
+            get { return Ranges.Length > 0; }
         }
 
         public bool IsUserLicensed(User user)
         {
-            return ranges.Any(r => user.id >= r.Min && user.id <= r.Max);
+            return Ranges.Any(r => user.id >= r.Min && user.id <= r.Max);
         }
     }
 

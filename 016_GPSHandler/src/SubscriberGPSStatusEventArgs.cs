@@ -66,5 +66,13 @@ namespace GPSHandler
                 return status.Lon;
             }
         }
+
+        public double SpeedKph
+        {
+            get
+            {
+                return status.SpeedKph;
+            }
+        }
 	}
 }

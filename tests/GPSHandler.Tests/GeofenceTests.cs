@@ -58,12 +58,14 @@ public class GeofenceTests : GpsTestBase
     }
 
     [Fact]
-    public void ARouteFenceIsTheCorridorAlongItsRoute()
+    public void ARouteFenceIsTheCorridorAlongItsRouteAsEdited()
     {
         var route = new RouteData(new List<PointDoubleData> { new PointDoubleData(45, -122), new PointDoubleData(45, -121) });
-        var fence = new GeoFenceRouteData("Highway", Color.Blue, new[] { route }, 1);
+        var fence = new GeoFenceRouteData("Highway", Color.Blue, new[] { new RouteData(new List<PointDoubleData> { new PointDoubleData(44, -122), new PointDoubleData(44, -121) }) }, 1);
+        // The route editor replaces the segments; the fence's points stay as made.
+        fence.RouteSegmentsCopy = new List<RouteData> { route };
         var log = Run(fence, new FenceConditionFileSettings(0, new User[0], "", FenceType.HIT_TEST, HitTestType.INSIDE),
-            (0, 45.02f, -121.5f, 1001), (10, 45.005f, -121.5f, 1001), (20, 44.995f, -121.6f, 1001), (30, 44.9f, -121.6f, 1001));
+            (0, 44f, -121.5f, 1001), (5, 45.02f, -121.5f, 1001), (10, 45.005f, -121.5f, 1001), (20, 44.995f, -121.6f, 1001), (30, 44.9f, -121.6f, 1001));
 
         Assert.Equal(new[] { "met", "met", "finished" }, log.Select(l => l.Split(' ')[0]));
     }

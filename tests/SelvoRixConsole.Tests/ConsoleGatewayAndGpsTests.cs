@@ -103,7 +103,7 @@ public class ConsoleGatewayAndGpsTests : ConsoleWindowTestBase
     }
 
     [Fact]
-    public void GPSStatusTableListsAFixAndItsDoubleClickSelectsTheSubscriberAndBringsItIntoViewOnTheQuickMap()
+    public void GPSStatusTableListsAFixWithItsSpeedAndItsDoubleClickSelectsTheSubscriberAndBringsItIntoViewOnTheQuickMap()
     {
         Gateway gateway = StandIn();
         ConsoleForm form = Window(null, To(gateway));
@@ -114,6 +114,7 @@ public class ConsoleGatewayAndGpsTests : ConsoleWindowTestBase
 
         gateway.Execute("gps 1002 45.05 -121.95 10");
         Until(() => table.TableModel.Rows.OfType<GPSStatusRow>().Any(r => r.LastStatus.User.IsEqualTo(Unit2) && r.Cells[0].Text == "Unit 2"));
+        Assert.Equal("10 MPH", table.TableModel.Rows[0].Cells[4].Text);
         Rectangle body = Field<Rectangle>(table, "bodyRect");
         Call(table, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, body.X + 3, body.Y + 3, 0));
         Assert.True(Unit2.IsEqualTo(console.SelectedUser));

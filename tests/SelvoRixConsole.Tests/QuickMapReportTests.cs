@@ -62,26 +62,47 @@ public class QuickMapReportTests : ConsoleWindowTestBase
     }
 
     [Fact]
-    public void APresetAndAFenceConditionOkdInSettingsApplyWithoutARestart()
+    public void AClosedQuickMapLeavesTheGPSEngine()
+    {
+        ConsoleForm form = Window(null);
+        Menu(form, "Quick Map");
+        var quickMap = Own(Application.OpenForms.OfType<GPSForm>().Single());
+        var map = Field<GPSMapControl>(quickMap, "map");
+        Func<object[]> handlers = () => Field<Delegate>(console.GPSController, "_OnHistoryEventUpdate")?.GetInvocationList().Select(d => d.Target).ToArray() ?? new object[0];
+        Assert.Contains(map, handlers());
+        quickMap.Close();
+        Assert.True(map.IsDisposed);
+        Assert.DoesNotContain(map, handlers());
+    }
+
+    [Fact]
+    public void ASMTPServerLicensedRangePresetAndFenceConditionOkdInSettingsApplyWithoutARestart()
     {
         string mails = Path.Combine(dir, "mail");
         int port = SmtpStandIn(mails);
         Gateway gateway = StandIn();
         ConsoleForm form = Window(s =>
         {
-            s.ContactSettings.smtpClientSettings = new SMTPClientSettings { mailServer = "127.0.0.1", port = port, senderEmailAddress = "console@example.com" };
             var group = new ContactGroup(5, "Yard crew");
             group.contacts.Add(new SettingsContact { emailAddress = "chief@example.com" });
             s.ContactSettings.contactGroups.Add(group);
             s.gpsSettings.AddPreset(new GPSViewPreset("West", 45, -122, 6));
         }, To(gateway));
         Until(() => console.DispatchSubscriberList.GetAllUserStatuses().Length == 2);
+        console.SystemWarningUpdater.UpdateAll();
+        Assert.Contains(console.SystemWarningList.GetWarnings(), w => w.Message.StartsWith("No subscribers licensed for GPS"));
 
-        // Settings: a view preset named Depot, and a polygon fence (in the middle of the USA) whose inside condition
-        // mails the group at once; OK.
+        // Settings: the SMTP stand-in as mail server, a licensed range, a view preset named Depot, and a polygon fence
+        // (in the middle of the USA) whose inside condition mails the group at once; OK.
         Boxed(() => Menu(form, "Settings..."), handle: f =>
         {
             var editor = f.Controls.OfType<SettingsEditorControl>().Single();
+            editor.SelectedTreeNode = editor.RootNodes.Single(n => n.Text == "E-Mail & Text Alerts");
+            var smtp = editor.SelectedTreeNode.GetSettingsControl();
+            Field<TextBox>(smtp, "txtServer").Text = "127.0.0.1";
+            Field<NumericUpDown>(smtp, "numPort").Value = port;
+            Field<TextBox>(smtp, "txtSender").Text = "console@example.com";
+            console.Settings.gpsSettings.LicenseSubscribers = new[] { new SubscriberRangeSettings(1001, 1002) };
             editor.RootNodes.Single(n => n.Text == "View Presets").InvokeOnTreeNodeMenuItemClickedEvent("Add View Preset");
             ((ViewPresetEditorControl)editor.SelectedTreeNode.GetSettingsControl()).SetNameField("Depot");
             editor.NodeMenu(editor.RootNodes.Single(n => n.Text == "Geofences")).Items.Cast<ToolStripItem>().Single(i => i.Text == "Add Polygon Fence").PerformClick();
@@ -94,9 +115,14 @@ public class QuickMapReportTests : ConsoleWindowTestBase
             return true;
         });
 
-        // The next Quick Map lists the preset, and choosing it goes there.
+        // The licence warning is gone and the next Quick Map has licensed subscribers; it lists the preset, and choosing
+        // it goes there.
+        console.SystemWarningUpdater.UpdateAll();
+        Assert.DoesNotContain(console.SystemWarningList.GetWarnings(), w => w.Message.StartsWith("No subscribers licensed for GPS"));
         Menu(form, "Quick Map");
         var quickMap = Own(Application.OpenForms.OfType<GPSForm>().Single());
+        var status = Field<GPSSubscriberStatusCtrl>(Field<GPSMapControl>(quickMap, "map"), "gpsSubscriberStatus");
+        Until(() => status.AddressText != "No Subscribers Licensed");
         var presets = Field<ViewPresetButton>(quickMap, "btnViewPresets").Button;
         Call(presets, "OnClick", EventArgs.Empty);
         Field<ContextMenuStrip>(presets.KryptonContextMenu, "strip").Items.Cast<ToolStripItem>().Single(i => i.Text == "Depot").PerformClick();

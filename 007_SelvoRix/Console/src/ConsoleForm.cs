@@ -298,7 +298,7 @@ namespace SelvoRix
         }
 
         /// <summary>
-        /// The editor changes the controller's own settings: OK saves them (and the toolbar and the General switches
+        /// The editor changes the controller's own settings: OK saves them (and the toolbar, the General switches and the alert mail
         /// follow them), Cancel reads the saved ones back.
         /// </summary>
         private void EditSettings()
@@ -316,6 +316,7 @@ namespace SelvoRix
                     settings.SaveSettings();
                     BuildToolbar();
                     ApplyGeneralSettings();
+                    controller.AlertMailManager.MailClient = controller.CreateMailClient();
                 }
                 else
                 {

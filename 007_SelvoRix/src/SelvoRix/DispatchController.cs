@@ -82,13 +82,21 @@ namespace SelvoRix
             {
                 new TMSHistoryPopulator(DBManager, TMSHistory, DispatchSubscriberList).PopulateTMSHistory();
             }
-            SMTPClientSettings smtp = settings.ContactSettings.smtpClientSettings;
-            AlertMailManager = new AlertMailManager(this, smtp.mailServer == "" ? (IAlertMailClient)new NullEmailClient() : new SmtpEmailClient(smtp), settings.ContactSettings);
+            AlertMailManager = new AlertMailManager(this, CreateMailClient(), settings.ContactSettings);
             SystemWarningList = new SystemWarningList();
             SystemWarningUpdater = new SystemWarningUpdater(this, SystemWarningList);
             connectTimer = new System.Threading.Timer(state => ConnectAndWatch(), null, TimeSpan.Zero, TimeSpan.FromSeconds(5));
             RadioTransmit.OnBeforeTransmit += RadioTransmit_OnBeforeTransmit;
             RadioTransmit.OnEndTransmit += RadioTransmit_OnEndTransmit;
+        }
+
+        /// <summary>
+        /// The alert mail client for the SMTP settings as they stand now (none when no server is set).
+        /// </summary>
+        public IAlertMailClient CreateMailClient()
+        {
+            SMTPClientSettings smtp = settings.ContactSettings.smtpClientSettings;
+            return smtp.mailServer == "" ? (IAlertMailClient)new NullEmailClient() : new SmtpEmailClient(smtp);
         }
 
         /// <summary>

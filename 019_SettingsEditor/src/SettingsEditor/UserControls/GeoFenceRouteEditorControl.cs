@@ -52,11 +52,6 @@ namespace SettingsEditor.UserControls
 			map.ShowStatusToolbar = false;
 		}
 
-		~GeoFenceRouteEditorControl()
-		{
-			Dispose();
-		}
-
 		void spnWidthMiles_ValueChanged(object sender, EventArgs e)
 		{
 			// The spinner is in miles and the fence is stored in kilometers; 1 mile is 1.609344
