@@ -42,7 +42,8 @@ namespace GPSHandler
             {
                 // Inside the corridor: within the route's size of any leg of its segments, as the map draws them
                 // (the route editor changes the segments, not the fence's points).
-                return new GeoFence(fence.Name, (lat, lng) => route.RouteSegmentsCopy.Select(s => s.Points).Any(p => Enumerable.Range(1, Math.Max(0, p.Count - 1)).Any(i =>
+                List<List<PointDoubleData>> segments = route.RouteSegmentsCopy.Select(s => s.Points).ToList();
+                return new GeoFence(fence.Name, (lat, lng) => segments.Any(p => Enumerable.Range(1, Math.Max(0, p.Count - 1)).Any(i =>
                     GeoFenceRouteData.distanceToSegment(p[i - 1].x, p[i - 1].y, p[i].x, p[i].y, lat, lng) <= route.SizeInKilometers)));
             }
             return new GeoFence(fence.Name, (lat, lng) => IntersectorUtil.PolygonContains(points, lat, lng));
