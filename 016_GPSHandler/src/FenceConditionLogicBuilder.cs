@@ -36,7 +36,6 @@ namespace GPSHandler
             {
                 return new GeoFence(fence.Name, (lat, lng) => true);
             }
-            List<PointDoubleData> points = fence.Points;
             GeoFenceRouteData route = fence as GeoFenceRouteData;
             if (route != null)
             {
@@ -46,6 +45,7 @@ namespace GPSHandler
                 return new GeoFence(fence.Name, (lat, lng) => segments.Any(p => Enumerable.Range(1, Math.Max(0, p.Count - 1)).Any(i =>
                     GeoFenceRouteData.distanceToSegment(p[i - 1].x, p[i - 1].y, p[i].x, p[i].y, lat, lng) <= route.SizeInKilometers)));
             }
+            List<PointDoubleData> points = fence.Points;
             return new GeoFence(fence.Name, (lat, lng) => IntersectorUtil.PolygonContains(points, lat, lng));
         }
 
