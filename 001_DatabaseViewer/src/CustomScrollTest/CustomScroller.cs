@@ -404,6 +404,9 @@ namespace CustomScrollTest
             {
                 g.DrawString(text, f, b, pos);
             }
+
+            if (f != this.Font)
+                f.Dispose();
         }
 
         string GetNumberText(int num)
@@ -413,7 +416,7 @@ namespace CustomScrollTest
 
         Font GetNumberFont(int num)
         {
-            // A new Font is created on each call for the selected number and is not disposed here.
+            // A new Font is created on each call for the selected number; the caller disposes it.
             if (SelectedNum == num)
                 return new Font(this.Font.FontFamily, this.Font.Size + 4);
             else
@@ -439,14 +442,24 @@ namespace CustomScrollTest
 
         SizeF GetNumberRenderSize(int num, Graphics g)
         {
+            bool ownsGraphics = false;
             if (g == null)
             {
                 // Hit tests have no paint Graphics, so one is taken from the window handle; it is
-                // not disposed here.
+                // disposed after measuring.
                 g = Graphics.FromHwnd(Handle);
+                ownsGraphics = true;
             }
 
-            return g.MeasureString(GetNumberText(num), GetNumberFont(num));
+            Font f = GetNumberFont(num);
+            SizeF size = g.MeasureString(GetNumberText(num), f);
+
+            if (f != this.Font)
+                f.Dispose();
+            if (ownsGraphics)
+                g.Dispose();
+
+            return size;
         }
 
         int GetFirstVisibleNumber()
