@@ -1123,8 +1123,7 @@ namespace DatabaseViewer
                     DateTime utcEnd = end.ToUniversalTime();
 
                     // btnSearch_Click reports an ArgumentException as a start-after-end range.
-                    // txtSearch_KeyUp calls Search without that catch, so pressing Enter gets no
-                    // such message.
+                    // txtSearch_KeyUp reports it the same way when Enter is pressed.
                     DBManagerLib.SQLiteDatabaseQuery query = new SQLiteDatabaseQuery(utcStart, utcEnd, allTermsMustMatch, onlyNotes, terms, filters);
                     bool badAccess = false;
                     try
@@ -1281,7 +1280,15 @@ namespace DatabaseViewer
         {
             if (e.KeyCode == Keys.Return)
             {
-                this.Search();
+                try
+                {
+                    this.Search();
+                }
+                catch (ArgumentException)
+                {
+                    this.ResetSearchGUI();
+                    KryptonMessageBox.Show(this, "Start time must be before end time.", "Invalid Time Range", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
         }
 
