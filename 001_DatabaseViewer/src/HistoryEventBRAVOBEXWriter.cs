@@ -34,15 +34,15 @@ namespace DatabaseViewer
             {
                 // Necessary values for all objects
                 HistoryEventV2 histEvent = obj.HistoryEvent;
-                string radioType = PresentationModel.GetAltTextFor(histEvent.user);
-                string username = histEvent.user.name;
-                string userid = histEvent.user.id + "";
+                string radioType = (histEvent == null) ? "" : PresentationModel.GetAltTextFor(histEvent.user);
+                string username = (histEvent == null) ? "" : histEvent.user.name;
+                string userid = (histEvent == null) ? "" : histEvent.user.id + "";
                 string mph = "";
-                DateTime renderDate = histEvent.timestamp;
+                DateTime renderDate = (histEvent == null) ? DateTime.MinValue : histEvent.timestamp;
                 // Stored timestamps are converted to local time and split into separate date and
                 // time columns in the machine's culture format.
-                string rdate = renderDate.ToLocalTime().ToShortDateString();
-                string rtime = renderDate.ToLocalTime().ToLongTimeString();
+                string rdate = (histEvent == null) ? "" : renderDate.ToLocalTime().ToShortDateString();
+                string rtime = (histEvent == null) ? "" : renderDate.ToLocalTime().ToLongTimeString();
                 string gatewayName = (histEvent == null) ? "" : histEvent.gatewayName;
                 string zoneName = (histEvent == null) ? "" : histEvent.zoneName;
                 string channName = (histEvent == null) ? "" : histEvent.channelName;
