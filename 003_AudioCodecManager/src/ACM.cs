@@ -127,7 +127,7 @@ namespace AudioCodecManager
             ACM_Native.WaveFormatEx dstFormat = new ACM_Native.WaveFormatEx();
             dstFormat.wFormatTag = (short)dstFormatTag;
             // Passed to ACM as the size of the destination structure.
-            uint maxFormatSize = GetLargestFormatSize(dstFormatTag);
+            uint maxFormatSize = Math.Min(GetLargestFormatSize(dstFormatTag), (uint)Marshal.SizeOf(typeof(ACM_Native.WaveFormatEx)));
             ACMErrorException.ThrowIfError("acmFormatSuggest", ACM_Native.acmFormatSuggest(
                 IntPtr.Zero,
                 ref srcFormat,
