@@ -123,6 +123,10 @@ namespace AudioCodecManager
         }
         public void Dispose()
         {
+            if (isDisposed)
+                return;
+            isDisposed = true;
+            GC.SuppressFinalize(this);
             // The header must be unprepared before the stream handle is closed.
             if (header != null)
                 header.Dispose();
