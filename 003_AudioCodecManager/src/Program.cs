@@ -30,6 +30,7 @@ namespace AudioCodecManager
             while (true)
             {
                 Thread.Sleep(1000);
+                GC.KeepAlive(t);
             }
         }
 
