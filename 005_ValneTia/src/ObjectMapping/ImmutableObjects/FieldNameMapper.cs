@@ -88,7 +88,10 @@ namespace ValneTia.ObjectMapping.ImmutableObjects
 
 	        // Throws when the two types differ in mapped property names or types, so a bad pairing
 	        // fails here rather than while copying.
-	        EnsureTypesAndNamesMatch(type, valueType);
+	        if (BuilderHelper.DetermineIfTypeIsBuilder(type))
+	            EnsureTypesAndNamesMatch(type, valueType);
+	        else
+	            EnsureTypesAndNamesMatch(valueType, type);
 
 	        return valueType;
 	    }
