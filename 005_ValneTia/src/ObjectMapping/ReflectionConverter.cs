@@ -217,10 +217,10 @@ namespace ValneTia.ObjectMapping
                     //if not then the assumption is the type is an IList implementor so create and return that
                     var readOnlyCollectionType = typeof(ReadOnlyCollection<>).MakeGenericType(new[] { mappedChildListType });
 
-                    // A non-array destination is built by passing the filled array to its
-                    // constructor, so the destination type needs a constructor that takes an array
-                    // or IEnumerable.
-                    listFromMapping = mappedChildListType != readOnlyCollectionType
+                    // A non-array destination that cannot hold a read-only collection is built by
+                    // passing the filled array to its constructor, so that type needs a constructor
+                    // that takes an array or IEnumerable.
+                    listFromMapping = !mapChainLast.GetUnderlyingType().IsAssignableFrom(readOnlyCollectionType)
                         ? (IList)Activator.CreateInstance(mapChainLast.GetUnderlyingType(), mappedArray)
                         : (IList)Activator.CreateInstance(readOnlyCollectionType, mappedArray);
                 }
