@@ -84,6 +84,12 @@ namespace DBManagerLib
         private Dictionary<Type, Type> primitiveMap = new Dictionary<Type, Type>();
 
         /// <summary>
+        /// Types being walked on the current recursion path of this thread.
+        /// </summary>
+        [ThreadStatic]
+        private static HashSet<Type> typesInPath;
+
+        /// <summary>
         /// Gets all the "Field" names of the object. Defaults to public/private instance variable retrieval.
         /// NOTE: For this to work, the object retrieval will have been told to only insert base system
         /// primitive types of object.
@@ -191,9 +197,28 @@ namespace DBManagerLib
                     }
 
                     object value = obj == null ? null : field.GetValue(obj);
-                    // Recursion follows declared field types, not runtime types. A type that
-                    // contains itself, even indirectly, recurses without end.
-                    GetFieldNames(recurseLevel + 1, fieldType, value, flags, currentObjectPath, names, ancestorQueryable || (attr != null && (attr.Length > 0)));
+                    // Recursion follows declared field types, not runtime types. A field whose
+                    // type is already being walked on the current path is skipped.
+                    if (typesInPath == null)
+                    {
+                        typesInPath = new HashSet<Type>();
+                    }
+                    if (fieldType == type || typesInPath.Contains(fieldType))
+                    {
+                        continue;
+                    }
+                    bool added = typesInPath.Add(type);
+                    try
+                    {
+                        GetFieldNames(recurseLevel + 1, fieldType, value, flags, currentObjectPath, names, ancestorQueryable || (attr != null && (attr.Length > 0)));
+                    }
+                    finally
+                    {
+                        if (added)
+                        {
+                            typesInPath.Remove(type);
+                        }
+                    }
                 }
             }
         }
