@@ -29,9 +29,10 @@ namespace DBManagerLib
         /// <returns>The DateTime from the ROWSET in UTC format or NULL if failed</returns>
         private DateTime? ParseTimesetamp(string timestamp)
         {
-            // Expects a fractional part. With no '.', LastIndexOf returns -1 and Substring throws.
+            // Cuts off a fractional part if present. With no '.', the whole string is used.
             // For example, "2020-01-02 03:04:05.123456" becomes "2020-01-02 03:04:05".
-            string dateOnly = timestamp.Substring(0, timestamp.LastIndexOf('.'));
+            int dot = timestamp.LastIndexOf('.');
+            string dateOnly = dot < 0 ? timestamp : timestamp.Substring(0, dot);
             DateTime parsedDate;
             if (DateTime.TryParse(dateOnly, out parsedDate))
             {
