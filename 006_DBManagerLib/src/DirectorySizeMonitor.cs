@@ -204,6 +204,7 @@ namespace DBManagerLib
         ///     Updates all existing entries.
         /// </summary>
         /// <param name="dirToSynch">Directory to synchronize with</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void SynchronizeDatabase(string dirToSynch, SynchronizeFlags flags, UpdateDBType udpateFlag)
         {
             // The update type is a bit field, so INSERT | UPDATE enables both paths. The
@@ -416,6 +417,7 @@ namespace DBManagerLib
         /// </summary>
         /// <param name="directoryPath">The directory path string specifying the location of the target directory.</param>
         /// <returns>Size of the contents of the directory, or -1 if reading directory size failed.</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public long SizeOfDirectory(string directoryPath)
         {
             if (directoryPath != null && directoryPath != "")
@@ -600,6 +602,7 @@ namespace DBManagerLib
         /// been queued from the file watcher, and adds/updates the items in the database. Clears the queue
         /// following an insert or update.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void FlushQueue()
         {
             // A stopped timer means the monitor is stopped, so the watcher is released and pending
@@ -638,10 +641,10 @@ namespace DBManagerLib
                     {
                         string dirpath = Path.GetDirectoryName(update.Path);
 
-                        // Only Created and Changed events are written to a database. Deleted
-                        // events are queued, but no row is removed for them.
+                        // Created and Changed events write a row, and Deleted events remove it.
                         if (update.ChangeType == WatcherChangeTypes.Created ||
-                            update.ChangeType == WatcherChangeTypes.Changed)
+                            update.ChangeType == WatcherChangeTypes.Changed ||
+                            update.ChangeType == WatcherChangeTypes.Deleted)
                         {
 
                             // Each file is written to the database of its own parent directory,
@@ -726,6 +729,13 @@ namespace DBManagerLib
             // Read the files from the queue, and insert or update them.
 
             FileInfo fileAtPath = new FileInfo(update.Path);
+
+            if (update.ChangeType == WatcherChangeTypes.Deleted)
+            {
+                DeleteDBEntry(fileAtPath.Name, c);
+                return;
+            }
+
             long size = 0;
             string name = null;
 
@@ -793,6 +803,18 @@ namespace DBManagerLib
             insertCommand.Parameters.AddWithValue("@name", filename);
             insertCommand.Parameters.AddWithValue("@size", length);
             insertCommand.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Removes the specified file entry from the database.
+        /// </summary>
+        /// <param name="filename">Filename of the file to remove.</param>
+        private void DeleteDBEntry(string filename, SQLiteConnection c)
+        {
+            SQLiteCommand deleteCommand = c.CreateCommand();
+            deleteCommand.CommandText = "DELETE FROM FILES where [Name]=@name;";
+            deleteCommand.Parameters.AddWithValue("@name", filename);
+            deleteCommand.ExecuteNonQuery();
         }
 
         /// <summary>
