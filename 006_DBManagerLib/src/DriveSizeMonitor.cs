@@ -130,9 +130,8 @@ namespace DBManagerLib
                 {
                     long deltaFreeSpace = 0;
 
-                    // Returns null until the buffer has held a full 100 samples, because after a
-                    // wrap-free start the slot before index 0 is slot 99. The first sample of a
-                    // run therefore records a delta of 0.
+                    // Returns null only before the first sample is stored, so that sample records
+                    // a delta of 0.
                     DriveSizeData latestMeasurement = this.sizeData.LastDriveData; // May return null
 
                     if (latestMeasurement != null)
@@ -194,8 +193,8 @@ namespace DBManagerLib
         /// <param name="file">The DriveSizeFile object the serializer uses.</param>
         public DriveSizeArray(DriveSizeFile file)
         {
-            // Loads up to 100 stored samples in stored order. Stored slots are in array order, not
-            // write order, so after a wrap the write position restarts at the stored count.
+            // Loads up to 100 stored samples in stored order, skipping empty slots. Slots are stored
+            // oldest first, so the write position follows the newest sample.
             if (file == null) throw new ArgumentNullException("DriveSizeFile cannot be null.");
 
             array = new DriveSizeData[DRIVE_SIZE_MAX_DATA];
@@ -206,7 +205,10 @@ namespace DBManagerLib
 
             for (int i = 0; i < possibleCopyAmt; i++)
             {
-                add(file.sizeData[i]);
+                if (file.sizeData[i] != null)
+                {
+                    add(file.sizeData[i]);
+                }
             }
         }
 
@@ -214,9 +216,15 @@ namespace DBManagerLib
         {
             if (driveFile != null)
             {
-                // The whole array is saved, including empty null slots and in ring order rather
-                // than time order.
-                driveFile.sizeData = array;
+                // The whole array is saved, oldest sample first. Until the buffer is full, slot 0
+                // holds the oldest sample and the empty null slots follow the newest.
+                DriveSizeData[] ordered = new DriveSizeData[array.Length];
+                int oldestIndex = array[writeIndex] == null ? 0 : writeIndex;
+                for (int i = 0; i < array.Length; i++)
+                {
+                    ordered[i] = array[(oldestIndex + i) % array.Length];
+                }
+                driveFile.sizeData = ordered;
 
                 driveFile.SaveSettings();
             }
