@@ -619,7 +619,7 @@ namespace DBManagerLib
                     // character to take.
                     if (field.FieldType == typeof(char))
                     {
-                        if (string.IsNullOrEmpty((string)value))
+                        if (string.IsNullOrEmpty(Convert.ToString(value)))
                         {
                             value = "\x00";
                         }
