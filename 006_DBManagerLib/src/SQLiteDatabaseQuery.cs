@@ -43,7 +43,7 @@ namespace DBManagerLib
         private string endTimeAppend = MAX_TIME_APPEND;
 
         /// <summary>
-        /// Builds "+ClassName='...' OR +ClassName='...'" from the filter types, then ANDs the
+        /// Builds "(+ClassName='...' OR +ClassName='...')" from the filter types, then ANDs the
         /// condition tree. With no filter types and no conditions it returns an empty string, and
         /// the callers then add no filter clause at all.
         /// </summary>
@@ -65,14 +65,14 @@ namespace DBManagerLib
                         typeNames[i] = s;
                     }
                 }
-                // The type alternatives are not wrapped in parentheses here, so the OR binds
-                // looser than the AND added below unless the caller wraps the whole result.
-                string typeNameCondString = String.Join(" OR ", typeNames);
+                // The type alternatives are wrapped in parentheses here, so the AND added below
+                // applies to all of them.
+                string typeNameCondString = typeNames.Length > 0 ? "(" + String.Join(" OR ", typeNames) + ")" : "";
 
                 string rval = typeNameCondString;
                 if (conditions != null)
                 {
-                    rval += " AND " + conditions.Representation(0);
+                    rval += (rval.Length > 0 ? " AND " : "") + conditions.Representation(0);
                 }
                 return rval;
             }
@@ -210,8 +210,8 @@ namespace DBManagerLib
         { }
 
         /// <summary>
-        /// This constructor never assigns filterTypes. FilterConditions and FilterTypes then
-        /// dereference a null list until the FilterTypes setter is called.
+        /// This constructor starts with an empty filter type list until the FilterTypes setter
+        /// is called.
         /// </summary>
         public SQLiteDatabaseQuery(DateTime startTime, DateTime endTime, BooleanExpression conditions, OrderType ordering)
         {
@@ -224,6 +224,7 @@ namespace DBManagerLib
             tableName = "Objects";
             this.ordering = ordering;
             objGraphHash = new Dictionary<Type, List<ReflectNameInfo>>();
+            FilterTypes = null;
         }
 
         string tableName;
@@ -359,16 +360,17 @@ namespace DBManagerLib
             string searchQuerySyntax = "";
             if (!string.IsNullOrEmpty(userString))
             {
-                // The FTS match is added only inside the condition branch below, so it is dropped
-                // whenever condString is empty.
+                // The FTS match is appended after the condition branch below, whether or not
+                // condString is empty.
                 searchQuerySyntax = " AND [QueryData] match @ftsQueryParam ";
             }
             string queryString = "select * from Objects o, FTSObjects f where o.AutoIncID = f.rowid AND " +
                 GetTimestampBoundsCheck(startDate, endDate);
             if (!string.IsNullOrEmpty(condString))
             {
-                queryString = queryString + " AND (" + condString + ")" + searchQuerySyntax;
+                queryString = queryString + " AND (" + condString + ")";
             }
+            queryString += searchQuerySyntax;
             if (showOnlyObjectsWithNotes)
             {
                 // This fragment has no leading space, so it relies on the preceding text ending in
@@ -414,8 +416,9 @@ namespace DBManagerLib
 
                 if (!string.IsNullOrEmpty(s2))
                 {
-                    html_stringBuilder.Append(" AND (" + s2 + ")" + additionalFtsCriteria);
+                    html_stringBuilder.Append(" AND (" + s2 + ")");
                 }
+                html_stringBuilder.Append(additionalFtsCriteria);
                 html_stringBuilder.Append(" AND o.NumberNotes > 0");
             }
             else
@@ -425,8 +428,9 @@ namespace DBManagerLib
                     this.TableName, "Notes"));
                 if (!string.IsNullOrEmpty(s2))
                 {
-                    html_stringBuilder.Append(" AND (" + s2 + ")" + additionalFtsCriteria);
+                    html_stringBuilder.Append(" AND (" + s2 + ")");
                 }
+                html_stringBuilder.Append(additionalFtsCriteria);
             }
 
             string orderString = GetOrderBySyntax();
