@@ -82,6 +82,7 @@ namespace DBManagerLib
                 // Reset before Start so a signal left over from an earlier run cannot end the wait
                 // early.
                 this.resetEvent.Reset();
+                this.ExceptionOcurringInQuery = null;
                 result.Start();
 
                 // Wait for the query to return
@@ -116,6 +117,11 @@ namespace DBManagerLib
             }
 
             List<DBObject> dbObjects = dbPage.Records;
+            if (dbObjects == null || dbObjects.Count == 0)
+            {
+                throw new ArgumentException("No records were returned from the database.");
+            }
+
             foreach (var record in dbObjects)
             {
                 if (record == null)
