@@ -159,7 +159,7 @@ namespace DispatchCore
                     if (SkipEmptyAudioSpace)
                     {
                         //remove the empty space between the export tail and this file
-                        firstTimestamp += (startTime - exportTail) + this.AudioPadding;
+                        firstTimestamp += (startTime - exportTail) - this.AudioPadding;
                         startTime = exportTail + this.AudioPadding;
                     }
                 }
