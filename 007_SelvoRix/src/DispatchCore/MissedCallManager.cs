@@ -48,8 +48,8 @@ namespace DispatchCore
                 {
                     callList.Add(new MissedCallHolder(user, audioEvent));
                 }
-                // Trimming drops from the end. If the list is already full, the call just added is
-                // the one removed, while the oldest entries stay.
+                // Trimming drops from the front. If the list is already full, the oldest entries
+                // are removed, while the call just added stays.
                 TrimListIfTooLarge();
 
                 if (OnListChange != null) OnListChange();
@@ -190,7 +190,7 @@ namespace DispatchCore
         }
 
         /// <summary>
-        /// Removes the newest entries from the end until the count is within the limit. A limit of
+        /// Removes the oldest entries from the front until the count is within the limit. A limit of
         /// zero or less empties the list.
         /// </summary>
         private void TrimListIfTooLarge()
@@ -199,8 +199,12 @@ namespace DispatchCore
             {
                 while (callList.Count > MissedCallListSize)
                 {
-                    callList.RemoveAt(callList.Count - 1);
+                    callList.RemoveAt(0);
                 }
+            }
+            if (SelectedMissedCall != null && !DoesListContainUser(SelectedMissedCall))
+            {
+                SelectFirstItem();
             }
         }
 
