@@ -71,6 +71,8 @@ namespace SelvoRix
             // Removing a handler that is no longer attached does nothing, so repeated Dispose
             // calls leave the events unchanged.
             GC.SuppressFinalize(this);
+            if (DispatchController == null)
+                return;
             DispatchController.OnRadioConnectionChange -= DispatchController_OnRadioConnectionChange;
             DispatchController.OnClientConnectionChange -= DispatchController_OnClientConnectionChange;
 
