@@ -46,6 +46,12 @@ namespace SelvoRix
         private static RadioTransmitMode radioTransmitMode;
         private static BeginCallState beginCallState = null;
         private static System.Threading.Timer endCallTimer = null;
+        private static object endCallTimerState = null;
+
+        /// <summary>
+        /// Serialises BeginCall, EndCall and the end-call timer callback.
+        /// </summary>
+        private static object CALLLOCK = new object();
 
         /// <summary>
         /// Kept as one delegate instance so that the -= in ForceEndCall removes the same handler
@@ -105,6 +111,7 @@ namespace SelvoRix
                 MessageBox.Show("Input device \"" + inputDevice + "\" not found.", "Transmit Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
+            lock (CALLLOCK)
             {
                 // Handle repeat Call Begin calls IF the data is the same as previous
                 if (beginCallState != null)
@@ -223,6 +230,7 @@ namespace SelvoRix
         /// </summary>
         public static void EndCall()
         {
+            lock (CALLLOCK)
             if (callLock)
             {
                 Log("RadioTransmit.EndCall: Debounce timer started");
@@ -231,19 +239,27 @@ namespace SelvoRix
                 if (DebounceTimeMs == 0)
                     EndCallTimerCallback(null);
                 else
-                    endCallTimer = new System.Threading.Timer(EndCallTimerCallback, null, DebounceTimeMs, 0);
+                {
+                    endCallTimerState = new object();
+                    endCallTimer = new System.Threading.Timer(EndCallTimerCallback, endCallTimerState, DebounceTimeMs, 0);
+                }
             }
         }
 
         /// <summary>
         /// End the call
         /// </summary>
-        /// <param name="obj">The timer state; not used.</param>
+        /// <param name="obj">The timer state, or null when called directly.</param>
         private static void EndCallTimerCallback(object obj)
         {
-            Log("RadioTransmit.EndCallTimerCallback()");
-            DestroyEndCallTimer();
-            ForceEndCall();
+            lock (CALLLOCK)
+            {
+                // A timer that was cancelled or replaced while this callback waited does nothing.
+                if (obj != null && obj != endCallTimerState) return;
+                Log("RadioTransmit.EndCallTimerCallback()");
+                DestroyEndCallTimer();
+                ForceEndCall();
+            }
         }
 
         private static void DestroyEndCallTimer()
@@ -253,6 +269,7 @@ namespace SelvoRix
                 endCallTimer.Dispose();
                 endCallTimer = null;
             }
+            endCallTimerState = null;
         }
 
         /// <summary>
@@ -285,6 +302,7 @@ namespace SelvoRix
                             casp.sharedClient.OnEndTransmit -= OnEndTransmitCallback;
                             casp.sharedClient.EndTransmit();
                         }
+                        selectedTxClientList.Clear();
                     }
                 }
                 else if (radioTransmitMode == RadioTransmitMode.Buffered)
