@@ -354,6 +354,7 @@ namespace SelvoRix
                 else
                 {
                     FileLog.Debug("SharedRadioProperties.Transmit(): TransmitRequest Failed");
+                    isTransmitting = false;
                 }
             }
             else
@@ -373,7 +374,8 @@ namespace SelvoRix
             // The callback reports through its out flag; false, or no callback set at all (left
             // false), ends the transmission, so the check must keep answering true to keep it
             // going.
-            if (transmitCheckCallback != null) transmitCheckCallback(out end);
+            TransmitCheckCallbackDel checkCallback = transmitCheckCallback;
+            if (checkCallback != null) checkCallback(out end);
             if (!end)
             {
                 EndTransmit();
