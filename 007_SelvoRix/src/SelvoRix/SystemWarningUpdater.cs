@@ -204,9 +204,9 @@ namespace SelvoRix
             //Use the first clients time as the reference
             if (controller.ClientManager.GetAllClients().Length > 0)
             {
-                // The reference is the first client even when it is not connected, so its time may
-                // be compared without being checked itself.
-                var refTime = controller.ClientManager.GetAllClients().First().GatewayTime;
+                // The reference is the first connected client; when none is connected the first
+                // client is used, but then no gateway is compared against it.
+                var refTime = (controller.ClientManager.GetAllClients().FirstOrDefault((c) => c.IsConnected()) ?? controller.ClientManager.GetAllClients().First()).GatewayTime;
 
                 Func<TurboVUi.TurboVUi_Gateway_Client, bool> bad = (c) =>
                 {
