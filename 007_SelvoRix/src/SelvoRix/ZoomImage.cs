@@ -44,12 +44,16 @@ namespace SelvoRix
             }
 
             // When the image extends beyond the clip, only the overlapping part of newBounds is
-            // drawn, with the whole image squeezed into that smaller area.
+            // drawn, using the matching portion of the image.
             if (!clipRect.Contains(newBounds))
             {
+                Rectangle imageBounds = newBounds;
                 newBounds.Intersect(clipRect);
 
-                g.DrawImage(backgroundImage, newBounds);
+                float ratioX = (float)backgroundImage.Width / (float)imageBounds.Width;
+                float ratioY = (float)backgroundImage.Height / (float)imageBounds.Height;
+                RectangleF sourceRect = new RectangleF((newBounds.X - imageBounds.X) * ratioX, (newBounds.Y - imageBounds.Y) * ratioY, newBounds.Width * ratioX, newBounds.Height * ratioY);
+                g.DrawImage(backgroundImage, (RectangleF)newBounds, sourceRect, GraphicsUnit.Pixel);
             }
             else
             {
