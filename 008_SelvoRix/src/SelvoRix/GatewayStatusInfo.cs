@@ -65,10 +65,11 @@ namespace SelvoRix
             Color ColourFlash = Color.FromArgb(200, 0, 0);
             Color ColourSecondaryClient = Color.FromArgb(4, 36, 255);
 
-            // Requires ClientStatus.Client, and further down ClientStatus.ClientHolder, to be set.
+            // Falls back to Address, and further down to a blank cell, when ClientStatus.Client or
+            // ClientStatus.ClientHolder is unset.
             // Only the ClientHolder constructor sets them; an instance built from an address and
             // password leaves both null.
-            addressCell.Text = ClientStatus.Client.Host.ToString();
+            addressCell.Text = ClientStatus.Client != null ? ClientStatus.Client.Host.ToString() : ClientStatus.Address;
             gatewayNameCell.Text = ClientStatus.GatewayName;
 
             string softwareVersion = string.Format("{0}.{1}.{2}", ClientStatus.GatewayMajVers, ClientStatus.GatewayMinVers, ClientStatus.GatewayBuildVers);
@@ -112,7 +113,7 @@ namespace SelvoRix
             if ( ClientStatus.RequiresSaving )
                 gatewayStatusCell.Text = "Not Saved";
 			
-			priSecCell.Text = clientStatus.ClientHolder.PrimarySecondary.ToString();
+			priSecCell.Text = clientStatus.ClientHolder != null ? clientStatus.ClientHolder.PrimarySecondary.ToString() : "";
 			
             // Radio and clock values are only shown for a live, saved entry; every other case
             // blanks both cells so values from an earlier update do not linger.
