@@ -411,7 +411,7 @@ namespace SelvoRix.UserListDockingPanel
             UpdateGroupButtonSpecs();
 
             var userStatus = UserProvider.GetUserStatus(user);
-            if (userStatus is object)
+            if (userStatus is object && subscriberItem is object)
             {
                 UpdateSubscriberItem(subscriberItem, userStatus);
             }
