@@ -96,7 +96,7 @@ namespace SelvoRix
             // This reads the virtual property rather than the field, so a subclass override of
             // ApplyToAllUsers decides the copied value.
             applyToAllUsers = settings.ApplyToAllUsers;
-            users = settings.users;
+            users = settings.users == null ? null : new List<User>(settings.users).ToArray();
             persistenceMS = settings.persistenceMS;
             userDefinedName = settings.userDefinedName;
             hitTest = settings.hitTest;
@@ -105,7 +105,7 @@ namespace SelvoRix
             numberCheck = settings.numberCheck;
             congestedCount = settings.congestedCount;
             IsAlertCondition = settings.IsAlertCondition;
-            contactGroupUIDs = settings.contactGroupUIDs;
+            contactGroupUIDs = settings.contactGroupUIDs == null ? null : new List<int>(settings.contactGroupUIDs);
         }
 
 
