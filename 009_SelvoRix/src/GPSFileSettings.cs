@@ -57,9 +57,10 @@ namespace SelvoRix {
                 this.imageOverlay = listOv.ToArray();
             }
 
-            // Left null so that the GeoFenceData setter finds no earlier global fence. If
-            // geofences is null, the field stays null until something assigns it.
-            this.geofences = null;
+            // Starts empty so that the GeoFenceData setter finds no earlier global fence. If
+            // geofences is null, both fence arrays stay empty until something assigns them.
+            this.geofences = new GeoFenceData[] { };
+            this.geoFenceRoutes = new GeoFenceRouteData[] { };
             if (geofences != null) {
                 // Goes through the setter, which splits route fences into geoFenceRoutes and
                 // rejects a global fence. At this point globalFence is still null, so none is
