@@ -255,10 +255,10 @@ namespace SelvoRix
         #region ICloneable Members
 
         /// <summary>
-        /// Hides Clone with new; when called through GeoFenceData, the base Clone runs and returns
-        /// a plain GeoFenceData.
+        /// Overrides Clone so the copy is still a global fence, even when called through
+        /// GeoFenceData or ICloneable.
         /// </summary>
-        public new Object Clone()
+        public override Object Clone()
         {
             return new GlobalGeoFenceData();
         }
