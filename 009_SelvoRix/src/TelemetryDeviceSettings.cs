@@ -126,6 +126,7 @@ namespace SelvoRix
             // original's ID.
             TelemetryDeviceSettings settings = new TelemetryDeviceSettings();
             copyInto(settings);
+            settings.bradetraSettings = this.bradetraSettings == null ? null : new BradeTraTelemetrySettings(this.bradetraSettings.radioID, this.bradetraSettings.ip);
             return settings;
         }
 
