@@ -151,9 +151,9 @@ namespace DSPUtility
             // Centres the range on zero before scaling. Example: min -0.2, max 0.6 gives mid 0.2
             // and scale 2.5, so the output spans -1 to 1.
             float mid = (max + min) / 2;
-            // Constant input makes max equal mid, so scale becomes infinity and the output is NaN
-            // or infinite. Empty input gives min and max at the float extremes.
-            float scale = (float)(1 / (max - mid));
+            // Constant input makes max equal mid, so scale falls back to 1 and the output is all
+            // zeros. Empty input gives min and max at the float extremes.
+            float scale = (max > mid) ? (float)(1 / (max - mid)) : 1f;
             // Offset must come before scaling, since scale is derived from the already centred
             // peak.
             floats = OffsetAudio(floats, -mid);
