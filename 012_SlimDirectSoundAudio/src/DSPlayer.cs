@@ -205,7 +205,7 @@ namespace SlimDirectSoundAudio
                     BufferFlags.ControlFrequency | BufferFlags.Software | BufferFlags.GetCurrentPosition2,
                 SizeInBytes = NotifyPosCollection.GetCombinedBufferSizeInBytes()
             };
-            SoundBuffer = new PrimarySoundBuffer(DirectSound, desc);
+            SoundBuffer = new SecondarySoundBuffer(DirectSound, desc);
             SoundBuffer.SetNotificationPositions(NotifyPosCollection.NotificationPositions);
         }
 
