@@ -157,10 +157,13 @@ namespace SelvoRix
                 {
                     throw new Exception("Something went seriously wrong");
                 }
+                // Each finished task pulls one queued task, keeping the number running at or under the
+                // limit.
+                if (queuedTasks < allowableQueuedTasks)
+                {
+                    SubmitNextTaskToThreadPool();
+                }
             }
-            // Each finished task pulls one queued task, keeping the number running at or under the
-            // limit.
-            SubmitNextTaskToThreadPool();
         }
 
         /// <summary>
