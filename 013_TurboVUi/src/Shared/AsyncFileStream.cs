@@ -139,8 +139,7 @@ namespace Shared
 
         public void Write(byte[] data, int index, int length, bool copy)
         {
-            // Checked without a lock, so a write that races Close can land after the final flush
-            // and never reach disk.
+            // Early check; it is repeated under the buffer lock so no write lands after Close.
             if (IsClosed)
             {
                 throw new StreamClosedException("Cannot write to closed stream.");
@@ -172,6 +171,11 @@ namespace Shared
             // Writers only hold this lock long enough to add, so disk I/O never blocks them.
             lock (buffers)
             {
+                if (IsClosed)
+                {
+                    throw new StreamClosedException("Cannot write to closed stream.");
+                }
+
                 buffers.Add(buffer);
             }
         }
@@ -180,14 +184,14 @@ namespace Shared
         {
             // Swaps out the pending list first, so new writes can go on while this batch is
             // written.
-            BufferWrapper[] bufferCopy = CopyAndClearBuffers();
-            if (stream != null && bufferCopy != null)
+            if (stream != null)
             {
                 // Serialises the timer flush against Flush and Close calls from other threads,
                 // keeping batches in order.
                 lock (stream)
                 {
-                    if (bufferCopy.Length > 0)
+                    BufferWrapper[] bufferCopy = CopyAndClearBuffers();
+                    if (bufferCopy != null && bufferCopy.Length > 0)
                     {
                         foreach (var buffer in bufferCopy)
                         {
@@ -221,7 +225,10 @@ namespace Shared
 
             // Set before the last flush so new writes are refused while the remaining buffers
             // drain.
-            IsClosed = true;
+            lock (buffers)
+            {
+                IsClosed = true;
+            }
 
             // Disposing the timer does not wait for a tick already running; the stream lock keeps
             // that tick and this close from overlapping.
