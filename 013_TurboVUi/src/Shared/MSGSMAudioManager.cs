@@ -54,10 +54,13 @@ namespace Shared
                     ACMConvertStreamHolder holder = hash[aid];
                     // An entry idle exactly 20 s is removed. Since checks run every 20 s, an idle
                     // stream can survive up to about 40 s.
-                    if (DateTime.Now.Subtract(holder.lastUsed).TotalSeconds >= cleanupPeriodSecs)
+                    lock (holder)
                     {
-                        holder.stream.Dispose();
-                        deleteList.Add(aid);
+                        if (DateTime.Now.Subtract(holder.lastUsed).TotalSeconds >= cleanupPeriodSecs)
+                        {
+                            holder.stream.Dispose();
+                            deleteList.Add(aid);
+                        }
                     }
                 }
                 foreach (TurboVUi.AudioID aid in deleteList)
@@ -106,6 +109,7 @@ namespace Shared
                 if (hash.ContainsKey(aid))
                 {
                     holder = hash[aid];
+                    holder.lastUsed = DateTime.Now;
                 }
                 else
                 {
