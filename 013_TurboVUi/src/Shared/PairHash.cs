@@ -29,6 +29,8 @@ namespace Shared
             {
                 if( t != null && r != null )
                 {
+                    if (THash[t] != null) RHash.Remove(THash[t]);
+                    if (RHash[r] != null) THash.Remove(RHash[r]);
                     THash[t] = r;
                     RHash[r] = t;
                 }
