@@ -74,6 +74,17 @@ namespace Shared
             {
                 holderSet.Remove(holder);
             }
+
+            if (holder.WasInterrupted)
+            {
+                try
+                {
+                    Thread.Sleep(0);
+                }
+                catch (ThreadInterruptedException)
+                {
+                }
+            }
             
             holder.Dispose();
         }
@@ -98,6 +109,7 @@ namespace Shared
         private TimeSpan timeout;
         private Thread currentThread;
         private Stopwatch s = new Stopwatch();
+        private bool interrupted;
         public Holder(TimeSpan timeout, Thread currentThread)
         {
             if (currentThread == null)
@@ -115,8 +127,14 @@ namespace Shared
             return s.Elapsed >= timeout;
         }
 
+        public bool WasInterrupted
+        {
+            get { return interrupted; }
+        }
+
         public void InteruptThread()
         {
+            interrupted = true;
             currentThread.Interrupt();
         }
 
