@@ -147,7 +147,14 @@ namespace Shared
                 Console.WriteLine(msg);
                 // The finished callback runs on the worker thread in both outcomes; if it throws
                 // on success, it is called a second time with that exception.
-                item.FireFinishedCallback(e);
+                try
+                {
+                    item.FireFinishedCallback(e);
+                }
+                catch (Exception callbackException)
+                {
+                    Console.WriteLine("Exception in finished callback for task " + item + ", Exception: " + callbackException);
+                }
             }
         }
     }
