@@ -168,7 +168,7 @@ namespace FileLogLib
 			{
 				foreach (FileLogHolder flh in items)
 				{
-					flh.FlushToFile();
+					if (flh != null) flh.FlushToFile();
 				}
 			}
 		}
@@ -178,7 +178,7 @@ namespace FileLogLib
             // being deleted.
             lock (holderHash) {
                 foreach (FileLogHolder flh in holderHash.Values) {
-                    flh.Dispose();
+                    if (flh != null) flh.Dispose();
                 }
                 holderHash.Clear();
 
@@ -204,7 +204,7 @@ namespace FileLogLib
 				{
 					// A holder idle for more than 5 minutes is closed. The next message for that
 					// path creates a new holder that appends to the same file.
-					if (DateTime.Now.Subtract(flh.LastUsed).TotalMinutes > CLOSE_UNUSED_FILE_MINS){
+					if (flh != null && DateTime.Now.Subtract(flh.LastUsed).TotalMinutes > CLOSE_UNUSED_FILE_MINS){
 						remove.Add(flh);
 					}
 				}
