@@ -64,6 +64,10 @@ namespace GPSDisplay
             {
                 lock ( userlock )
                 {
+                    if ( this.data != null )
+                    {
+                        this.data.UserMarker.IsVisible = true;
+                    }
                     this.data = value;
                     elapsedAnimateTime = 0;
                     this.timer.Enabled = true;
