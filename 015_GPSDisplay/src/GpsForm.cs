@@ -65,7 +65,7 @@ namespace GPSDisplay
             map.OnPlacemarkerRemoved += new PlacemarkerRemoved(map_OnPlacemarkerRemoved);
 
             // Create LocationRequestRibbonButton
-            btnGPSLocate = new LocationRequestRibbonButton("GPS Locate", controller.GPSImmediateLocationRequester, this);
+            btnGPSLocate = new LocationRequestRibbonButton("GPS Locate", controller != null ? controller.GPSImmediateLocationRequester : null, this);
             // Index 0 places the locate button ahead of Text and PTT in the same triple. It is
             // created here rather than in InitializeComponent because it needs the controller's
             // location requester.

@@ -32,7 +32,10 @@ namespace SelvoRix
 
             normalText = text;
 
-            requester.OnStateChange += new RequestAndWaitStateChangeDel<TurboVUi.GPSHistoryEventV2>(requester_OnStateChange);
+            if (requester != null)
+            {
+                requester.OnStateChange += new RequestAndWaitStateChangeDel<TurboVUi.GPSHistoryEventV2>(requester_OnStateChange);
+            }
 
             updateTimer.Interval = 500;
             updateTimer.Elapsed += new ElapsedEventHandler(updateTimer_Elapsed);
