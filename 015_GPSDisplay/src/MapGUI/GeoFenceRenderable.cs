@@ -194,8 +194,12 @@ namespace GPSDisplay.MapGUI
             while ( strSpace > totalSpace / 2 && origSize > 1 )
             {
                 origSize--;
-                // Each step makes a new Font that is never disposed; only the last one is
+                // Each step makes a new Font and disposes the previous one; only the last one is
                 // returned.
+                if ( f != this.Font )
+                {
+                    f.Dispose();
+                }
                 f = new Font( this.Font.FontFamily, origSize, this.Font.Style );
                 size = g.MeasureString( str, f, new PointF( 0, 0 ), format );
                 strSpace = size.Width * size.Height;
@@ -235,6 +239,10 @@ namespace GPSDisplay.MapGUI
                 using ( SolidBrush white = new SolidBrush( Color.White ) )
                 {
                     g.DrawString( GeoFenceData.Name, f, white, namelocation, sFormat );
+                }
+                if ( f != this.Font )
+                {
+                    f.Dispose();
                 }
             }
         }
