@@ -405,6 +405,7 @@ namespace GPSDisplay.MapGUI {
                 List<PointDoubleData> path = new List<PointDoubleData>(new PointDoubleData[] { p1, p2 });
                 RouteData routeData = new RouteData(path);
                 segments[index - 1] = routeData;
+                segments.RemoveAt(index);
                 RequestRoute(new GMap.NET.PointLatLng(p1.x, p1.y), new GMap.NET.PointLatLng(p2.x, p2.y), routeData);
                 GeoFenceRouteData.RouteSegmentsCopy = segments;
             }
