@@ -125,10 +125,10 @@ namespace GPSDisplay.MapGUI
             }
             set
             {
-                // PointLatLng takes latitude first, so Left and Right are placed in the latitude
+                // PointLatLng takes latitude first, so Top and Bottom are placed in the latitude
                 // slot here.
-                topLeft = new GMap.NET.PointLatLng(value.Left, value.Top);
-                bottomRight = new GMap.NET.PointLatLng(value.Right, value.Bottom);
+                topLeft = new GMap.NET.PointLatLng(value.Top, value.Left);
+                bottomRight = new GMap.NET.PointLatLng(value.Bottom, value.Right);
             }
         }
 
