@@ -129,8 +129,8 @@ namespace GPSDisplay.MapGUI
                 //计算对角线向量
                 double lat_len = vertices[0].Position.Lat - vertices[1].Position.Lat;
                 double lng_len = vertices[0].Position.Lng - vertices[1].Position.Lng;
-                vertices[0].Position = new PointLatLng(newPoint.Lat - lat_len / 2.0, newPoint.Lng - lng_len / 2.0);
-                vertices[1].Position = new PointLatLng(newPoint.Lat + lat_len / 2.0, newPoint.Lng + lng_len / 2.0);
+                vertices[0].Position = new PointLatLng(newPoint.Lat + lat_len / 2.0, newPoint.Lng + lng_len / 2.0);
+                vertices[1].Position = new PointLatLng(newPoint.Lat - lat_len / 2.0, newPoint.Lng - lng_len / 2.0);
                 this.Position = newPoint;
             }
         }
