@@ -41,7 +41,7 @@ namespace GPSDisplay.MapGUI
             Map.OnMapDrag += new MapDrag(Map_OnMapDrag);
             Map.OnMapZoomChanged += new MapZoomChanged(Map_OnMapZoomChanged);
 
-            this.isDirty = false;
+            this.isDirty = true;
         }
 
         #region Private Methods        
@@ -162,6 +162,10 @@ namespace GPSDisplay.MapGUI
             set
             {
                 strokeWidth = value;
+                if (pathPen != null)
+                {
+                    pathPen.Width = (float)value;
+                }
             }
         }
 
