@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Xml;
+using System.Globalization;
 
 namespace GPSHandler
 {
@@ -50,8 +51,8 @@ namespace GPSHandler
             result += "&source=" + DataSource;
             result += "&enc=" + EncodingFormat;
             result += "&limit=" + MaxResultsToReturn;
-            result += "&q=" + "[latitude=" + lat + "]";
-            result += "[longitude=" + lon + "]";
+            result += "&q=" + "[latitude=" + lat.ToString(CultureInfo.InvariantCulture) + "]";
+            result += "[longitude=" + lon.ToString(CultureInfo.InvariantCulture) + "]";
             return result;
         }
 
@@ -171,7 +172,7 @@ namespace GPSHandler
             {
                 try
                 {
-                    return double.Parse(node.FirstChild.Value);
+                    return double.Parse(node.FirstChild.Value, CultureInfo.InvariantCulture);
                 }
                 catch (Exception ignored) { }
             }
