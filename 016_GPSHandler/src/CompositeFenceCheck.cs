@@ -119,7 +119,7 @@ namespace GPSHandler
                 lastBool.Timestamp = metTimeStamp;
             }
 
-            TimeSpan ts = (gpsEvent.timestamp - metTimeStamp);
+            TimeSpan ts = (gpsEvent.timestamp - lastBool.Timestamp);
 
             FenceConditionState state = conditionStateManager.GetStateFor(new User[] { gpsEvent.user });
             if (state == null)
