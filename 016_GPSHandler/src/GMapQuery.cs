@@ -296,7 +296,7 @@ namespace GPSHandler
 
                     GMap.NET.Projections.MercatorProjection mercProj = new GMap.NET.Projections.MercatorProjection();
                     GMap.NET.GPoint p1 = new GMap.NET.GPoint(minX, minY);
-                    GMap.NET.GPoint p2 = new GMap.NET.GPoint(maxX, maxY);
+                    GMap.NET.GPoint p2 = new GMap.NET.GPoint(maxX + 1, maxY + 1);
 
 
                     //These are upper-left-hand coords
