@@ -85,7 +85,7 @@ namespace GPSHandler
 
                 if (p.X < minx)
                 {
-                    minx = p.X + 50;
+                    minx = p.X - 50;
                 }
                 if (p.Y > miny)
                 {
