@@ -113,15 +113,29 @@ namespace GPSHandler
             {
                 // Geocodes once per stop; UpdateStatus resets the address to empty on movement, so
                 // the next call after a move looks it up again.
-                if (status.Address.IsEmpty)
+                bool addressIsEmpty;
+                float lat, lon;
+                lock (status)
+                {
+                    addressIsEmpty = status.Address.IsEmpty;
+                    lat = status.Lat;
+                    lon = status.Lon;
+                }
+                if (addressIsEmpty)
                 {
                     //Resolve address for the first time
-                    Address newAddress = reverseGeocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(status.Lat, status.Lon));
+                    Address newAddress = reverseGeocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lon));
                     //Part of GPS Address
-                    newAddress.Latitude = status.Lat;
-                    newAddress.Longitude = status.Lon;
+                    newAddress.Latitude = lat;
+                    newAddress.Longitude = lon;
                     //Set up the status
-                    status.Address = newAddress;
+                    lock (status)
+                    {
+                        // The kept point may have moved while the lookup ran; leave it empty to be looked up again.
+                        if (status.Lat != lat || status.Lon != lon)
+                            return new Address();
+                        status.Address = newAddress;
+                    }
                     this.FireStatusChanged(status);
                     // A clone is returned so callers cannot edit the stored address.
                     return newAddress.Clone();
@@ -148,13 +162,19 @@ namespace GPSHandler
                     statusHash[evt.user] = currentStatus;
                 }
             }
-            bool wasStopped = currentStatus.IsStopped;
-            // Stop gps data becomes unusable after an updatestatus
-            float stoppedLat = currentStatus.Lat, stoppedLon = currentStatus.Lon;
-            TimeSpan stoppedFor = currentStatus.StoppedFor;
+            bool wasStopped, isStopped;
+            float stoppedLat, stoppedLon;
+            TimeSpan stoppedFor;
+            lock (currentStatus)
+            {
+                wasStopped = currentStatus.IsStopped;
+                // Stop gps data becomes unusable after an updatestatus
+                stoppedLat = currentStatus.Lat; stoppedLon = currentStatus.Lon;
+                stoppedFor = currentStatus.StoppedFor;
 
-            currentStatus.UpdateStatus(evt);
-            bool isStopped = currentStatus.IsStopped;
+                currentStatus.UpdateStatus(evt);
+                isStopped = currentStatus.IsStopped;
+            }
 
             // Enter and exit events fire only on a transition. OnStatusChanged fires afterwards
             // for every event, including discarded points.
