@@ -112,6 +112,9 @@ namespace Selravel.GUI
             MouseMove += new MouseEventHandler(ImageBrowser_MouseMove);
 
             vScrollBar1.Visible = false;
+            vScrollBar1.ValueChanged += delegate { Invalidate(); };
+            Resize += delegate { UpdateScrollBar(); };
+            VisibleChanged += delegate { UpdateScrollBar(); };
         }
 
         #endregion
@@ -175,6 +178,7 @@ namespace Selravel.GUI
             {
                 images.Add(new ImageTag(image, tag));
             }
+            UpdateScrollBar();
         }
 
         [Browsable(false)]
@@ -218,6 +222,24 @@ namespace Selravel.GUI
 
             // At least one row is always reported, even when the control is shorter than one cell.
             return Math.Max(1, rows);
+        }
+
+        private void UpdateScrollBar()
+        {
+            int count;
+            lock (images) { count = images.Count; }
+            int visibleRows = GetVisibleRows();
+            vScrollBar1.Visible = false;
+            int rows = (count + GetImagesPerRow() - 1) / GetImagesPerRow();
+            if (rows > visibleRows)
+            {
+                vScrollBar1.Visible = true;
+                rows = (count + GetImagesPerRow() - 1) / GetImagesPerRow();
+            }
+            vScrollBar1.LargeChange = visibleRows;
+            vScrollBar1.Maximum = Math.Max(0, rows - 1);
+            vScrollBar1.Value = Math.Min(vScrollBar1.Value, Math.Max(0, rows - visibleRows));
+            Invalidate();
         }
 
         #endregion
