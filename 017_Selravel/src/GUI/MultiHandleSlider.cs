@@ -110,7 +110,7 @@ namespace Selravel.GUI {
             if (ValueHandler != null && thumb != null) {
 
                 //calculate actual value from thumb
-                decimal actualVal = thumb.Value * max;
+                decimal actualVal = min + thumb.Value * (max - min);
 
                 // The cast truncates toward zero, so 37.9 is reported as 37 and -0.5 as 0.
                 if (this.trackProperties.NumberStyle == TrackBarProperties.NumericStyle.WHOLE)
