@@ -25,7 +25,7 @@ namespace Selravel.Util
 
             int imageSize = kernelSize;
             //Initialize brush and draw the text to bitmap
-            byte transparency = (byte)(254f * blurFactor / (kernelSize * kernelSize) + 1f);
+            byte transparency = (byte)Math.Min(255f, 254f * blurFactor / (kernelSize * kernelSize) + 1f);
             color = Color.FromArgb(transparency, color);
             Brush brush = new SolidBrush(color);
             Graphics graphics;
@@ -43,7 +43,7 @@ namespace Selravel.Util
             boxBlur.iterations = 1;
 
             imageSize = kernelSize / 2;
-            Rectangle rect = new Rectangle(0, 0, clientAreaWidth, (int)size1.Height);
+            Rectangle rect = new Rectangle(imageSize, imageSize, clientAreaWidth, (int)size1.Height);
 
             // With a step of 20, a kernelSize of 20 or less draws exactly one copy.
             for (int i = 0; i < kernelSize; i += blurFactor)
@@ -196,6 +196,9 @@ namespace Selravel.Util
 
             FastBitmap input_bmp = new FastBitmap(input);
             FastBitmap output_bmp = new FastBitmap(output);
+            Bitmap middle = new Bitmap(input.Width, input.Height);
+            FastBitmap middle_bmp = new FastBitmap(middle);
+            middle_bmp.LockImage();
 
             input_bmp.LockImage(); /* You must lock the images first, because of 
                                 * performance issues, you can only to modify 
@@ -213,7 +216,7 @@ namespace Selravel.Util
             Color? old_color = null; // Use nullable type
 
             // Sum the colors of the first pixels of the top row
-            for (int j = 0; j < half_size + 1; j++)
+            for (int j = 0; j < half_size; j++)
             {
                 Color _new_color = input_bmp.GetPixel(j, 0);
                 R += _new_color.R;
@@ -225,8 +228,20 @@ namespace Selravel.Util
             // Set an item of the bitmap
             for (int i = 0; i < input.Height; i++)
             {
-                // Sums carry over from row to row; only the pixel to subtract is reset.
+                // Each row after the first restarts its sums from its own first pixels.
                 old_color = null; // Reset nullable type
+                if (i > 0)
+                {
+                    A = R = G = B = 0.0f;
+                    for (int k = 0; k < half_size; k++)
+                    {
+                        Color _row_color = input_bmp.GetPixel(k, i);
+                        R += _row_color.R;
+                        G += _row_color.G;
+                        B += _row_color.B;
+                        A += _row_color.A;
+                    }
+                }
                 for (int j = 0; j < input.Width; j++)
                 {
                     // Using the last color values, don't need recalculate all the colors
@@ -260,7 +275,7 @@ namespace Selravel.Util
 
                     // That is a division by n, that represent the number of elements used to calc
                     // the R, G and B value.
-                    output_bmp.SetPixel(j, i, Color.FromArgb((byte)(A / size), (byte)(R / size), (byte)(G / size), (byte)(B / size)));
+                    middle_bmp.SetPixel(j, i, Color.FromArgb((byte)(A / size), (byte)(R / size), (byte)(G / size), (byte)(B / size)));
                 }
             }
 
@@ -271,6 +286,15 @@ namespace Selravel.Util
             for (int j = 0; j < input.Width; j++)
             {
                 old_color = null; // Reset nullable type
+                A = R = G = B = 0.0f;
+                for (int k = 0; k < half_size && k < input.Height; k++)
+                {
+                    Color _col_color = middle_bmp.GetPixel(j, k);
+                    R += _col_color.R;
+                    G += _col_color.G;
+                    B += _col_color.B;
+                    A += _col_color.A;
+                }
                 for (int i = 0; i < input.Height; i++)
                 {
                     if (old_color.HasValue)
@@ -282,7 +306,7 @@ namespace Selravel.Util
                     }
                     if (i + half_size < input.Height)
                     {
-                        Color temp_color = input_bmp.GetPixel(j, i + half_size);
+                        Color temp_color = middle_bmp.GetPixel(j, i + half_size);
                         A += temp_color.A;
                         R += temp_color.R;
                         G += temp_color.G;
@@ -290,7 +314,7 @@ namespace Selravel.Util
                     }
                     if (i - half_size > -1)
                     {
-                        old_color = input_bmp.GetPixel(j, i - half_size);
+                        old_color = middle_bmp.GetPixel(j, i - half_size);
                     }
                     else
                     {
@@ -303,6 +327,8 @@ namespace Selravel.Util
             // Needs unlock, else it will throw an exception in the system
             input_bmp.UnlockImage();
             output_bmp.UnlockImage();
+            middle_bmp.UnlockImage();
+            middle.Dispose();
             return output;
         }
 
