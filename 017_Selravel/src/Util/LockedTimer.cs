@@ -20,13 +20,16 @@ namespace Selravel.Util
 
         void timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            if (Elapsed != null)
+            lock (objLock)
             {
-                // Subscribers get this wrapper as sender, not the inner timer, on a thread-pool
-                // thread.
-                Elapsed(this, e);
+                if (Elapsed != null)
+                {
+                    // Subscribers get this wrapper as sender, not the inner timer, on a thread-pool
+                    // thread.
+                    Elapsed(this, e);
+                }
+                count++;
             }
-            count++;
         }
 
 
