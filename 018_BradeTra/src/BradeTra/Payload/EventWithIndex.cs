@@ -14,7 +14,7 @@ namespace BradeTra.Payload
         /// <summary>
         /// Uses the param's secondary ID as the packed event ID.
         /// </summary>
-        public EventWithIndex(ParamID paramID) : this (paramID.PrimaryID, paramID.SecondaryID) { }
+        public EventWithIndex(ParamID paramID) : this (paramID.SecondaryID, paramID.SecondaryID) { }
 
         public EventWithIndex(uint id, uint index)
         {
@@ -24,7 +24,7 @@ namespace BradeTra.Payload
         }
 
         /// <summary>
-        /// Equals is overridden without GetHashCode, so hashed collections may not treat equal
+        /// Equals is overridden together with GetHashCode, so hashed collections treat equal
         /// instances as equal.
         /// </summary>
         public override bool Equals(object obj)
@@ -37,6 +37,14 @@ namespace BradeTra.Payload
             }
 
             return false;
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                return (ID.GetHashCode() * 397) ^ EventIndex.GetHashCode();
+            }
         }
     }
 }
