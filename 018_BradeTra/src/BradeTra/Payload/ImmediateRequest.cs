@@ -65,10 +65,10 @@ namespace BradeTra.Payload
             if (obj is ImmediateRequest)
             {
                 ImmediateRequest req = (ImmediateRequest) obj;
-                requestedFields.Sort();
-                int maxBytes = calculateNumberBytes();
+                req.requestedFields.Sort();
+                int maxBytes = req.calculateNumberBytes();
                 byte[] bytesReq = new byte[maxBytes];
-                foreach (uint reqField in requestedFields)
+                foreach (uint reqField in req.requestedFields)
                 {
                     int reqBytes = this.calculateNumberBytes(reqField) - 1;
                     byte value = (byte)(reqField >> reqBytes * 8);
