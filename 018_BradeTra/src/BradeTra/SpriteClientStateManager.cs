@@ -107,9 +107,11 @@ namespace BradeTra
                 throw new ArgumentNullException("Cannot send null packet");
             }
             
-            // This enqueue takes no lock, while NextPacket dequeues under a lock on the same
-            // queue.
-            immediateSendQueue.Enqueue(packet);
+            // This enqueue takes the same lock on the queue that NextPacket dequeues under.
+            lock(immediateSendQueue)
+            {
+                immediateSendQueue.Enqueue(packet);
+            }
         }
         
         public bool RequireValidEventTime
