@@ -64,8 +64,8 @@ namespace BradeTra
             
             bytes.Add(FIRST_BYTE);
 
-            // IsAckRequested and IsRadioInEmergency are never written here, although parse reads
-            // them from bits 6 and 7 of the type byte.
+            // IsAckRequested and IsRadioInEmergency are written into bits 6 and 7 of the type
+            // byte, where parse reads them.
             byte versionAndProtocol = packProtocolAndVersion();
             bytes.Add(versionAndProtocol);
 
@@ -97,7 +97,7 @@ namespace BradeTra
             {
                 bytes.Add(lengthBytes[i]);
             }
-            bytes.Add(MessageType);
+            bytes.Add((byte)(MessageType | (IsAckRequested ? 0x40 : 0) | (IsRadioInEmergency ? 0x80 : 0)));
 
             for(int i = 0; i < transIDOffset; i++)
             {
@@ -142,7 +142,7 @@ namespace BradeTra
             offset += 1;
             // Advances offset past the encoded length, so the next read lands on the flags/type
             // byte.
-            ret.MessageLength = parseUint(bytes,ref offset, length);
+            ret.MessageLength = parseUint(bytes,ref offset, startIdx + length);
 
             //Parse out the flag bits and the message type
             byte fieldsByte = bytes[offset];
@@ -154,7 +154,7 @@ namespace BradeTra
            
             //move to the next byte
             offset += 1;
-            ret.TransactionID = parseUint(bytes, ref offset, length);
+            ret.TransactionID = parseUint(bytes, ref offset, startIdx + length);
 
             ret.TotalHeaderLength = offset - startIdx;         
 
