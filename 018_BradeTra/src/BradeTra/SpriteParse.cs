@@ -76,6 +76,8 @@ namespace BradeTra
             uint ix = ix_p;
             Int32 x = 0;
 
+            if ( ix >= max_len )
+                return false;
             byte c = buf[ix++];
 
             // Bit 0x40 of the first byte is a sign flag. Masking with 0xbf clears it, so only the
@@ -83,16 +85,18 @@ namespace BradeTra
             bool sign = ( c & 0x40 ) > 0;
             c = ( byte )( c & 0xbf );
 
-            while ( ix < max_len )
+            while ( ix <= max_len )
             {
                 x = ( x << 7 ) | ( c & 0x7F );
                 if ( ( c & 0x80 ) == 0 )
                 {
-                    x_p = x;
+                    x_p = sign ? -x : x;
                     ix_p = ix;
                     return true;
 
                 }
+                if ( ix == max_len )
+                    break;
                 c = buf[ix++];
             }
             return false;
@@ -166,7 +170,10 @@ namespace BradeTra
             x = lower;
             while ( temp++ < ix )
                 x /= 128;
-            x += upper;
+            x += Math.Abs( upper );
+            // The sign flag of the integer part applies to the fraction too: 0x65 0x40 is -37.5.
+            if ( ( buf[ix_p] & 0x40 ) > 0 )
+                x = -x;
 
             ix_p = ix;
             x_p = x;
