@@ -9,7 +9,7 @@ namespace BradeTra {
        
         public bool GetTelemetryState(SpriteTelemetryEnum spriteTele) {
             int index = (int)spriteTele;
-            return (telemetryData & (0x1 << index)) == 0x0000;
+            return (telemetryData & (0x1 << index)) != 0x0000;
         }
 
         public TelemetryState(ushort telemetryData) {
