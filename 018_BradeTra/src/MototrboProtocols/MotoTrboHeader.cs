@@ -94,7 +94,7 @@ namespace MototrboProtocols
 			// ExtractBits fills from bit 0 upward: the 4 low bits of IHL come first and the
 			// version fills the high nibble, e.g. 4 and 5 give 0x45.
 			var b0 = ExtractBits(new int[]{1, 0},new int[]{4,4}, this.Version, this.IPHeaderLengthInInts );
-			var b1 = ExtractBits(new int[] { 1, 0 }, new int[] { 2, 6 },(byte)(this.DSCP >>2), this.ECN);
+			var b1 = ExtractBits(new int[] { 1, 0 }, new int[] { 2, 6 },(byte)(this.DSCP), this.ECN);
 			// Total length counts header plus payload; the ushort cast wraps silently above 65535
 			// bytes.
 			TotalLength = (ushort)(this.IPHeaderLengthInInts*4+payload.Length);

@@ -287,7 +287,8 @@ namespace MototrboProtocols
 				SrcIP = this.Source,
 				DstIP = dst.Address,
 				TimeToLive = 128,
-				DSCP = (byte)service
+				// DSCP is the upper six bits of the TOS byte that the service value gives.
+				DSCP = (byte)((byte)service >> 2)
 			};
 			var udph = new MototrboProtocols.UDPHeader()
 			{
