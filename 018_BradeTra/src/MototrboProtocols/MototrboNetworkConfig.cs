@@ -55,11 +55,17 @@ namespace MototrboProtocols
 
             // Both /8 networks are routed through the radio's IP, so messages to derived addresses
             // reach the radio.
-            AddRouteToTable(caiNetwork + ".0.0.0", "255.0.0.0",
-                    radioIp.ToString());
+            if (caiNetwork >= 1 && caiNetwork <= 126)
+            {
+                AddRouteToTable(caiNetwork + ".0.0.0", "255.0.0.0",
+                        radioIp.ToString());
+            }
 
-            AddRouteToTable(caiGroupNetwork + ".0.0.0", "255.0.0.0", 
-                    radioIp.ToString());
+            if (caiGroupNetwork >= 225 && caiGroupNetwork <= 239)
+            {
+                AddRouteToTable(caiGroupNetwork + ".0.0.0", "255.0.0.0", 
+                        radioIp.ToString());
+            }
 
             return goodParams;
         }
@@ -128,7 +134,11 @@ namespace MototrboProtocols
             }
             // Any existing route for the network is deleted first, so the ADD installs the new
             // gateway.
-            Process.Start("route", "DELETE " + network);
+            Process deleteProcess = Process.Start("route", "DELETE " + network);
+            if (deleteProcess != null)
+            {
+                deleteProcess.WaitForExit();
+            }
             Process.Start("route", "ADD " + network + " MASK " + mask + " " +
                 destinationIp);
         }
