@@ -82,6 +82,10 @@ namespace MototrboProtocols
             bytes.Add(0);
             bytes.Add(Header.GetByte());
             bytes.Add(AddressSize);
+            for (int i = AddressSize - 1; i >= 0; i--)
+            {
+                bytes.Add(i < 4 ? (byte)(Address >> (8 * i)) : (byte)0);
+            }
             bytes.AddRange(ExtHeaders);
             bytes.AddRange(Data);
             int messageSize = bytes.Count - 2;
