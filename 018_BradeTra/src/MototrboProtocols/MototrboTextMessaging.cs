@@ -233,7 +233,7 @@ namespace MototrboProtocols
                     FileLog.Debug(TMS_LOG, "Send Ack:  endPoint = " + endPoint);
                     SendAck(endPoint, textMsg);
                     string text = Encoding.Unicode.GetString(textMsg.Data);
-                    byte seq = textMsg.ExtHeaders[0];
+                    byte seq = textMsg.ExtHeaders.Count > 0 ? textMsg.ExtHeaders[0] : (byte)0;
                     FileLog.Debug(TMS_LOG, "OnReceiveText():  srcRadioId = " + srcRadioId + ",  text = " + text.Trim());
                     if (OnReceiveText != null)
                     {
@@ -252,7 +252,10 @@ namespace MototrboProtocols
                         {
                             // Removing the link means a repeated ack for the same sequence raises
                             // no second OnTextAck.
-                            tmsAckList.Remove(linker);
+                            lock (this)
+                            {
+                                tmsAckList.Remove(linker);
+                            }
                             FileLog.Debug(TMS_LOG, "OnTextAck():  srcRadioId = " + srcRadioId + ",  tmsid = " + linker.tmsid);
                             if (OnTextAck != null)
                             {
