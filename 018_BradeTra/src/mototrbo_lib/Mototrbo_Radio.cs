@@ -168,7 +168,7 @@ namespace mototrbo_lib
                 navr.ItemId = NAV_MENU_LIST_OPTIONS.MAIN_MENU;
                 navr.Count = 3;
                 XNLPacket_XCMP r = SendXCMPPacket(navr);
-                XCMP_NavRep p = new XCMP_NavRep(r.GetBytes());
+                XCMP_NavRep p = r != null ? new XCMP_NavRep(r.GetBytes()) : null;
             }
             return null;
         }
