@@ -169,7 +169,7 @@ namespace mototrbo_lib.XCMP
                 }
                 else if (CharEncoding == CHAR_ENCODING.ISO_LATIN)
                 {
-                    bstr = System.Text.Encoding.ASCII.GetString(s.Crop(18));
+                    bstr = System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(s.Crop(18));
                 }
                 if(bstr.Contains("\0"))
                 {
