@@ -86,6 +86,8 @@ namespace mototrbo_lib
         {
             GC.SuppressFinalize(this);
             IsRunning = false;
+            if (connectSocketTimer != null) connectSocketTimer.Dispose();
+            if (removeOldPacketsTimer != null) removeOldPacketsTimer.Dispose();
             this.Disconnect();
         }
 
@@ -198,6 +200,8 @@ namespace mototrbo_lib
                 socket.OnConnectAttempt -= socket_OnConnectAttempt;
                 socket.Dispose();
             }
+            authorized = false;
+            Complete = false;
         }
 
         public string RadioIP
@@ -222,6 +226,7 @@ namespace mototrbo_lib
         /// </summary>
         private void ConnectSocket(object state)
         {
+            if (!IsRunning) return;
             if (!socket.Connected)
             {
                 if (ip_addy != null)
@@ -693,7 +698,12 @@ namespace mototrbo_lib
                     if (broadcast != null && broadcastHash.ContainsKey(packet.XNL_TransId))
                     {
                         broadcast = broadcastHash[packet.XNL_TransId];
-                        return replyHash[packet.XNL_TransId];
+                        XNLPacket_XCMP reply;
+                        lock (replyHash)
+                        {
+                            replyHash.TryGetValue(packet.XNL_TransId, out reply);
+                        }
+                        return reply;
                     }
                 }
             }
