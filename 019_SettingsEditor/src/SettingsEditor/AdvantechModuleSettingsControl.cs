@@ -209,10 +209,11 @@ namespace SettingsEditor {
 		}
 
 		public void loadSettings() {
-			txtIPAddress.Text = settings.IPAddress;
+			var ipText = settings.IPAddress;
 			// Appending the port only when it differs from 502 keeps the text short. Parsing it
 			// back yields the same endpoint.
-			if (settings.port != 502) txtIPAddress.Text += ":" + settings.Port;
+			if (settings.port != 502) ipText += ":" + settings.Port;
+			txtIPAddress.Text = ipText;
 
 			// NumericUpDown throws if the stored frequency lies outside the spinner's Minimum to
 			// Maximum range.
