@@ -38,8 +38,11 @@ namespace SettingsEditor
             }
             catch 
             {
-                notDone = false;
-                this.DialogResult = DialogResult.Cancel;                        
+                this.Invoke(new MethodInvoker(() =>
+                        {
+                            notDone = false;
+                            this.DialogResult = DialogResult.Cancel;
+                        }));
               
             }
         }
