@@ -79,7 +79,10 @@ namespace SettingsEditor
             // Events raised while the constructor runs reach fireRename. It only reads Condition
             // once OnRename has a handler, and no handler can be attached yet. So the getter,
             // which throws while fenceData is null, is not reached before this assignment.
-            Condition = condition;
+            if (condition != null)
+            {
+                Condition = condition;
+            }
             
         }
         private void loadUsers(DispatchSubscriberList subscriberList)
@@ -288,6 +291,10 @@ namespace SettingsEditor
                 if (!value.HasGeneratedName(gpsFileSettings.SpeedUnits))
                 {
                     this.txtDescription.Text = value.userDefinedName;
+                }
+                else
+                {
+                    this.txtDescription.Text = String.Empty;
                 }
 
                 decimal minutes = (decimal)TimeSpan.FromMilliseconds((double)value.persistenceMS).TotalMinutes;
