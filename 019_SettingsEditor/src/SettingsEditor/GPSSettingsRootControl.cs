@@ -88,7 +88,7 @@ namespace SettingsEditor
                         loadMapTypes();
 
                     checkMapTypes(settings.AllowedMapTypesCopy);
-                    spnTrackUpdatesMin.Value = (decimal) settings.MinutesToTrackRoutes;
+                    spnTrackUpdatesMin.Value = (decimal) clamp((double)spnTrackUpdatesMin.Minimum, (double)spnTrackUpdatesMin.Maximum, settings.MinutesToTrackRoutes);
                 }
                 else
                 {
@@ -803,7 +803,8 @@ namespace SettingsEditor
             if(radOffline.Checked)
             {
                 btnImportOfflineMap.Enabled = true;
-                settings.AccessMode = AccessMode.CacheOnly;
+                if (settings != null)
+                    settings.AccessMode = AccessMode.CacheOnly;
                 errorCheck();
             }
         }
