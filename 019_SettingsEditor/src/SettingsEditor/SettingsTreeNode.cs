@@ -9,7 +9,7 @@ namespace SettingsEditor
 {
     /// <summary>
     /// Tree node that owns its child nodes and its settings control. It must be released through
-    /// Dispose, Remove or RemoveNode, because the finalizer throws.
+    /// Dispose, Remove or RemoveNode, because the finalizer only reports a missed release.
     /// </summary>
     public class SettingsTreeNode : TreeNode, IDisposable
     {
@@ -39,9 +39,9 @@ namespace SettingsEditor
 
         ~SettingsTreeNode()
         {
-            // This runs only when Dispose was never called. An exception thrown on the finalizer
-            // thread ends the process.
-            throw new Exception("SettingsTreeNode not properly disposed.");
+            // This runs only when Dispose was never called. It only writes a debug message, since
+            // an exception thrown on the finalizer thread ends the process.
+            System.Diagnostics.Debug.WriteLine("SettingsTreeNode not properly disposed.");
         }
 
         #region IDisposable Members
