@@ -194,6 +194,7 @@ namespace SettingsEditor.UserControls
                     }
                     // Only the copy is returned, so the file can be replaced while the editor is
                     // open.
+                    image.Dispose();
                     image = copy;
                 }
                 catch (Exception ex) { System.Console.WriteLine("While loading '" + path + "' " + ex.ToString()); }
