@@ -56,8 +56,10 @@ namespace SettingsEditor.UserControls {
 
             // Unknown is the marker FormToSettings writes when a custom gateway is chosen.
             if (settingsObject.carrier == SelvoRix.MobileCarrier.Unknown) {
+                radCustomNumber.Checked = true;
                 txtSMSGateway.Text = settingsObject.customSMS;
             } else {
+                radKnownCarrier.Checked = true;
                 // Selection is by friendly name, so this name must match an entry added from
                 // GetAllFriendlyNames.
                 string MobileCarrier = SelvoRix.MobileContactCreator.GetCarrierInfoFor(settingsObject.carrier).FriendlyName;
