@@ -45,7 +45,8 @@ namespace TurboVUiAudioLib
         {
           if (key.SourceMAC == aid.SourceMAC &&
             key.SourceStreamId == aid.SourceStreamId &&
-            key.SourceUserId != aid.SourceUserId)
+            key.SourceUserId != aid.SourceUserId &&
+            hash[key].enabled)
           {
             return hash[key];
           }
