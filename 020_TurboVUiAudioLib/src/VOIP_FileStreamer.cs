@@ -22,6 +22,7 @@ namespace TurboVUiAudioLib
         public FILESTREAMERSTATE state = FILESTREAMERSTATE.IDLE;
         int packetCounter = 0;
         bool IsStreaming = false;
+        volatile Thread streamerThread = null;
 
         public event OnFileStreamerNewDataDel OnFileStreamerNewData;
         public event OnFileStreamerStateChangeDel OnFileStreamerStateChange;
@@ -107,20 +108,23 @@ namespace TurboVUiAudioLib
         {
             SetPosition(pos);
 
-            if (IsStreaming == false)
+            lock (this)
             {
-                Thread thr = new Thread(new ParameterizedThreadStart(FileStreamerThread));
-                thr.Name = "VOIP_Alvas FileStreamerThread";
-                thr.IsBackground = true;
-                thr.Start();
+                if (IsStreaming == false)
+                {
+                    IsStreaming = true;
+                    Thread thr = new Thread(new ParameterizedThreadStart(FileStreamerThread));
+                    thr.Name = "VOIP_Alvas FileStreamerThread";
+                    thr.IsBackground = true;
+                    streamerThread = thr;
+                    thr.Start();
+                }
             }
         }
 
         void FileStreamerThread(Object obj)
         {
             FileLog.Debug("Thread Start: FileStreamerThread");
-
-            IsStreaming = true;
 
             UpdateState();
 
@@ -131,7 +135,7 @@ namespace TurboVUiAudioLib
             float bytesPerMS = (float)waveFormat.AverageBytesPerSecond / (float)bufLen;
             int msSleep = (int)(1000 / bytesPerMS);
 
-            while (recordingPosition < pcmData.Length && IsStreaming)
+            while (recordingPosition < pcmData.Length && IsStreaming && streamerThread == Thread.CurrentThread)
             {
                 Thread.Sleep(msSleep);
 
@@ -155,9 +159,18 @@ namespace TurboVUiAudioLib
 
             // Reached when the data runs out or Stop clears the flag; a stopped state is reported
             // either way.
-            IsStreaming = false;
+            bool isCurrent = false;
+            lock (this)
+            {
+                if (streamerThread == Thread.CurrentThread)
+                {
+                    IsStreaming = false;
+                    isCurrent = true;
+                }
+            }
 
-            UpdateState();
+            if (isCurrent)
+                UpdateState();
         }
 
         /// <summary>
