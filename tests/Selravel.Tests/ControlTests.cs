@@ -94,6 +94,20 @@ public class ControlTests
     }
 
     [Fact]
+    public void SliderReportsValuesFromMin()
+    {
+        using (var slider = new MultiHandleSlider { Size = new Size(220, 60), Min = 20, Max = 100 }) {
+            decimal reported = -1;
+            slider.ValueHandler += (s, e) => reported = e.Value;
+            Rectangle center = (Rectangle)typeof(MultiHandleSlider).GetProperty("Center", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slider);
+            // The default thumb sits at the left end of the track, which is Min.
+            Mouse(slider, "OnMouseDown", center.Left, center.Top + center.Height / 2 + 2);
+            Mouse(slider, "OnMouseUp", center.Left, center.Top + center.Height / 2 + 2);
+            Assert.Equal(20m, reported);
+        }
+    }
+
+    [Fact]
     public void ImageBrowserSelectsClickedImage()
     {
         using (var browser = new ImageBrowser { Size = new Size(200, 100) })
@@ -111,6 +125,22 @@ public class ControlTests
             Mouse(browser, "OnMouseDown", 199, 99);
             Assert.Null(raised);
             Assert.Null(browser.SelectedImage);
+        }
+    }
+
+    [Fact]
+    public void ImageBrowserScrollsToRowsPastTheVisibleOnes()
+    {
+        using (var browser = new ImageBrowser { Size = new Size(200, 100) }) {
+            // Four images a row and two visible rows: twelve images need a third row.
+            for (int i = 0; i < 12; i++)
+                browser.AddImage(new Bitmap(32, 32), i);
+            var bar = (VScrollBar)browser.Controls[0];
+            Assert.True(bar.Visible);
+            // Scrolled to its end, the second visible row is the last row.
+            bar.Value = bar.Maximum - bar.LargeChange + 1;
+            Mouse(browser, "OnMouseDown", 10 + 5, 10 + 42 + 5);
+            Assert.Equal(8, browser.SelectedTag);
         }
     }
 
@@ -142,6 +172,20 @@ public class ControlTests
                     partial |= a > 0 && a < 255;
                 }
             Assert.True(partial);
+        }
+    }
+
+    [Fact]
+    public void FastBoxBlurAveragesRowsThenColumns()
+    {
+        using (var bmp = new Bitmap(4, 4)) {
+            using (var g = Graphics.FromImage(bmp))
+                g.Clear(Color.White);
+            bmp.SetPixel(0, 0, Color.FromArgb(0, 0, 0, 0));
+            // At (1, 0) rows 0 and 1 average to 510 / 3 = 170 and 765 / 3 = 255, then the column
+            // to (170 + 255) / 3 = 141.
+            using (Bitmap blurred = new BoxBlur().FastBoxBlur(bmp, 3))
+                Assert.Equal(141, blurred.GetPixel(1, 0).A);
         }
     }
 
