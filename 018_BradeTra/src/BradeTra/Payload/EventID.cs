@@ -37,9 +37,8 @@ namespace BradeTra.Payload
 
             uint actualOffset = offset;
 
-            // Here length is handed to the decoder unchanged as its absolute limit, which differs
-            // from UIntVar.Parse, where offset is added first.
-            if(!SpriteParse.uintvar(ref primaryParamValue, bytes, length, ref actualOffset)) throw new SpriteProtocolException("Failed to parse event id uintvar.");
+            // As in UIntVar.Parse, offset is added to length to give the decoder its absolute limit.
+            if(!SpriteParse.uintvar(ref primaryParamValue, bytes, offset + length, ref actualOffset)) throw new SpriteProtocolException("Failed to parse event id uintvar.");
 
             ret.Value = primaryParamValue;
             ret.TotalBytes = actualOffset - offset;

@@ -31,7 +31,7 @@ namespace BradeTra.Payload
         public object unserialize(byte[] bytes, uint offset, uint length)
         {
             ImmediateRequest imm = new ImmediateRequest();
-            for (uint i = offset; i < length; i++)
+            for (uint i = offset; i < offset + length; i++)
             {
                 byte currentByte = bytes[i];
                 for (int j = 0; j < 8; j++)
