@@ -137,6 +137,31 @@ public class MototrboServiceTests
     }
 
     [Fact]
+    public void TextWithoutExtensionHeaderIsReceived()
+    {
+        int port = TestNet.FreeUdpPort();
+        MototrboTextMessaging tms = new MototrboTextMessaging();
+        string text = null;
+        tms.OnReceiveText += (id, t) => text = t;
+        using (UdpClient radio = TestNet.Radio())
+        {
+            try
+            {
+                tms.Connect(port);
+                // Size 6, a text header with no extension header, no address, then UTF-16 "Hi".
+                byte[] frame = TestNet.Hex("00 06 00 00 48 00 69 00");
+                radio.Send(frame, frame.Length, new IPEndPoint(IPAddress.Loopback, port));
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => text != null, 20000));
+                Assert.Equal("Hi", text);
+            }
+            finally
+            {
+                tms.Dispose();
+            }
+        }
+    }
+
+    [Fact]
     public void TelemetryPacketsGoBothWaysOverUdp()
     {
         // The sample frame MototrboTelemetryService carries: a broadcast status with text.

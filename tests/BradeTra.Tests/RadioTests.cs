@@ -166,4 +166,17 @@ public class XnlXcmpCodecTests
         Assert.Equal(1, display.FontAlign);
         Assert.False(display.IsCursorControl);
     }
+
+    [Fact]
+    public void IsoLatinDisplayTextKeepsAccentedLetters()
+    {
+        byte[] text = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes("Caf\u00e9 2\0");
+        XNLPacket_XCMP head = new XNLPacket_XCMP { XCMP_MessageType = XCMP_MESSAGE_TYPE.XCMP_BROADCAST_MESSAGE, XCMP_OpcodeId = XCMP_OPCODES.XCMP_OPCODE_DISPLAY };
+        head.XNL_PayloadLength = (ushort)(2 + 4 + text.Length);
+        byte[] b = head.GetBytes();
+        b[14] = (byte)DISPLAY_REGION.PRIMARY;
+        b[15] = (byte)CHAR_ENCODING.ISO_LATIN;
+        text.CopyTo(b, 18);
+        Assert.Equal("Caf\u00e9 2", new XCMP_DisplayBrdcst(b).PlainText);
+    }
 }

@@ -78,6 +78,31 @@ public class SpriteTests
     }
 
     [Fact]
+    public void ImmediateRequestIsWrittenWithTheFieldsItCarries()
+    {
+        // A request for fields 1, 4 and 512 is read from a packet and written again.
+        BradeTraPacketIO io = new BradeTraPacketIO();
+        object request = io.ParsePacket(Packet(PacketID.IMMEDIATE_REQUEST_ID, 3, new byte[] { 0x05, 0x02 })).Payload;
+        byte[] written = io.CreatePacketFrom(request, 3);
+        SpriteHeader header = SpriteHeader.parse(written, 0, (uint)written.Length);
+        Assert.Equal(new byte[] { 0x05, 0x02 }, new ArraySegment<byte>(written, (int)header.TotalHeaderLength, written.Length - (int)header.TotalHeaderLength));
+    }
+
+    [Fact]
+    public void SignedVarintsKeepTheirSign()
+    {
+        // -160 in the last two bytes of the buffer, and -37.5 as a signed float (an altitude).
+        int value = 0;
+        uint ix = 0;
+        Assert.True(SpriteParse.sintvar(ref value, new byte[] { 0xC1, 0x20 }, 2, ref ix));
+        Assert.Equal(-160, value);
+        double altitude = 0;
+        ix = 0;
+        Assert.True(SpriteParse.sfloatvar(ref altitude, new byte[] { 0x65, 0x40 }, 2, ref ix));
+        Assert.Equal(-37.5, altitude);
+    }
+
+    [Fact]
     public void UdpAdapterReceivesAndSendsOnLoopback()
     {
         int port = TestNet.FreeUdpPort();
