@@ -248,6 +248,27 @@ public class SettingsEditorTests : GuiTestBase
         Assert.Equal("On my way", action.TextSettings.TextOptions.StaticText);
         Assert.IsAssignableFrom<ActionActivator>(ActionActivator.FromSettings(action, console));
     }
+
+    [Fact]
+    public void AdvantechModuleKeepsItsStoredPort()
+    {
+        var panel = new AdvantechModuleSettingsControl();
+        Shown(panel);
+        panel.SettingsToForm(new TelemetryDeviceSettings("10.0.0.5", 5000));
+        var saved = new TelemetryDeviceSettings("127.0.0.1", 502);
+        panel.FormToSettings(saved);
+        Assert.Equal("10.0.0.5", saved.IPAddress);
+        Assert.Equal(5000, saved.Port);
+    }
+
+    [Fact]
+    public void GPSPanelLoadsAHistoryLongerThanItsSpinnerClamped()
+    {
+        var gps = new GPSSettingsRootControl(new GPSFileSettings { MinutesToTrackRoutes = 3000 });
+        var saved = new GPSFileSettings();
+        gps.FormToSettings(saved);
+        Assert.Equal(2880, saved.MinutesToTrackRoutes);
+    }
 }
 
 [Collection("Console")]

@@ -128,6 +128,41 @@ public class StreamTests
         }
     }
 
+    [Fact]
+    public void ManagerTakesANewStreamThatReusesAnEndedStreamsIdUnderAnotherUser()
+    {
+        TurboVUiAudioManager manager = new TurboVUiAudioManager(false);
+        AudioID ended = new AudioID(1, 5, 0x77), next = new AudioID(2, 5, 0x77);
+        manager.BeginAudio(ended, Format, false, null, 0, 0, false);
+        manager.EndAudio(ended);
+        manager.BeginAudio(next, Format, false, null, 0, 0, false);
+        manager.AddToPlaybackStream(next, TestAudio.Tone(2204, 11025), 0);
+        Assert.Equal(TimeSpan.FromMilliseconds(99), manager.GetAudioLength(next));
+    }
+
+    [Fact]
+    public void FileStreamerStartedTwiceStreamsOnceAtItsPace()
+    {
+        string path = Path.Combine(TestAudio.Dir, "twice.wav");
+        byte[] tone = TestAudio.Tone(22050, 11025);
+        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(11025, 16, 1)))
+        {
+            writer.Write(tone, 0, tone.Length);
+        }
+        VOIP_FileStreamer streamer = new VOIP_FileStreamer(new AudioID(9, 2, 5), path);
+        List<byte[]> chunks = new List<byte[]>();
+        ManualResetEvent done = new ManualResetEvent(false);
+        streamer.OnFileStreamerNewData += (s, aid, bytes, num, pos) => { lock (chunks) chunks.Add(bytes); };
+        streamer.OnFileStreamerStateChange += (s, aid, st) => { if (st == FILESTREAMERSTATE.IDLE) done.Set(); };
+
+        Stopwatch watch = Stopwatch.StartNew();
+        streamer.StartStreaming(0f);
+        streamer.StartStreaming(0f);
+        Assert.True(done.WaitOne(10000));
+        Assert.InRange(watch.ElapsedMilliseconds, 1000, 3000);
+        Assert.Equal(tone, chunks.SelectMany(c => c));
+    }
+
     private static short[] ToShorts(byte[] bytes)
     {
         short[] s = new short[bytes.Length / 2];
