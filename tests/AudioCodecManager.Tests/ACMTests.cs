@@ -115,6 +115,14 @@ public class ACMTests
     }
 
     [Fact]
+    public void DisposingAStreamAgainDoesNothing()
+    {
+        ACMConvertStream stream = new ACMConvertStream(Pcm(11025, 16), ACM.FormatSuggest(Pcm(11025, 16), GSM610));
+        stream.Dispose();
+        stream.Dispose();
+    }
+
+    [Fact]
     public void CodecTestProgramPrintsListsAndRoundTrip()
     {
         string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ACMTest.exe");

@@ -126,6 +126,17 @@ public class ViewerTests : GuiTestBase
     }
 
     [Fact]
+    public void EnterWithACustomRangeEndingBeforeItStartsShowsTheRangeMessage()
+    {
+        var form = Viewer(root, Licence());
+        Call(form, "wrapper_Click", Field<List<KryptonContextMenuItemBase>>(form, "timeIntervalMenuItems")[0], EventArgs.Empty);
+        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeStartDate").Value = DateTime.Now.AddDays(-2).Date;
+        Field<KryptonRibbonGroupDateTimePicker>(form, "dateTimeEndDate").Value = DateTime.Now.AddDays(-4).Date;
+        Assert.Equal("Start time must be before end time.", Boxed(() => Call(form, "txtSearch_KeyUp", null, new KeyEventArgs(Keys.Return))));
+        Assert.False(Field<System.Windows.Forms.Timer>(form, "timerSearch").Enabled);
+    }
+
+    [Fact]
     public void AddsNotesExportsOpensFoldersAndKeepsTheRecentList()
     {
         var form = Viewer(root, Licence());

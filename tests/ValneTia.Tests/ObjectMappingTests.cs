@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ValneTia.ObjectMapping;
+using ValneTia.ObjectMapping.AttributeMapping;
 using ValneTia.ObjectMapping.ImmutableObjects;
 using Xunit;
 
@@ -50,6 +51,20 @@ public class Broken
     }
 }
 
+public class Crew
+{
+    public IList<string> Names { get; set; }
+}
+
+namespace Roadmaps
+{
+    [ObjectTypeMapping(typeof(Crew))]
+    public class CrewRoadmap
+    {
+        public List<string> Names { get; set; }
+    }
+}
+
 public class ObjectMappingTests
 {
     [Fact]
@@ -94,5 +109,13 @@ public class ObjectMappingTests
         Assert.Throws<Exception>(() => mapper.DetermineObjectMappingDirection(typeof(string), typeof(int)));
         var ex = Assert.Throws<ArgumentException>(() => new Broken.Builder { Name = "n" }.Build());
         Assert.Contains("Other", ex.Message);
+    }
+
+    [Fact]
+    public void AttributeMappingFillsAMemberDeclaredAsAListInterface()
+    {
+        var converter = new AttributeMappingConverter("Roadmaps", typeof(Roadmaps.CrewRoadmap).Assembly);
+        Crew crew = converter.ConvertToMappedObject<Crew, Roadmaps.CrewRoadmap>(new Roadmaps.CrewRoadmap { Names = new List<string> { "Ann", "Bo" } });
+        Assert.Equal(new[] { "Ann", "Bo" }, crew.Names);
     }
 }
