@@ -47,7 +47,14 @@ namespace ValneTia.IO.Sockets.ObjectSockets
                 // map can hold a null key.
                 if (t != null && r != null)
                 {
-                    // An existing key is overwritten in each map.
+                    // An existing key is overwritten in each map, and the old partner of either
+                    // side loses its reverse entry.
+                    T oldT;
+                    R oldR;
+                    if (THash.TryGetValue(t, out oldR))
+                        RHash.Remove(oldR);
+                    if (RHash.TryGetValue(r, out oldT))
+                        THash.Remove(oldT);
                     THash[t] = r;
                     RHash[r] = t;
                 }
