@@ -123,7 +123,14 @@ namespace ValneTia.Tasks
             {
                 var message = "Exception executing task " + item + ", Exception: " + ex;
                 Logger.Debug(message);
-                item.FireFinishedCallback(ex);
+                try
+                {
+                    item.FireFinishedCallback(ex);
+                }
+                catch (Exception callbackException)
+                {
+                    Logger.Debug("Exception in finished callback for task " + item + ", Exception: " + callbackException);
+                }
             }
         }
     }
