@@ -25,6 +25,12 @@ public class AudioTests
     }
 
     [Fact]
+    public void NormalizingASilentBufferKeepsItSilent()
+    {
+        Assert.Equal(new[] { 0f, 0f, 0f }, AudioUtil.NormalizeAudio(new float[3]));
+    }
+
+    [Fact]
     public void ClampLimitsInPlaceAndRefusesInvertedRange()
     {
         float[] data = { -3f, 0.25f, 2f };

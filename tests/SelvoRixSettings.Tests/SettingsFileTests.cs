@@ -165,6 +165,22 @@ public class SettingsFileTests : IDisposable
     }
 
     [Fact]
+    public void TelemetryDeviceCopyKeepsItsRadioSettings()
+    {
+        var device = new TelemetryDeviceSettings("10.0.0.9", 4002);
+        device.bradetraSettings = new BradeTraTelemetrySettings(7, "10.0.0.5:48222");
+        TelemetryDeviceSettings copy = device.copy();
+        Assert.Equal(new object[] { 7u, "10.0.0.5:48222" }, new object[] { copy.bradetraSettings.radioID, copy.bradetraSettings.ip });
+        Assert.NotSame(device.bradetraSettings, copy.bradetraSettings);
+    }
+
+    [Fact]
+    public void GpsSettingsWithoutFencesListNone()
+    {
+        Assert.Empty(new GPSFileSettings(null, null, null, null).GeoFenceData);
+    }
+
+    [Fact]
     public void AudioAndPlacemarkerFilesSaveAndLoadBack()
     {
         string path = Path.Combine(dir, "audio.xml");

@@ -101,6 +101,19 @@ public class SharedTests
     }
 
     [Fact]
+    public void SingleThreadPoolGoesOnAfterAFinishedCallbackThrows()
+    {
+        var log = new List<string>();
+        var ran = new ManualResetEvent(false);
+        var pool = new SingleThreadPool();
+        pool.QueueUserWorkItem(new Item(log, "a") { Fail = true }, r => { throw new InvalidOperationException("callback"); });
+        pool.QueueUserWorkItem(new Item(log, "b"), r => ran.Set());
+        Assert.True(ran.WaitOne(20000));
+        pool.Dispose();
+        Assert.Equal(new[] { "a", "b" }, log);
+    }
+
+    [Fact]
     public void TaskTimerRunsAtOnceThenEveryIntervalUntilDisposed()
     {
         int count = 0;
