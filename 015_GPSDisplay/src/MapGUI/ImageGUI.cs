@@ -224,6 +224,7 @@ namespace GPSDisplay.MapGUI
                     // The font size is clamped to 1..30 and truncated, so the caption never
                     // vanishes or outgrows the box on extreme zoom.
                     int desiredFontSize = (int)Math.Min(maxFontSize, Math.Max(minFontSize, ((normalFontSize * scale))));
+                    NameFont.Dispose();
                     NameFont = new Font(FontFamily.GenericSansSerif, desiredFontSize, FontStyle.Regular);
                     Rectangle textBG = CalculateNameBounds(g, Name, NameFont, centerX, topY, height);
                     // A very large corner radius gives the caption box fully rounded ends.
