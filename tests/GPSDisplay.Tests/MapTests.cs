@@ -258,6 +258,58 @@ public class MapTests : GuiTestBase
         edits.AddState("c");
         Assert.False(edits.CanRedo());
     }
+
+    [Fact]
+    public void RemovingAnInnerRouteFenceVertexJoinsItsTwoSegmentsIntoOne()
+    {
+        var map = new GPSMapControl();
+        Shown(map);
+        map.Map.Zoom = 10;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+        var data = new GeoFenceRouteData();
+        var route = new GeoFenceRouteEdit(map.Map, new RouteRequestManager(), data, true);
+        route.AddPoint(new PointLatLng(45.0, -122.0));
+        route.AddPoint(new PointLatLng(45.1, -122.1));
+        route.AddPoint(new PointLatLng(45.2, -122.0));
+        Point inner = Local(map, 45.1, -122.1);
+        route.RemovePoint(route.HitTest(inner.X, inner.Y).Single());
+        RouteData joined = data.RouteSegmentsCopy.Single();
+        Assert.Equal(45.0, joined.FirstPoint.x, 6);
+        Assert.Equal(45.2, joined.LastPoint.x, 6);
+    }
+
+    [Fact]
+    public void DraggingAnImageOverlaysBodyKeepsItsTopLeftCornerTopLeft()
+    {
+        var map = new GPSMapControl();
+        Shown(map);
+        var overlay = new ImageOverlayEdit(map.Map, new ImageWrapper(new Bitmap(10, 10)), 45.1, -122.1, 44.9, -121.9);
+        overlay.ShiftVertex(overlay, new PointLatLng(45.5, -121.5));
+        RectLatLng bounds = overlay.GlobalBounds;
+        Assert.Equal(45.6, bounds.Top, 6);
+        Assert.Equal(-121.6, bounds.Left, 6);
+        Assert.Equal(45.4, bounds.Bottom, 6);
+        Assert.Equal(-121.4, bounds.Right, 6);
+    }
+
+    [Fact]
+    public void ARouteOverlayDrawsItsPointsBeforeTheViewChanges()
+    {
+        var map = new GPSMapControl();
+        Shown(map);
+        map.Map.Zoom = 12;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+        var path = new RoutePath(60);
+        path.Add(new GPSRoute(new List<TimestampGPSPoint> { new TimestampGPSPoint(45.0, -122.02, DateTime.UtcNow.AddSeconds(-30), null), new TimestampGPSPoint(45.0, -122.0, DateTime.UtcNow, null) }));
+        var bitmap = new Bitmap(map.Map.Width, map.Map.Height);
+        using (Graphics g = Graphics.FromImage(bitmap))
+        {
+            g.Clear(Color.White);
+            new UserRouteGUI(map.Map, path).Render(g);
+        }
+        Point mid = Local(map, 45.0, -122.01);
+        Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(mid.X, mid.Y).ToArgb());
+    }
 }
 
 /// <summary>The Quick Map window on a console connected to the gateway stand-in on 127.0.0.1.</summary>

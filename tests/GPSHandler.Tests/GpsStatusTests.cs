@@ -69,4 +69,24 @@ public class GpsStatusTests
         // East across the date line wraps to the western longitudes.
         Assert.Equal(-179.1, GMapUtil.GetPointFromBearing(0, 179.5, IntersectorUtil.KilometersBetweenLatLng(0, 0, 0, 1.4), Math.PI / 2).Lng, 6);
     }
+
+    /// <summary>A geocoder that runs an action while it looks up, as a fix arriving meanwhile would.</summary>
+    class SlowGeocoder : IReverseGeocoder
+    {
+        public Action During;
+        public Address LocationToAddress(GeocodeAccuracyHint hint, Location loc) { During(); return new Address { Street = "1 Old St" }; }
+        public Location AddressToLocation(Address a) { return null; }
+    }
+
+    [Fact]
+    public void AnAddressLookedUpBeforeAMoveIsNotKeptForTheNewPoint()
+    {
+        var geocoder = new SlowGeocoder();
+        var manager = new SubscriberGPSStatusManager(geocoder, new DistanceGPSPointFilter(0.01));
+        User one = GpsTestBase.Radio(1001);
+        manager.TrackStatus(new GPSHistoryEventV2(Start, one, 0, 0, 45, -122, 20));
+        geocoder.During = () => manager.TrackStatus(new GPSHistoryEventV2(Start.AddSeconds(10), one, 0, 0, 45.01f, -122, 20));
+        manager.ResolveAddress(one);
+        Assert.True(manager.GetStatus(one).Address.IsEmpty);
+    }
 }

@@ -35,10 +35,10 @@ public class TileCacheAndSubscriberListTests : GpsTestBase
         Assert.Equal(3, stats.MinZoom);
         Assert.Equal(4, stats.MaxZoom);
         Assert.Equal("Google_Satellite Google_Map", string.Join(" ", stats.MapTypes.OrderBy(t => t)));
-        // Tiles 4..5 x 10..11 at zoom 4: the top-left corners of those tiles.
+        // Tiles 4..5 x 10..11 at zoom 4: from the first tile's top-left corner to the last one's bottom-right.
         Func<string, double> field = name => (double)typeof(TurboRectLatLng).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(stats.Viewport);
         Assert.Equal(-90, field("lng"), 6);
-        Assert.Equal(22.5, field("widthLng"), 6);
+        Assert.Equal(45, field("widthLng"), 6);
         using (var conn = new SQLiteConnection("Data Source=" + db))
         {
             conn.Open();
