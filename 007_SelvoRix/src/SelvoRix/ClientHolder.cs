@@ -59,6 +59,8 @@ namespace SelvoRix
             // The finalizer also calls Dispose, so SuppressFinalize keeps the cleanup from running
             // twice.
             System.GC.SuppressFinalize(this);
+            if (Client == null)
+                return;
             Client.OnConnect -= Client_OnConnect;
             Client.OnDisconnect -= Client_OnDisconnect;
         }
