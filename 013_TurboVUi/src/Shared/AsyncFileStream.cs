@@ -252,7 +252,7 @@ namespace Shared
 
         ~AsyncFileStream()
         {
-            Dispose();
+            if (buffers != null) Dispose();
         }
     }
 
