@@ -148,6 +148,13 @@ public class GuiTests : GuiTestBase
     }
 
     [Fact]
+    public void AnUnsavedGatewayRowShowsItsAddressAsNotSaved()
+    {
+        string[] cells = new ClientTableRow(new GatewayStatusInfo("127.0.0.1:48222", "secret", true)).Cells.Select(c => c.Text).ToArray();
+        Assert.Equal(new[] { "127.0.0.1:48222", "", "Not Saved", "" }, cells.Skip(1).Take(4));
+    }
+
+    [Fact]
     public void LocateButtonCountsDownThenShowsTheResult()
     {
         Gateway gateway = StandIn();

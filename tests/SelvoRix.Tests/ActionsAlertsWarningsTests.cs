@@ -226,6 +226,23 @@ public class ActionsAlertsWarningsTests : ConsoleTestBase
     }
 
     [Fact]
+    public void AudioExportKeepsAClipThatOverlapsTheOneBeforeItAtItsOffset()
+    {
+        var export = new AudioCombineExport();
+        DateTime start = new DateTime(2026, 3, 10, 8, 0, 0);
+        export.AddFile(Wav(Path.Combine(dir, "a.wav"), 11025, 1), start);
+        export.AddFile(Wav(Path.Combine(dir, "b.wav"), 11025, 1), start.AddMinutes(10));
+        export.AddFile(Wav(Path.Combine(dir, "c.wav"), 11025, 1), start.AddMinutes(10).AddSeconds(0.5));
+
+        // b follows a at 1.4 s, and c starts half a second into b, at 1.9 s: 2.9 s in all.
+        export.Export(Path.Combine(dir, "out.wav"));
+        using (var reader = new WaveFileReader(Path.Combine(dir, "out.wav")))
+        {
+            Assert.Equal(2.9, reader.TotalTime.TotalSeconds, 3);
+        }
+    }
+
+    [Fact]
     public void TraceRouteLogsTheLastHop()
     {
         string file = Path.Combine(FileLog.Path, "Log " + DateTime.Now.ToString("yyyy-MM-dd") + ".txt");

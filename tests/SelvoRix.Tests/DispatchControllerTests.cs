@@ -135,6 +135,35 @@ public class DispatchControllerTests : ConsoleTestBase
     }
 
     [Fact]
+    public void AFullMissedCallListDropsItsOldestCallForANewOne()
+    {
+        var missed = new DispatchCore.MissedCallManager { MissedCallListSize = 1 };
+        missed.AddMissedCall(Unit1, null);
+        Assert.True(missed.AddMissedCall(Unit2, null));
+        Assert.Equal(new[] { Unit2 }, missed.GetAllMissedCalls());
+        Assert.Same(Unit2, missed.SelectedMissedCall);
+    }
+
+    [Fact]
+    public void ACallWhileTheGatewayIsDownLeavesTheNextCallFree()
+    {
+        int port = FreePort();
+        Gateway gateway = StandIn(port);
+        DispatchController console = Console(0, null, To(At(port)));
+        TurboVUi_Gateway_Client client = console.ClientManager.GetAllClients().Single();
+        Until(() => client.IsConnected());
+        gateway.Dispose();
+        Until(() => !client.IsConnected());
+        console.BeginCall(console.GetAllClients(), Unit1, false, true, null);
+
+        StandIn(port);
+        Until(() => client.IsConnected());
+        console.BeginCall(console.GetAllClients(), Unit1, false, true, null);
+        Assert.Equal(1, RadioTransmit.TransmittingClientCount());
+        console.EndCall();
+    }
+
+    [Fact]
     public void FixesReachTheMapTheArchiveAndTheFences()
     {
         Gateway gateway = StandIn();
