@@ -566,7 +566,7 @@ namespace DBManagerLib
 
             try
             {
-                RecursiveUnmarshallObject(0, reader, type.FullName, obj);
+                RecursiveUnmarshallObject(0, reader, type.FullName, obj, new HashSet<Type> { type });
                
             }
             catch (Exception e)
@@ -586,7 +586,7 @@ namespace DBManagerLib
         /// column name, for example "Sample.pos.x". These names must match the column names that
         /// Insert created.
         /// </summary>
-        private void RecursiveUnmarshallObject(int level, SQLiteDataReader reader, string path, object obj)
+        private void RecursiveUnmarshallObject(int level, SQLiteDataReader reader, string path, object obj, HashSet<Type> typesInPath)
         {
             FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             int fieldCount = reader.FieldCount;
@@ -832,10 +832,18 @@ namespace DBManagerLib
                         {
                             tName = path + objectGraphSeparator + field.Name;
                         }
+                        // A field whose type is already being read on the current path has no
+                        // columns, as Insert skipped it, so it is left null.
+                        if (typesInPath.Contains(field.FieldType))
+                        {
+                            continue;
+                        }
                         // Nested objects need a public parameterless constructor.
                         object subobj = Activator.CreateInstance(field.FieldType);
 
-                        RecursiveUnmarshallObject(level + 1, reader, tName, subobj);
+                        typesInPath.Add(field.FieldType);
+                        RecursiveUnmarshallObject(level + 1, reader, tName, subobj, typesInPath);
+                        typesInPath.Remove(field.FieldType);
                         field.SetValue(obj, subobj);
 
                     }
