@@ -18,6 +18,24 @@ public class TestText
     [Queryable] public string words;
 }
 
+/// <summary>A unit that names the unit it reports to.</summary>
+public class TestUnit
+{
+    [Queryable] public string name;
+    public TestUnit parent;
+}
+
+public class TestVehicle
+{
+    [Queryable] public string name;
+    public TestRadio radio;
+}
+
+public class TestRadio
+{
+    public char band;
+}
+
 /// <summary>A temporary archive folder with a DBManager on it, removed afterwards.</summary>
 public sealed class Archive : IDisposable
 {

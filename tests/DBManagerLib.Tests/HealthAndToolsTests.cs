@@ -121,6 +121,24 @@ public class MonitorTests
     }
 
     [Fact]
+    public void DriveSizeMonitorKeepsItsHistoryAcrossARestart()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "drive" + Guid.NewGuid().ToString("N") + ".xml");
+        try {
+            using (var monitor = new DriveSizeMonitor("/", file, TimeSpan.FromMinutes(30)))
+                monitor.checkSize();
+            using (var monitor = new DriveSizeMonitor("/", file, TimeSpan.FromMinutes(30)))
+                monitor.checkSize();
+            var saved = new DriveSizeFile();
+            saved.SetFilename(file);
+            saved.LoadSettings();
+            Assert.Equal(2, saved.sizeData.Count(d => d != null));
+        } finally {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
     public void DirectorySizeMonitorFollowsTheFolder()
     {
         using (var archive = new Archive()) {

@@ -42,6 +42,43 @@ public class StoreAndQueryTests
     }
 
     [Fact]
+    public void KeywordsRestrictAQueryWithoutTypes()
+    {
+        using (var archive = new Archive()) {
+            archive.Manager.Insert(Day, new TestCall { caller = "Alpha", words = "fire on main street" });
+            archive.Manager.Insert(Day.AddMinutes(5), new TestText { words = "street closed" });
+            archive.Manager.FlushQueue();
+
+            Assert.IsType<TestCall>(archive.Query(Day, Day.AddHours(1), false, false, new[] { "fire" }).Single().Data);
+        }
+    }
+
+    [Fact]
+    public void StoresAUnitThatRefersToItsOwnType()
+    {
+        using (var archive = new Archive()) {
+            archive.Manager.Insert(Day, new TestUnit { name = "Engine 5" });
+            archive.Manager.FlushQueue();
+
+            var unit = (TestUnit)archive.Query(Day, Day.AddHours(1), false, false, new string[0], typeof(TestUnit)).Single().Data;
+            Assert.Equal("Engine 5", unit.name);
+        }
+    }
+
+    [Fact]
+    public void ReadsANullCharColumnAsTheNullChar()
+    {
+        using (var archive = new Archive()) {
+            // No radio: its char column is stored as NULL.
+            archive.Manager.Insert(Day, new TestVehicle { name = "Truck 2" });
+            archive.Manager.FlushQueue();
+
+            var vehicle = (TestVehicle)archive.Query(Day, Day.AddHours(1), false, false, new string[0], typeof(TestVehicle)).Single().Data;
+            Assert.Equal('\0', vehicle.radio.band);
+        }
+    }
+
+    [Fact]
     public void NotesAreStoredAndSearchable()
     {
         using (var archive = new Archive()) {
