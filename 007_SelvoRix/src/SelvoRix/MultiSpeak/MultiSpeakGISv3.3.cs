@@ -466,9 +466,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllBackgroundGraphicsOperationCompleted(object arg) {
-            if ((this.dq != null)) {
+            if ((this.getAllBackgroundGraphicsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dq(this, new GetAllBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllBackgroundGraphicsCompleted(this, new GetAllBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -510,9 +510,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedBackgroundGraphicsOperationCompleted(object arg) {
-            if ((this.dr != null)) {
+            if ((this.getModifiedBackgroundGraphicsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dr(this, new GetModifiedBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedBackgroundGraphicsCompleted(this, new GetModifiedBackgroundGraphicsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -550,9 +550,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllSpatialFeatureGroupsOperationCompleted(object arg) {
-            if ((this.ds != null)) {
+            if ((this.getAllSpatialFeatureGroupsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ds(this, new GetAllSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllSpatialFeatureGroupsCompleted(this, new GetAllSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -594,9 +594,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedSpatialFeatureGroupsOperationCompleted(object arg) {
-            if ((this.du != null)) {
+            if ((this.getModifiedSpatialFeatureGroupsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.du(this, new GetModifiedSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedSpatialFeatureGroupsCompleted(this, new GetModifiedSpatialFeatureGroupsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

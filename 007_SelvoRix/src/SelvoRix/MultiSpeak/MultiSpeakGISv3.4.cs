@@ -51,11 +51,11 @@ namespace SelvoRix.MultiSpeak {
         private void OnGetBackgroundGraphicsByBoundsOperationCompleted(object arg) {
             // With no subscriber, the outcome is dropped. That includes any error, which then
             // never reaches the caller, so attach the handler before starting the call.
-            if ((this.dv != null)) {
+            if ((this.getBackgroundGraphicsByBoundsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // Results, Error, Cancelled and UserState are forwarded unchanged. When Error is
                 // set or the call was cancelled, Results carries no usable answer.
-                this.dv(this, new GetBackgroundGraphicsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getBackgroundGraphicsByBoundsCompleted(this, new GetBackgroundGraphicsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -129,9 +129,9 @@ namespace SelvoRix.MultiSpeak {
         /// discarded.
         /// </summary>
         private void OnGetSpatialFeatureGroupsByBoundsOperationCompleted(object arg) {
-            if ((this.dw != null)) {
+            if ((this.getSpatialFeatureGroupsByBoundsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dw(this, new GetSpatialFeatureGroupsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSpatialFeatureGroupsByBoundsCompleted(this, new GetSpatialFeatureGroupsByBoundsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -183,9 +183,9 @@ namespace SelvoRix.MultiSpeak {
         /// Skipped entirely when no handler is attached, so a failed lookup goes unnoticed.
         /// </summary>
         private void OnGetSpatialFeatureGroupByObjectIDOperationCompleted(object arg) {
-            if ((this.dx != null)) {
+            if ((this.getSpatialFeatureGroupByObjectIDCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dx(this, new GetSpatialFeatureGroupByObjectIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSpatialFeatureGroupByObjectIDCompleted(this, new GetSpatialFeatureGroupByObjectIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -230,9 +230,9 @@ namespace SelvoRix.MultiSpeak {
         /// No subscriber means the list and any error are discarded.
         /// </summary>
         private void OnGetSubstationNamesOperationCompleted(object arg) {
-            if ((this.dy != null)) {
+            if ((this.getSubstationNamesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dy(this, new GetSubstationNamesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSubstationNamesCompleted(this, new GetSubstationNamesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -280,9 +280,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetElectricalEquipmentOperationCompleted(object arg) {
-            if ((this.dz != null)) {
+            if ((this.getElectricalEquipmentCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.dz(this, new GetElectricalEquipmentCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getElectricalEquipmentCompleted(this, new GetElectricalEquipmentCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -337,9 +337,9 @@ namespace SelvoRix.MultiSpeak {
         /// Result and error are lost when no handler is attached.
         /// </summary>
         private void OnGetDownlineConnectivityOperationCompleted(object arg) {
-            if ((this.ea != null)) {
+            if ((this.getDownlineConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ea(this, new GetDownlineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getDownlineConnectivityCompleted(this, new GetDownlineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -386,9 +386,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetUplineConnectivityOperationCompleted(object arg) {
-            if ((this.eb != null)) {
+            if ((this.getUplineConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eb(this, new GetUplineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getUplineConnectivityCompleted(this, new GetUplineConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -433,9 +433,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetChildConnectivityOperationCompleted(object arg) {
-            if ((this.ec != null)) {
+            if ((this.getChildConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ec(this, new GetChildConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getChildConnectivityCompleted(this, new GetChildConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -480,9 +480,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetParentConnectivityOperationCompleted(object arg) {
-            if ((this.ed != null)) {
+            if ((this.getParentConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ed(this, new GetParentConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getParentConnectivityCompleted(this, new GetParentConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -530,9 +530,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetAllConnectivityOperationCompleted(object arg) {
-            if ((this.ee != null)) {
+            if ((this.getAllConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ee(this, new GetAllConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllConnectivityCompleted(this, new GetAllConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -582,9 +582,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetModifiedConnectivityOperationCompleted(object arg) {
-            if ((this.ef != null)) {
+            if ((this.getModifiedConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ef(this, new GetModifiedConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedConnectivityCompleted(this, new GetModifiedConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -634,9 +634,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetDownlineCircuitElementsOperationCompleted(object arg) {
-            if ((this.eg != null)) {
+            if ((this.getDownlineCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eg(this, new GetDownlineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getDownlineCircuitElementsCompleted(this, new GetDownlineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -681,9 +681,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetUplineCircuitElementsOperationCompleted(object arg) {
-            if ((this.eh != null)) {
+            if ((this.getUplineCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eh(this, new GetUplineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getUplineCircuitElementsCompleted(this, new GetUplineCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -728,9 +728,9 @@ namespace SelvoRix.MultiSpeak {
         /// Dropped without a subscriber.
         /// </summary>
         private void OnGetChildCircuitElementsOperationCompleted(object arg) {
-            if ((this.ei != null)) {
+            if ((this.getChildCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ei(this, new GetChildCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getChildCircuitElementsCompleted(this, new GetChildCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
     }

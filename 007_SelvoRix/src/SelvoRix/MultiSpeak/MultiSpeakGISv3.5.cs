@@ -41,9 +41,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetParentCircuitElementsOperationCompleted(object arg) {
-            if ((this.ej != null)) {
+            if ((this.getParentCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ej(this, new GetParentCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getParentCircuitElementsCompleted(this, new GetParentCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -78,9 +78,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllCircuitElementsOperationCompleted(object arg) {
-            if ((this.ek != null)) {
+            if ((this.getAllCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ek(this, new GetAllCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllCircuitElementsCompleted(this, new GetAllCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -118,9 +118,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedCircuitElementsOperationCompleted(object arg) {
-            if ((this.el != null)) {
+            if ((this.getModifiedCircuitElementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.el(this, new GetModifiedCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedCircuitElementsCompleted(this, new GetModifiedCircuitElementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -155,9 +155,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetDownlineMeterConnectivityOperationCompleted(object arg) {
-            if ((this.em != null)) {
+            if ((this.getDownlineMeterConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.em(this, new GetDownlineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getDownlineMeterConnectivityCompleted(this, new GetDownlineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -192,9 +192,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetUplineMeterConnectivityOperationCompleted(object arg) {
-            if ((this.en != null)) {
+            if ((this.getUplineMeterConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.en(this, new GetUplineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getUplineMeterConnectivityCompleted(this, new GetUplineMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -229,9 +229,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetSiblingMeterConnectivityOperationCompleted(object arg) {
-            if ((this.eo != null)) {
+            if ((this.getSiblingMeterConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eo(this, new GetSiblingMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSiblingMeterConnectivityCompleted(this, new GetSiblingMeterConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -269,9 +269,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetDeviceTreeConnectivityOperationCompleted(object arg) {
-            if ((this.ep != null)) {
+            if ((this.getDeviceTreeConnectivityCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ep(this, new GetDeviceTreeConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getDeviceTreeConnectivityCompleted(this, new GetDeviceTreeConnectivityCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -306,9 +306,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetMeterConnectivityBySubstationOperationCompleted(object arg) {
-            if ((this.eq != null)) {
+            if ((this.getMeterConnectivityBySubstationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eq(this, new GetMeterConnectivityBySubstationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getMeterConnectivityBySubstationCompleted(this, new GetMeterConnectivityBySubstationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -343,9 +343,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllPolesOperationCompleted(object arg) {
-            if ((this.er != null)) {
+            if ((this.getAllPolesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.er(this, new GetAllPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllPolesCompleted(this, new GetAllPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -383,9 +383,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedPolesOperationCompleted(object arg) {
-            if ((this.es != null)) {
+            if ((this.getModifiedPolesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.es(this, new GetModifiedPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedPolesCompleted(this, new GetModifiedPolesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -420,9 +420,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetPoleByPoleNumberOperationCompleted(object arg) {
-            if ((this.et != null)) {
+            if ((this.getPoleByPoleNumberCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.et(this, new GetPoleByPoleNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getPoleByPoleNumberCompleted(this, new GetPoleByPoleNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -457,9 +457,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllServiceLocationNetworkOperationCompleted(object arg) {
-            if ((this.eu != null)) {
+            if ((this.getAllServiceLocationNetworkCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.eu(this, new GetAllServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllServiceLocationNetworkCompleted(this, new GetAllServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -497,9 +497,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedServiceLocationNetworkOperationCompleted(object arg) {
-            if ((this.ev != null)) {
+            if ((this.getModifiedServiceLocationNetworkCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ev(this, new GetModifiedServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedServiceLocationNetworkCompleted(this, new GetModifiedServiceLocationNetworkCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

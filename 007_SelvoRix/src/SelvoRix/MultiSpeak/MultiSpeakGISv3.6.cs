@@ -14,9 +14,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetServiceLocationNetworkByServLocOperationCompleted(object arg) {
-            if ((this.ew != null)) {
+            if ((this.getServiceLocationNetworkByServLocCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ew(this, new GetServiceLocationNetworkByServLocCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getServiceLocationNetworkByServLocCompleted(this, new GetServiceLocationNetworkByServLocCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -52,9 +52,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetServiceLocationNetworkByAccountNumberOperationCompleted(object arg) {
-            if ((this.ex != null)) {
+            if ((this.getServiceLocationNetworkByAccountNumberCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ex(this, new GetServiceLocationNetworkByAccountNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getServiceLocationNetworkByAccountNumberCompleted(this, new GetServiceLocationNetworkByAccountNumberCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -89,9 +89,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetAllTransformerBanksOperationCompleted(object arg) {
-            if ((this.ey != null)) {
+            if ((this.getAllTransformerBanksCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ey(this, new GetAllTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getAllTransformerBanksCompleted(this, new GetAllTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -129,9 +129,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetModifiedTransformerBanksOperationCompleted(object arg) {
-            if ((this.ez != null)) {
+            if ((this.getModifiedTransformerBanksCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ez(this, new GetModifiedTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getModifiedTransformerBanksCompleted(this, new GetModifiedTransformerBanksCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -166,9 +166,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetTransformerBankByBankIDOperationCompleted(object arg) {
-            if ((this.fa != null)) {
+            if ((this.getTransformerBankByBankIDCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fa(this, new GetTransformerBankByBankIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getTransformerBankByBankIDCompleted(this, new GetTransformerBankByBankIDCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -203,9 +203,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnGetTransformerBankByUnitIdOperationCompleted(object arg) {
-            if ((this.fb != null)) {
+            if ((this.getTransformerBankByUnitIdCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fb(this, new GetTransformerBankByUnitIdCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getTransformerBankByUnitIdCompleted(this, new GetTransformerBankByUnitIdCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -240,9 +240,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISFeatureDataOperationCompleted(object arg) {
-            if ((this.fc != null)) {
+            if ((this.modifyGISFeatureDataCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fc(this, new ModifyGISFeatureDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.modifyGISFeatureDataCompleted(this, new ModifyGISFeatureDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -277,9 +277,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForTransformerBankOperationCompleted(object arg) {
-            if ((this.fd != null)) {
+            if ((this.modifyGISDataForTransformerBankCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fd(this, new ModifyGISDataForTransformerBankCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.modifyGISDataForTransformerBankCompleted(this, new ModifyGISDataForTransformerBankCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -314,9 +314,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForServiceLocationOperationCompleted(object arg) {
-            if ((this.fe != null)) {
+            if ((this.modifyGISDataForServiceLocationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fe(this, new ModifyGISDataForServiceLocationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.modifyGISDataForServiceLocationCompleted(this, new ModifyGISDataForServiceLocationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -351,9 +351,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnModifyGISDataForPoleOperationCompleted(object arg) {
-            if ((this.ff != null)) {
+            if ((this.modifyGISDataForPoleCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ff(this, new ModifyGISDataForPoleCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.modifyGISDataForPoleCompleted(this, new ModifyGISDataForPoleCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -388,9 +388,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnLoadManagementDeviceChangedNotificationOperationCompleted(object arg) {
-            if ((this.fg != null)) {
+            if ((this.loadManagementDeviceChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fg(this, new LoadManagementDeviceChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.loadManagementDeviceChangedNotificationCompleted(this, new LoadManagementDeviceChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -425,9 +425,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnWorkOrderChangedNotificationToGISOperationCompleted(object arg) {
-            if ((this.fh != null)) {
+            if ((this.workOrderChangedNotificationToGISCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fh(this, new WorkOrderChangedNotificationToGISCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.workOrderChangedNotificationToGISCompleted(this, new WorkOrderChangedNotificationToGISCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -462,9 +462,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnMaterialManagementAssemblyNotificationOperationCompleted(object arg) {
-            if ((this.fi != null)) {
+            if ((this.materialManagementAssemblyNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fi(this, new MaterialManagementAssemblyNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.materialManagementAssemblyNotificationCompleted(this, new MaterialManagementAssemblyNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

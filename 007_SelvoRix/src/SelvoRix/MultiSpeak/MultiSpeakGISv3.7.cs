@@ -41,12 +41,12 @@ namespace SelvoRix.MultiSpeak {
             // With no subscriber, the result, any server fault and any transport exception are all
             // discarded without a trace. Callers that need the error list must subscribe before
             // starting the call.
-            if ((this.fj != null)) {
+            if ((this.customerChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // The event args get the raw Results array. An exception raised for the call is
                 // carried in Error and is rethrown only when the caller reads the result property,
                 // not at this point.
-                this.fj(this, new CustomerChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.customerChangedNotificationCompleted(this, new CustomerChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -116,9 +116,9 @@ namespace SelvoRix.MultiSpeak {
         /// outcome, including failures, is dropped.
         /// </summary>
         private void OnServiceLocationChangedNotificationOperationCompleted(object arg) {
-            if ((this.fk != null)) {
+            if ((this.serviceLocationChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fk(this, new ServiceLocationChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.serviceLocationChangedNotificationCompleted(this, new ServiceLocationChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -173,9 +173,9 @@ namespace SelvoRix.MultiSpeak {
         /// value.
         /// </summary>
         private void OnMeterChangedNotificationOperationCompleted(object arg) {
-            if ((this.fl != null)) {
+            if ((this.meterChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fl(this, new MeterChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.meterChangedNotificationCompleted(this, new MeterChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -222,9 +222,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnTransformerBankChangedNotificationOperationCompleted(object arg) {
-            if ((this.fm != null)) {
+            if ((this.transformerBankChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fm(this, new TransformerBankChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.transformerBankChangedNotificationCompleted(this, new TransformerBankChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -269,9 +269,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnPoleChangedNotificationOperationCompleted(object arg) {
-            if ((this.fn != null)) {
+            if ((this.poleChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fn(this, new PoleChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.poleChangedNotificationCompleted(this, new PoleChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -317,9 +317,9 @@ namespace SelvoRix.MultiSpeak {
         }
         
         private void OnUsageChangedNotificationOperationCompleted(object arg) {
-            if ((this.fo != null)) {
+            if ((this.usageChangedNotificationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.fo(this, new UsageChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.usageChangedNotificationCompleted(this, new UsageChangedNotificationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
