@@ -1,25 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TurboVUi;
+using FileLogLib;
+using DBManagerLib;
+
 namespace DatabaseViewer
 {
-    using System;
-    using DBManagerLib;
-    using TurboVUi;
-
-    class ProgramDatabaseBuilder
+    static class Program
     {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
         [STAThread]
-        private static void Main(string[] args)
+        internal static void Main()
         {
-            // The archive root: the first argument, X:\ when none is given.
-            var path = args.Length > 0 ? args[0] : @"X:\";
 
-            // start plus length days lands on the present moment; the builder rounds both down to
-            // midnight, so the last partial day is left out.
-            int length = 365;
-            DateTime start = DateTime.Now.AddDays(-length);
-            DateTime end = start.AddDays(length);
-
-            var builder = new SimpleDatabaseBuilder(path, start, end);
-            builder.Generate();
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+                  
+            // Any startup or run-time exception that reaches this point is shown as its full text
+            // in a message box before the program exits.
+            try
+            {
+                // Opens the first recent entry that is non-empty and still a valid database root,
+                // and an empty root is passed on when none of them qualifies.
+                List<string> recentDatabases = DatabaseViewerForm.LoadRecentDatabases();
+                string startDatabaseRoot = "";
+                for (int i = 0; i < recentDatabases.Count; i++) {
+                    string s = recentDatabases[i];
+                    if (!System.String.IsNullOrEmpty(s) && DBManager.IsDatabaseRootDirectory(s)) {
+                        startDatabaseRoot = s;
+                        break;
+                    }
+                }
+                SQLiteDBFileFactory dbFileFactory = new SQLiteDBFileFactory();
+                DBManager manager = new DBManager(startDatabaseRoot, dbFileFactory);
+                DatabaseViewerForm f = new DatabaseViewerForm(manager, new SelvoRix.GPSMapSettings(), null);
+                Application.Run(f);
+                
+            }
+            catch(Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
         }
+
+        
     }
 }
