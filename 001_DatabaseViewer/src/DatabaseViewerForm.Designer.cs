@@ -49,7 +49,7 @@ namespace DatabaseViewer
             this.itmOpen = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem();
             this.itmExport = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem();
             this.kryptonContextMenuItems8 = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItems();
-            this.itmExportBRAVOBEX = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem();
+            this.itmExportCSV = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem();
             this.separator1 = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuSeparator();
             this.itmExit = new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem();
             this.cmbTimeInterval = new ComponentFactory.Krypton.Toolkit.KryptonContextMenu();
@@ -160,12 +160,12 @@ namespace DatabaseViewer
             this.kryptonContextMenuItems8});
             this.itmExport.Text = "Export...";
             this.kryptonContextMenuItems8.Items.AddRange(new ComponentFactory.Krypton.Toolkit.KryptonContextMenuItemBase[] {
-            this.itmExportBRAVOBEX});
+            this.itmExportCSV});
             // 
-            // itmExportBRAVOBEX
+            // itmExportCSV
             // 
-            this.itmExportBRAVOBEX.Image = global::DatabaseViewer.Properties.Resources.export;
-            this.itmExportBRAVOBEX.Text = "Export...";
+            this.itmExportCSV.Image = global::DatabaseViewer.Properties.Resources.export;
+            this.itmExportCSV.Text = "Export...";
             // 
             // itmExit
             // 
@@ -796,7 +796,7 @@ namespace DatabaseViewer
         private ComponentFactory.Krypton.Toolkit.KryptonLabel lblSearchInactive;
         private Selravel.GUI.LoadingCircle loadingIcon;
         private ComponentFactory.Krypton.Toolkit.KryptonContextMenuItems kryptonContextMenuItems8;
-        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem itmExportBRAVOBEX;
+        private ComponentFactory.Krypton.Toolkit.KryptonContextMenuItem itmExportCSV;
         private CustomScrollTest.CustomScroller pagePanel;
         private ComponentFactory.Krypton.Toolkit.KryptonSplitContainer splitContainer;
         private HistoryEventListControl lstDatabaseView;

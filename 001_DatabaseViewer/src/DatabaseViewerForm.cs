@@ -92,7 +92,7 @@ namespace DatabaseViewer
             SetRecentDocs(LoadRecentDatabases());
 
             //Setup events
-            this.itmExportBRAVOBEX.Click += new EventHandler(itmExportBRAVOBEX_Click);
+            this.itmExportCSV.Click += new EventHandler(itmExportCSV_Click);
             this.itmOpen.Click += new EventHandler(itmOpen_Click);
             this.itmExit.Click += new EventHandler(itmExit_Click);
             this.btnAbout.Click += new EventHandler(btnAbout_Click);
@@ -108,7 +108,7 @@ namespace DatabaseViewer
 
             //Add the application menu items
             kryptonRibbon1.RibbonAppButton.AppButtonMenuItems.Add(itmOpen);
-            kryptonRibbon1.RibbonAppButton.AppButtonMenuItems.Add(itmExportBRAVOBEX);
+            kryptonRibbon1.RibbonAppButton.AppButtonMenuItems.Add(itmExportCSV);
             kryptonRibbon1.RibbonAppButton.AppButtonMenuItems.Add(itmExit);
 
             // The location is set and then hidden, so the quick access toolbar ends up hidden.
@@ -681,9 +681,9 @@ namespace DatabaseViewer
 
         #endregion
 
-        private void itmExportBRAVOBEX_Click(object sender, EventArgs e)
+        private void itmExportCSV_Click(object sender, EventArgs e)
         {
-            HistoryEventBRAVOBEXWriter writer = new HistoryEventBRAVOBEXWriter(new TypeModelMap()); 
+            HistoryEventCSVWriter writer = new HistoryEventCSVWriter(new TypeModelMap()); 
             this.ExportData(writer);
         }
 

@@ -95,8 +95,8 @@ namespace DatabaseViewer
             {
                 if (this.chkCombineAudioFiles.Checked)
                 {
-                    // Puts the combined WAV next to the BRAVOBEX with the same base name. For example,
-                    // C:\out\export.bravobex gives C:\out\export.wav.
+                    // Puts the combined WAV next to the CSV with the same base name. For example,
+                    // C:\out\export.csv gives C:\out\export.wav.
                     var dir = this.txtExportPath.Text;
                     var fl = Path.GetDirectoryName(dir);
                     var fle = dir = Path.GetFileNameWithoutExtension(dir);
@@ -106,7 +106,7 @@ namespace DatabaseViewer
                 }
                 else
                 {
-                    // Individual recordings are copied into the folder that holds the BRAVOBEX.
+                    // Individual recordings are copied into the folder that holds the CSV.
                     var dir = this.txtExportPath.Text;
                     var fl = Path.GetDirectoryName(dir);
                     return new OneToOneFileCopyAudioExporter(this.dbManager, fl);
@@ -511,9 +511,9 @@ namespace DatabaseViewer
         {
             using (var sfd = new SaveFileDialog())
             {
-                sfd.FileName = "export.bravobex";
+                sfd.FileName = "export.csv";
                 sfd.Title = "Select export file...";
-                sfd.Filter = "BRAVOBEX (*.bravobex)|*.bravobex|All files (*.*)|*.*";
+                sfd.Filter = "CSV (*.csv)|*.csv|All files (*.*)|*.*";
                 sfd.CheckFileExists = false;
                 sfd.OverwritePrompt = false;
                 var result = sfd.ShowDialog(this);

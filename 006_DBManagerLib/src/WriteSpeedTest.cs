@@ -73,7 +73,7 @@ namespace DBManagerLib
                     dbmanager.FlushQueue();
                     double elapsedRun = (DateTime.Now - chunkStart).TotalSeconds;
 
-                    // Writes one BRAVOBEX line per 1000 records, giving the running total and the
+                    // Writes one CSV line per 1000 records, giving the running total and the
                     // seconds for that chunk including the flush.
                     FileLogLib.FileLog.Debug(total + "," + elapsedRun);
                     count = 0;

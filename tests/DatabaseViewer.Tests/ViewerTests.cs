@@ -163,8 +163,8 @@ public class ViewerTests : GuiTestBase
         Field<CustomScrollTest.CustomScroller>(form, "pagePanel").SelectedNum = 2;
         foreach (var test in new[] { Tuple.Create("page", false, false), Tuple.Create("all", true, true) })
         {
-            string path = Path.Combine(dir, test.Item1 + ".bravobex");
-            string box = Boxed(() => Call(form, "itmExportBRAVOBEX_Click", null, EventArgs.Empty), handle: f =>
+            string path = Path.Combine(dir, test.Item1 + ".csv");
+            string box = Boxed(() => Call(form, "itmExportCSV_Click", null, EventArgs.Empty), handle: f =>
             {
                 if (!(f is ExportDataForm)) return false;
                 Field<KryptonTextBox>(f, "txtExportPath").Text = path;

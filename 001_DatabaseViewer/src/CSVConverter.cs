@@ -2,14 +2,14 @@ using System;
 
 namespace DatabaseViewer
 {
-    public class BRAVOBEXConverter
+    public class CSVConverter
     {
         /// <summary>
         /// Wraps each value in double quotes and joins with commas. Embedded double quotes become
         /// single quotes rather than being doubled. A null element throws, and no arguments throws
         /// on the Substring.
         /// </summary>
-        public string ToBRAVOBEXString(params String[] str)
+        public string ToCSVString(params String[] str)
         {
             string result = "";
             foreach(string i in str)

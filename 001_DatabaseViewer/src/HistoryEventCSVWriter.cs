@@ -9,23 +9,23 @@ namespace DatabaseViewer
     /// <summary>
     /// Writes history events as comma-separated rows whose column order matches strCols.
     /// </summary>
-    public class HistoryEventBRAVOBEXWriter : IExportWriter
+    public class HistoryEventCSVWriter : IExportWriter
     {
         private readonly string[] strCols;
-        private BRAVOBEXConverter bravobexConvert;
+        private CSVConverter csvConvert;
         private TypeModelMap typeMap;
-        public HistoryEventBRAVOBEXWriter(TypeModelMap map)
+        public HistoryEventCSVWriter(TypeModelMap map)
         {
-            bravobexConvert = new BRAVOBEXConverter();
+            csvConvert = new CSVConverter();
             typeMap = map;
-            // Order must match the arguments passed to ToBRAVOBEXString in WriteData, or the values
+            // Order must match the arguments passed to ToCSVString in WriteData, or the values
             // land under the wrong headings.
             this.strCols = new string[]{"Radio Type", "Username", "ID", "Gateway", "Zone", "Channel", "Zn / Ch", "Date", "Time", "Fence Name", "Fence Condition Met For", "MPH", "Latitude", "Longitude", "Text", "Notes"};
         }
    
         public string Extension
         {
-            get { return "bravobex"; }
+            get { return "csv"; }
         }
 
         public void WriteData(TextWriter stream, IEnumerable<HistoryEventWrapper> objs)
@@ -83,8 +83,8 @@ namespace DatabaseViewer
                     }
 
                 }
-                String bravobexLine = bravobexConvert.ToBRAVOBEXString(radioType, username, userid, gatewayName, zoneName, channName, zn_ch, rdate, rtime, fenceName, fenceTimespan, mph, lat, lon, text, notesString);
-                stream.WriteLine(bravobexLine);
+                String csvLine = csvConvert.ToCSVString(radioType, username, userid, gatewayName, zoneName, channName, zn_ch, rdate, rtime, fenceName, fenceTimespan, mph, lat, lon, text, notesString);
+                stream.WriteLine(csvLine);
                 // Flushing after every row means rows already written are kept if a later row
                 // throws.
                 stream.Flush();
@@ -131,7 +131,7 @@ namespace DatabaseViewer
 
         public void WriteHeader(TextWriter stream)
         {
-            String line = bravobexConvert.ToBRAVOBEXString(strCols);
+            String line = csvConvert.ToCSVString(strCols);
             stream.WriteLine(line);
             stream.Flush();
         }
