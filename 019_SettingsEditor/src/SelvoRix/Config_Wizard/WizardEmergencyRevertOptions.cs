@@ -23,7 +23,7 @@ namespace SelvoRix.Config_Wizard
         private ComponentFactory.Krypton.Toolkit.KryptonLabel kryptonLabel8;
 
         // on change delegate
-        private OnWizardFormChangeDel bc;
+        private OnWizardFormChangeDel wizardFormChanged;
 
         /// <summary> 
         /// Clean up any resources being used.
@@ -263,8 +263,8 @@ namespace SelvoRix.Config_Wizard
         #endregion
         public event OnWizardFormChangeDel OnWizardFormChange
         {
-            add { bc += value; }
-            remove { bc -= value; }
+            add { wizardFormChanged += value; }
+            remove { wizardFormChanged -= value; }
         }
 
         private System.ComponentModel.IContainer components = null;
@@ -374,8 +374,8 @@ namespace SelvoRix.Config_Wizard
             settings.revertTimeSecs = (ushort)emergTime.Value;
 
             // Always reports the page as valid, since every value the controls allow is accepted.
-            if (bc != null)
-                bc(true);
+            if (wizardFormChanged != null)
+                wizardFormChanged(true);
         }
     }
 }

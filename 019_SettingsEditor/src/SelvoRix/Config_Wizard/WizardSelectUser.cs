@@ -18,7 +18,7 @@ namespace SelvoRix.Config_Wizard
         private ComponentFactory.Krypton.Toolkit.KryptonRadioButton intercom;
 
         // on change delegate
-        private OnWizardFormChangeDel bd;
+        private OnWizardFormChangeDel wizardFormChanged;
 
         /// <summary> 
         /// Clean up any resources being used.
@@ -138,8 +138,8 @@ namespace SelvoRix.Config_Wizard
         #endregion
         public event OnWizardFormChangeDel OnWizardFormChange
         {
-            add { bd += value; }
-            remove { bd -= value; }
+            add { wizardFormChanged += value; }
+            remove { wizardFormChanged -= value; }
         }
 
         private System.ComponentModel.IContainer components = null;
@@ -313,9 +313,9 @@ namespace SelvoRix.Config_Wizard
 
             // Passes the computed validity, unlike the revert page which always passes true; with
             // no subscriber nothing is reported.
-            if (bd != null)
+            if (wizardFormChanged != null)
             {
-                bd(valid);
+                wizardFormChanged(valid);
             }
         }
 

@@ -8,17 +8,17 @@ namespace SelvoRix.Config_Wizard.GUI
     /// </summary>
     class GroupMenuItem : KryptonContextMenuItem
     {
-        private ActionActivator ah;
+        private ActionActivator action;
         public ActionActivator Action
         {
             get
             {
-                return ah;
+                return action;
             }
             // Set only in the constructor, so the action stays fixed for the item's lifetime.
             private set
             {
-                ah = value;
+                action = value;
             }
         }
 
