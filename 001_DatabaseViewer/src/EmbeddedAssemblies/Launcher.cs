@@ -58,7 +58,7 @@ namespace EmbeddedAssemblies
         /// Looks up by the name before the first comma, so any version or key requested maps to the
         /// one embedded copy.
         /// </summary>
-        private Assembly OnAssemblyResolve(object e, ResolveEventArgs g)
+        private Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
         {
             if (this.loadedAssemblies == null)
             {
@@ -66,13 +66,13 @@ namespace EmbeddedAssemblies
             }
             // Each name is loaded from resources at most once; afterwards the cached assembly is
             // returned.
-            if (this.loadedAssemblies[this.GetShortName(g.Name.Trim())] == null)
+            if (this.loadedAssemblies[this.GetShortName(args.Name.Trim())] == null)
             {
                 try
                 {
                     System.Security.Cryptography.RSACryptoServiceProvider.UseMachineKeyStore = true;
                     System.Security.Cryptography.MD5 md = new System.Security.Cryptography.MD5CryptoServiceProvider();
-                    byte[] bytes = Encoding.Unicode.GetBytes(this.GetShortName(g.Name.Trim()));
+                    byte[] bytes = Encoding.Unicode.GetBytes(this.GetShortName(args.Name.Trim()));
                     // The resource name is built from a hash of the short name, so a rename of the
                     // library changes where it is looked for.
                     string name = "b0494a1f-4bd3-" + Convert.ToBase64String(md.ComputeHash(bytes));
@@ -100,16 +100,16 @@ namespace EmbeddedAssemblies
                 {
                 }
             }
-            string text = "";
-            string text2 = "";
+            string fullName = "";
+            string shortName = "";
             Assembly result = null;
             try
             {
-                text = g.Name.Trim();
-                text2 = this.GetShortName(text);
-                if (this.loadedAssemblies[text2] != null)
+                fullName = args.Name.Trim();
+                shortName = this.GetShortName(fullName);
+                if (this.loadedAssemblies[shortName] != null)
                 {
-                    result = (Assembly)this.loadedAssemblies[text2];
+                    result = (Assembly)this.loadedAssemblies[shortName];
                 }
             }
             catch
@@ -123,15 +123,15 @@ namespace EmbeddedAssemblies
         /// <summary>
         /// Drops everything from the first comma on; a name with no comma is returned trimmed.
         /// </summary>
-        private string GetShortName(string e)
+        private string GetShortName(string assemblyName)
         {
-            string text = e.Trim();
-            int num = text.IndexOf(',');
-            if (num >= 0)
+            string name = assemblyName.Trim();
+            int comma = name.IndexOf(',');
+            if (comma >= 0)
             {
-                text = text.Substring(0, num);
+                name = name.Substring(0, comma);
             }
-            return text;
+            return name;
         }
     }
 }
