@@ -34,6 +34,16 @@ public class MapTests : GuiTestBase
         return bitmap;
     }
 
+    // A shown map at zoom 10 over (45, -122), where the editor tests place their handles.
+    GPSMapControl EditorMap()
+    {
+        var map = new GPSMapControl();
+        Shown(map);
+        map.Map.Zoom = 10;
+        map.Map.Position = new PointLatLng(45.0, -122.0);
+        return map;
+    }
+
     static Point Local(GPSMapControl map, double lat, double lng)
     {
         GPoint p = map.Map.FromLatLngToLocal(new PointLatLng(lat, lng));
@@ -221,10 +231,7 @@ public class MapTests : GuiTestBase
     [Fact]
     public void EditorsChangeTheirDataAndEditManagerUndoesAndRedoes()
     {
-        var map = new GPSMapControl();
-        Shown(map);
-        map.Map.Zoom = 10;
-        map.Map.Position = new PointLatLng(45.0, -122.0);
+        var map = EditorMap();
 
         // Route fence: two points make one segment; moving the end handle moves the segment's end; removing it
         // leaves none.
@@ -262,10 +269,7 @@ public class MapTests : GuiTestBase
     [Fact]
     public void RemovingAnInnerRouteFenceVertexJoinsItsTwoSegmentsIntoOne()
     {
-        var map = new GPSMapControl();
-        Shown(map);
-        map.Map.Zoom = 10;
-        map.Map.Position = new PointLatLng(45.0, -122.0);
+        var map = EditorMap();
         var data = new GeoFenceRouteData();
         var route = new GeoFenceRouteEdit(map.Map, new RouteRequestManager(), data, true);
         route.AddPoint(new PointLatLng(45.0, -122.0));

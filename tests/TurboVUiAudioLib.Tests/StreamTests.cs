@@ -48,11 +48,7 @@ public class StreamTests
     public void FileStreamerStreamsPcmWaveInPacedChunksSeeksAndStops()
     {
         string path = Path.Combine(TestAudio.Dir, "pcm.wav");
-        byte[] tone = TestAudio.Tone(22050, 11025);
-        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(11025, 16, 1)))
-        {
-            writer.Write(tone, 0, tone.Length);
-        }
+        byte[] tone = WriteToneWave(path);
         AudioID aid = new AudioID(9, 1, 5);
         VOIP_FileStreamer streamer = new VOIP_FileStreamer(aid, path);
 
@@ -144,11 +140,7 @@ public class StreamTests
     public void FileStreamerStartedTwiceStreamsOnceAtItsPace()
     {
         string path = Path.Combine(TestAudio.Dir, "twice.wav");
-        byte[] tone = TestAudio.Tone(22050, 11025);
-        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(11025, 16, 1)))
-        {
-            writer.Write(tone, 0, tone.Length);
-        }
+        byte[] tone = WriteToneWave(path);
         VOIP_FileStreamer streamer = new VOIP_FileStreamer(new AudioID(9, 2, 5), path);
         List<byte[]> chunks = new List<byte[]>();
         ManualResetEvent done = new ManualResetEvent(false);
@@ -161,6 +153,17 @@ public class StreamTests
         Assert.True(done.WaitOne(10000));
         Assert.InRange(watch.ElapsedMilliseconds, 1000, 3000);
         Assert.Equal(tone, chunks.SelectMany(c => c));
+    }
+
+    // Writes one second of an 11025 Hz 16-bit mono tone as a PCM WAV and returns its samples.
+    private static byte[] WriteToneWave(string path)
+    {
+        byte[] tone = TestAudio.Tone(22050, 11025);
+        using (WaveFileWriter writer = new WaveFileWriter(path, new WaveFormat(11025, 16, 1)))
+        {
+            writer.Write(tone, 0, tone.Length);
+        }
+        return tone;
     }
 
     private static short[] ToShorts(byte[] bytes)
