@@ -348,11 +348,11 @@ namespace DatabaseViewer
 
                 if (stream != null)
                 {
-                    this.writer.WriteHeader(stream);
                     var dbObjects = page.Records;
                     var wrappers = this.DBObjectToHistoryEventWrapper(dbObjects);
                     try
                     {
+                        this.writer.WriteHeader(stream);
                         this.writer.WriteData(stream, wrappers);
                     }
                     catch (Exception ex)

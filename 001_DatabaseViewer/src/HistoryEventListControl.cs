@@ -198,11 +198,12 @@ namespace DatabaseViewer
                     TurboVUi.HistoryEventV2 he = (TurboVUi.HistoryEventV2)o;
                     List<DBManagerLib.Note> notes = new List<DBManagerLib.Note>();
 
-                    // The note list only gets an entry when the same cell object is also a Note,
-                    // so sub row notes are not collected here.
-                    if (o is DBManagerLib.Note) {
-                        DBManagerLib.Note n = (DBManagerLib.Note)o;
-                        notes.Add(n);
+                    // The notes are the sub rows whose cell 1 holds a Note, as in
+                    // ExtractHistoryEventFromRow.
+                    foreach (XPTable.Models.Row subRow in row.SubRows) {
+                        if (subRow.Cells.Count > 1 && subRow.Cells[1].Data is DBManagerLib.Note) {
+                            notes.Add((DBManagerLib.Note)subRow.Cells[1].Data);
+                        }
                     }
 
                     HistoryEventWrapper hew = new HistoryEventWrapper(he, notes);

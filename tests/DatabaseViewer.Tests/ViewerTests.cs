@@ -156,6 +156,11 @@ public class ViewerTests : GuiTestBase
         Field<KryptonRibbonGroupButton>(form, "btnNotesOnly").Checked = true;
         var found = Search(form).Single();
         Assert.Equal("checked by supervisor", found.Notes.Single().Value);
+        // Selecting the event hands on its notes too.
+        HistoryEventWrapper selected = null;
+        list.HistoryEventSelected += w => selected = w;
+        Call(list, "selectCell", list.Table.TableModel.Rows[0].Cells[1], false);
+        Assert.Equal("checked by supervisor", selected.Notes.Single().Value);
         Field<KryptonRibbonGroupButton>(form, "btnNotesOnly").Checked = false;
 
         // J10: page 2 (it holds the call), then all pages, with the audio one file per event and then combined.
