@@ -103,6 +103,8 @@ public class TcpAsyncSocketTests
         Assert.False(connectedAtAttempt);
         Assert.False(socket.Connected);
         Assert.False(closeRaised);
+        // The refused socket's handle is released.
+        Assert.Throws<ObjectDisposedException>(() => socket.Socket.Available);
         // Sending while unconnected is ignored.
         socket.SendAsync(new byte[] { 1 });
         socket.Dispose();

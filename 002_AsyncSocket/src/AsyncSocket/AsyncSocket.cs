@@ -140,12 +140,14 @@ namespace AsyncSocket {
         public void Close() {
             try {
                 // These throw on an unconnected or already closed socket; the catch lets Close run
-                // any number of times.
+                // any number of times, and the handle is released either way.
                 Socket.Shutdown(SocketShutdown.Both);
                 Socket.Disconnect(false); // 关闭不重用socket
-                Socket.Close();
             }
             catch (Exception) {
+            }
+            finally {
+                Socket.Close();
             }
 
             sendBuffer.Clear();

@@ -172,17 +172,22 @@ namespace AsyncSocket
 
         void CleanupSocket()
         {
+            Socket socket = this.Socket;
             try
             {
-                Socket socket = this.Socket;
                 if (socket != null)
                 {
+                    // Throws on a socket that is not connected, as a bound UDP socket is; the
+                    // handle is released either way.
                     socket.Shutdown(SocketShutdown.Both);
-                    socket.Close();
                 }
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (socket != null) socket.Close();
             }
 
             lock (sendQueue)
