@@ -599,7 +599,7 @@ namespace DBManagerLib
                 {
                     DBObject obj = null;
 
-                    lock (queue)
+                    lock (queueLock)
                     { 
                         if (queue.Count > 0)
                         {
@@ -653,8 +653,10 @@ namespace DBManagerLib
                             {
                                 //start new transaction;
                                 db.EndTransaction();
-                                // Committed items are dropped from the retry list.
+                                // Committed items are dropped from the retry list; the current
+                                // item goes into the new transaction.
                                 transactedItems.Clear();
+                                transactedItems.Add(obj);
                                 db = newDB;
                                 db.StartTransaction();
                             }
@@ -730,6 +732,9 @@ namespace DBManagerLib
                                     offlineBuffer.RemoveLast();
                                 }
                             }
+                            // Buffered once: a later failure in this flush buffers only its own
+                            // transaction's items.
+                            transactedItems.Clear();
                         }
                     }
 

@@ -63,6 +63,12 @@ namespace DBManagerLib
                     page = SearchForPageFrom(startPage, pageIndex);
                 }
 
+                // A retry that fails as well gives no page, as a failed record query does.
+                if (page == null)
+                {
+                    return null;
+                }
+
                 // The result is labelled with the date of the file the page starts in. Every
                 // record is read from that one file.
                 var dt = page.FileTime.Date;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using DBManagerLib;
 using Xunit;
@@ -121,6 +122,12 @@ public class StoreAndQueryTests
             Assert.Equal(50, result.GetPage(103).Records.Count);
             Assert.Equal("late0", ((TestText)result.GetPage(104).Records[0].Data).words);
             Assert.Equal("late149", ((TestText)result.GetPage(105).Records[49].Data).words);
+
+            // Page 102 is counted from page 101 in the first day's file; when that file can't be
+            // read (its header overwritten), the walk and its retry fail and there is no page.
+            using (var file = new FileStream(DBManager.GetDBFileInfo(archive.Root, Day).FullName, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+                file.Write(Enumerable.Repeat((byte)0x55, 100).ToArray(), 0, 100);
+            Assert.Null(result.GetPage(102));
         }
     }
 
