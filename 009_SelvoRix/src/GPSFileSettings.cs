@@ -63,8 +63,7 @@ namespace SelvoRix {
             this.geoFenceRoutes = new GeoFenceRouteData[] { };
             if (geofences != null) {
                 // Goes through the setter, which splits route fences into geoFenceRoutes and
-                // rejects a global fence. At this point globalFence is still null, so none is
-                // appended yet.
+                // rejects a global fence.
                 this.GeoFenceData = new List<GeoFenceData>(geofences);
             }
             this.globalFence = new GlobalGeoFenceData();
@@ -466,11 +465,8 @@ namespace SelvoRix {
                         }
                     }
                     
-                    // The current global fence is appended to geofences, so the getter returns it
-                    // along with the plain and route fences.
-                    if (this.globalFence != null) {
-                        gFenceList.Add(this.globalFence);
-                    }
+                    // The global fence stays in globalFence alone, as AddGeofence keeps it, so the
+                    // getter's list can be assigned back.
                     this.geofences = gFenceList.ToArray();
                     this.geoFenceRoutes = routeList.ToArray();
                 }

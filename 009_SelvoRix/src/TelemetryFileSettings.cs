@@ -23,6 +23,11 @@ namespace SelvoRix
         public DigitalPinControlConfig[] digitalPinConfig;
 
         /// <summary>
+        /// Guards the swaps of both arrays; the arrays themselves are replaced on each change.
+        /// </summary>
+        private readonly object settingsLock = new object();
+
+        /// <summary>
         /// Creates a new TelemetryFileSettings set.
         /// </summary>
         public TelemetryFileSettings() : this(new TelemetryDeviceSettings[0], new DigitalPinControlConfig[0])
@@ -69,8 +74,7 @@ namespace SelvoRix
             }
 
             this.digitalPinConfig = digitalPinConfig;
-            // Gives controllers a non-null array before the property setter below locks on it;
-            // without this the lock would get a null reference.
+            // Gives controllers a non-null array before the property setter below replaces it.
             this.controllers = new TelemetryDeviceSettings[0];
 
             // Copies the caller's array, so later changes to it do not reach these settings.
@@ -115,9 +119,7 @@ namespace SelvoRix
         /// <param name="config">The DigitalPinControlConfig to remove.</param>
         public void RemoveDigitalPinConfig(DigitalPinControlConfig config)
         {
-            // The lock is taken on the current array, and the field is then replaced with a new
-            // one, so a later caller locks a different object than one already inside.
-            lock (digitalPinConfig)
+            lock (settingsLock)
             {
                 digitalPinConfig = removeFromArray(config, digitalPinConfig);
             }
@@ -129,7 +131,7 @@ namespace SelvoRix
         /// <param name="settings">The TelemetryDevieSettings to remove.</param>
         public void RemoveTelemetryDeviceSettings(TelemetryDeviceSettings settings)
         {
-            lock (controllers)
+            lock (settingsLock)
             {
                 controllers = removeFromArray(settings, controllers);
             }
@@ -147,7 +149,7 @@ namespace SelvoRix
                 // The new value is copied before the lock so the lock is held only for the field
                 // swap; a null value throws here.
                 List<TelemetryDeviceSettings> tmp = new List<TelemetryDeviceSettings>(value);
-                lock (controllers)
+                lock (settingsLock)
                 {
                     controllers = tmp.ToArray();
                 }
@@ -160,7 +162,7 @@ namespace SelvoRix
         /// <param name="settings">The settings to add.</param>
         public void AddTelemetryDeviceSettings(TelemetryDeviceSettings settings)
         {
-            lock (controllers)
+            lock (settingsLock)
             {
                 controllers = addToArray(settings, controllers);
             }
@@ -172,7 +174,7 @@ namespace SelvoRix
         /// <param name="digitalPinControl">The config to add.</param>
         public void AddDigitialPinSettings(DigitalPinControlConfig digitalPinControl)
         {
-            lock (digitalPinConfig)
+            lock (settingsLock)
             {
                 digitalPinConfig = addToArray(digitalPinControl, digitalPinConfig);
             }

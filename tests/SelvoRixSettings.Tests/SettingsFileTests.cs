@@ -175,9 +175,15 @@ public class SettingsFileTests : IDisposable
     }
 
     [Fact]
-    public void GpsSettingsWithoutFencesListNone()
+    public void GpsSettingsListTheirFencesWithoutTheGlobalFence()
     {
-        Assert.Empty(new GPSFileSettings(null, null, null, null).GeoFenceData);
+        var gps = new GPSFileSettings(null, null, null, null);
+        Assert.Empty(gps.GeoFenceData);
+
+        // The fence list read after an assignment can be assigned back: it holds no global fence.
+        gps.GeoFenceData = new List<GeoFenceData> { new GeoFenceData("Yard", Color.Red, new[] { new PointDoubleData(39.1, -84.5), new PointDoubleData(39.2, -84.4) }) };
+        gps.GeoFenceData = gps.GeoFenceData;
+        Assert.Equal("Yard", gps.GeoFenceData.Single().Name);
     }
 
     [Fact]
