@@ -2139,8 +2139,10 @@ namespace GPSDisplay
                     GPSUserGUIData data = GetGUIDataFor(SelectedUser);
                     if (data != null && visibilityManager.IsVisible(data.GPSUser.User))
                     {
-                        this.gpsSubscriberStatus.CopyButton.Enabled = true;
-                        this.gpsSubscriberStatus.StreetViewButton.Enabled = true;
+                        // Copy and street view read the most recent point, so a user without one
+                        // leaves them off.
+                        this.gpsSubscriberStatus.CopyButton.Enabled = data.GPSUser.MostRecentPoint != null;
+                        this.gpsSubscriberStatus.StreetViewButton.Enabled = data.GPSUser.MostRecentPoint != null;
                         GPSHandler.TimestampGPSPoint point = data.GPSUser.MostRecentPoint;
 
                         if (point != null)

@@ -382,8 +382,17 @@ namespace GPSDisplay
         private void doWork(object data)
         {
             // This call blocks the worker thread until the geocoder answers; a null result is
-            // handled on the UI thread below.
-            Address address = this.geocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lng));
+            // handled on the UI thread below, and a failed lookup by geocoder_OnException.
+            Address address;
+            try
+            {
+                address = this.geocoder.LocationToAddress(GeocodeAccuracyHint.Precise, new Location(lat, lng));
+            }
+            catch (Exception ex)
+            {
+                geocoder_OnException(ex);
+                return;
+            }
 
             // All control updates are marshalled back to the UI thread, since doWork runs on a
             // pool thread.

@@ -10,6 +10,12 @@ namespace GPSDisplay
             {
                 components.Dispose();
             }
+            // The manager outlives the control, so its events must not keep reaching it.
+            if (disposing && gpsStatusManager != null)
+            {
+                gpsStatusManager.OnStatusChanged -= new GPSHandler.Action<GPSHandler.SubscriberGPSStatusEventArgs>(gpsStatusManager_OnStatusChanged);
+                gpsStatusManager.OnStatusCleared -= new GPSHandler.Action<GPSHandler.SubscriberGPSStatusManager>(gpsStatusManager_OnStatusCleared);
+            }
             base.Dispose(disposing);
         }
 

@@ -54,6 +54,7 @@ namespace GPSDisplay
             columnModel.Columns.Add(textColumn1);
             columnModel.Columns.Add(textColumn2);
             columnModel.Columns.Add(textColumn3);
+            gpsStatusTable.CellDoubleClick += new CellMouseEventHandler(gpsStatusTable_CellDoubleClick);
         }
 
         public SubscriberGPSStatusControl(SubscriberGPSStatusManager gpsStatusManager, IDistanceConvert speedConvert)
@@ -64,7 +65,6 @@ namespace GPSDisplay
             // Assigning through the property subscribes to the manager's events and fills the
             // table, so PopulateTable below runs a second time.
             this.SubscriberGPSStatusManager = gpsStatusManager;
-            gpsStatusTable.CellDoubleClick += new CellMouseEventHandler(gpsStatusTable_CellDoubleClick);
             PopulateTable();
         }
 

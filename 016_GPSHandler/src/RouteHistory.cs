@@ -262,6 +262,12 @@ namespace GPSHandler {
                         routePoints.Add(new TimestampGPSPoint(point, stamp, state));
                     }
 
+                    // The road route becomes a segment of the history before the buffered events
+                    // are examined, so they can land on it.
+                    lock(routeSegments) {
+                        routeSegments.Add(new RouteSegment(routePoints));
+                    }
+
                     // Run before OnGPSRouteAdded so that buffered events landing in existing
                     // segments are reported first.
                     ExamineBufferedHistoryEvents();
