@@ -129,10 +129,35 @@ public class MototrboServiceTests
             Assert.Equal("Hello unit 7", text);
             Assert.Equal(1u, from);
             Assert.Equal(first + 1, tms.SendPrivateText(LoopbackRadioId, "again"));
+            // A send that fails (the broadcast address, not allowed on this socket) reaches the caller.
+            Assert.ThrowsAny<SocketException>(() => tms.SendPrivateText(0xFFFFFFFF, "to all"));
         }
         finally
         {
             tms.Dispose();
+        }
+    }
+
+    [Fact]
+    public void ConnectOnABusyPortTakesTheSourceAddress()
+    {
+        // The port is held by a socket that shares it with no other, so the first bind fails and
+        // the 5-second timer tries again.
+        using (Socket holder = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+        {
+            holder.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, false);
+            holder.Bind(new IPEndPoint(IPAddress.Any, 0));
+            MototrboTextMessaging tms = new MototrboTextMessaging();
+            try
+            {
+                tms.Connect(((IPEndPoint)holder.LocalEndPoint).Port);
+                tms.SourceAddress = IPAddress.Loopback;
+                Assert.Equal(IPAddress.Loopback, tms.SourceAddress);
+            }
+            finally
+            {
+                tms.Dispose();
+            }
         }
     }
 

@@ -68,6 +68,10 @@ public class SpriteTests
         ConfigurationGet back = (ConfigurationGet)((SpritePacket)io.ParsePacket(io.CreatePacketFrom(get, 1))).Payload;
         Assert.Equal(new uint[] { 31, 1 }, back.ParameterIDs.ConvertAll(p => p.PrimaryID));
 
+        // A configuration set writes its own flags as one byte: commit is bit 0, revert bit 1.
+        byte[] setBytes = io.CreatePacketFrom(new ConfigurationSet { RevertParams = true }, 1);
+        Assert.Equal(0x02, setBytes[setBytes.Length - 1]);
+
         // A record cut short ends the list; a header with the wrong first byte is refused.
         byte[] cut = AutonomousReportPayload();
         Array.Resize(ref cut, cut.Length - 3);

@@ -49,13 +49,13 @@ namespace MototrboProtocols
 			get { return source; }
 			set
 			{
-				// This locks on recvAsyncOp, which is null until a bind succeeds, so setting
-				// Source before the first successful bind throws.
-				lock (this.recvAsyncOp)
+				// recvAsyncOp is null until a bind succeeds; the lock keeps a rebind from running
+				// meanwhile, and a receive started later reads the new Source.
+				lock (this.connectTimerLock)
 				{
-					this.recvAsyncOp.Stop();
+					if (this.recvAsyncOp != null) this.recvAsyncOp.Stop();
 					this.source = value;
-					this.recvAsyncOp.Start();
+					if (this.recvAsyncOp != null) this.recvAsyncOp.Start();
 				}
 			}
 		}
@@ -68,8 +68,8 @@ namespace MototrboProtocols
 			{
 				try
 				{
-					// Reconnect only happens once socket becomes null; CleanupSocket closes the
-					// socket but leaves the field set, and only a failed Send clears it.
+					// Reconnect only happens once socket becomes null: CleanupSocket (after a
+					// receive error) and a failed Send clear it.
 					if (this.socket == null)
 					{
 						this.TryReconnect();
@@ -131,9 +131,7 @@ namespace MototrboProtocols
 			}
 			catch (Exception)
 			{
-				// Shutdown on a socket that was never connected can throw, which would skip Close
-				// and propagate out of this catch.
-				socket.Shutdown(SocketShutdown.Both);
+				// An unbound socket is only closed: Shutdown would throw, as it is not connected.
 				socket.Close();
 				socket = null;
 				return null;
@@ -142,18 +140,24 @@ namespace MototrboProtocols
 
 		private void CleanupSocket()
 		{
+			var s = this.socket;
 			try
 			{
-				var s = this.socket;
 				if (s != null)
 				{
+					// Throws on a socket that is not connected, as a bound UDP or raw socket is;
+					// the handle is released either way.
 					s.Shutdown(SocketShutdown.Both);
-					s.Close();
 				}
 			}
 			catch (Exception)
 			{
 			}
+			finally
+			{
+				if (s != null) s.Close();
+			}
+			this.socket = null;
 
 			var prev_recvAsyncOp = this.recvAsyncOp;
 			if (prev_recvAsyncOp != null)
@@ -274,8 +278,8 @@ namespace MototrboProtocols
 			}
 			else
 			{
-				// Any failed receive closes the socket; with the field still non-null, the timer
-				// will not reopen it.
+				// Any failed receive closes the socket and clears the field, so the timer reopens
+				// it.
 				OnSocketError(eventArgs.SocketError, eventArgs.BytesTransferred);
 			}
 		}
@@ -322,6 +326,9 @@ namespace MototrboProtocols
 		}
 		public void Dispose()
 		{
+			// Stopped first: the receive that the close ends clears the field, and a tick would
+			// then bind the port again.
+			reconnectTimer.Stop();
 			if (socket != null)
 			{
 				socket.Dispose();

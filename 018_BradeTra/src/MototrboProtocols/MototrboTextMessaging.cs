@@ -303,7 +303,7 @@ namespace MototrboProtocols
         /// <summary>
         /// Returns the TMS id that OnTextAck later reports. The link is registered before sending
         /// so an immediate ack can find it. Throws ArgumentException when no source address is set,
-        /// and RadioBusyException on a rejection within 1 s.
+        /// the send's exception when it fails, and RadioBusyException on a rejection within 1 s.
         /// </summary>
         public ushort SendPrivateText(uint radioId, string text, TypeOfService typeOfService)
         {
@@ -382,6 +382,9 @@ namespace MototrboProtocols
             }
             catch (Exception)
             {
+                // A failed send or an address that does not parse reaches the caller, as the
+                // message was not sent.
+                throw;
             }
 
             if (throwBusy)

@@ -22,7 +22,8 @@ namespace BradeTra.Payload
         }
 
         /// <summary>
-        /// Reads this instance's flags rather than the cast argument's.
+        /// The registered instance serializes every ConfigurationSet, so the flags are read from
+        /// the cast argument.
         /// </summary>
         public byte[] serialize(object obj)
         {
@@ -30,12 +31,12 @@ namespace BradeTra.Payload
             int bool_value = 0;
 
             // Bit 0 is commit and bit 1 is revert. Example: both set gives 0x03.
-            bool_value = CommitConfigToMemory ? (bool_value | 1) : bool_value;
-            bool_value = RevertParams ? (bool_value | (1 << 1)) : bool_value;
+            bool_value = set.CommitConfigToMemory ? (bool_value | 1) : bool_value;
+            bool_value = set.RevertParams ? (bool_value | (1 << 1)) : bool_value;
                      
             byte payloadByte = (byte)bool_value;
             
-            return null;
+            return new byte[] { payloadByte };
         }
     }
 }
