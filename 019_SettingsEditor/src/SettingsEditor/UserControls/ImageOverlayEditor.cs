@@ -139,8 +139,8 @@ namespace SettingsEditor.UserControls
                 imageEdit.Image = new ImageWrapper(image);
                 imageEdit.Image.Opacity = (float)(imageOverlayData.Opacity);
 
-                // TopLeft and BottomRight keep latitude in y and longitude in x, so y is passed as
-                // lat and x as lng.
+                // TopLeft and BottomRight keep latitude in x and longitude in y, as FormToSettings
+                // stores them, so y is passed as lng and x as lat.
                 RectLatLng latLng = RectLatLng.FromLTRB(
                     imageOverlayData.TopLeft.y,
                     imageOverlayData.TopLeft.x,
@@ -287,7 +287,7 @@ namespace SettingsEditor.UserControls
         {
             RectLatLng globalBounds = imageEdit.GlobalBounds;
 
-            // Lat goes into x and Lng into y here, the reverse of the order the setter reads.
+            // Lat goes into x and Lng into y here, the order the setter reads.
             settingsObject.TopLeft = new PointDoubleData(globalBounds.LocationTopLeft.Lat, globalBounds.LocationTopLeft.Lng);
             settingsObject.BottomRight = new PointDoubleData(globalBounds.LocationRightBottom.Lat, globalBounds.LocationRightBottom.Lng);
             settingsObject.Opacity = (((float)spnOpacity.Value) / (float)(spnOpacity.Maximum));
