@@ -131,7 +131,9 @@ public class ConsoleGatewayAndGpsTests : ConsoleWindowTestBase
         Until(() => list.GetSubscriberItem(Unit1) != null);
         gateway.Execute("gps 1001 45.05 -121.95 10");
         Func<CheckStatusIndicatorUI> box = () => list.GetSubscriberItem(Unit1).StatusIcons.ToArray().OfType<CheckStatusIndicatorUI>().SingleOrDefault();
-        Until(() => box() != null && box().Checked);
+        // The fix is handled to its end (its status is tracked last) before the click, so the list's rebuild for the
+        // fix, on the gateway's thread, can't put a ticked box back after the click.
+        Until(() => box() != null && box().Checked && console.GPSController.SubscriberGPSStatusManager.GetStatus(Unit1) != null);
 
         // Unticked before the Quick Map opens: its marker is made hidden; ticked again, it shows.
         var view = list.GetGroupByName(Gateway.Name).SubscriberListView;
