@@ -191,22 +191,13 @@ namespace DatabaseViewer
                 // with 2 notes selects indices 4 to 6 in column 0.
                 this.table.TableModel.Selections.SelectCells(row.Index, 0, row.Index + row.SubRows.Count, 0);
                 object o = row.Cells[1].Data;
-                // The test is against HistoryEvent but the cast is to HistoryEventV2, so any
-                // HistoryEvent that is not a HistoryEventV2 throws InvalidCastException here.
+                // The test is against HistoryEvent but ExtractHistoryEventFromRow casts to
+                // HistoryEventV2, so any HistoryEvent that is not a HistoryEventV2 throws
+                // InvalidCastException here.
                 if (o is TurboVUi.HistoryEvent)
                 {
-                    TurboVUi.HistoryEventV2 he = (TurboVUi.HistoryEventV2)o;
-                    List<DBManagerLib.Note> notes = new List<DBManagerLib.Note>();
-
-                    // The notes are the sub rows whose cell 1 holds a Note, as in
-                    // ExtractHistoryEventFromRow.
-                    foreach (XPTable.Models.Row subRow in row.SubRows) {
-                        if (subRow.Cells.Count > 1 && subRow.Cells[1].Data is DBManagerLib.Note) {
-                            notes.Add((DBManagerLib.Note)subRow.Cells[1].Data);
-                        }
-                    }
-
-                    HistoryEventWrapper hew = new HistoryEventWrapper(he, notes);
+                    // The event with the notes of its sub rows.
+                    HistoryEventWrapper hew = ExtractHistoryEventFromRow(row);
                     // A single click or focus change raises only HistoryEventSelected and a
                     // double-click raises only HistoryEventDoubleClicked, and nothing is raised
                     // when no handler is attached.

@@ -2139,11 +2139,11 @@ namespace GPSDisplay
                     GPSUserGUIData data = GetGUIDataFor(SelectedUser);
                     if (data != null && visibilityManager.IsVisible(data.GPSUser.User))
                     {
+                        GPSHandler.TimestampGPSPoint point = data.GPSUser.MostRecentPoint;
                         // Copy and street view read the most recent point, so a user without one
                         // leaves them off.
-                        this.gpsSubscriberStatus.CopyButton.Enabled = data.GPSUser.MostRecentPoint != null;
-                        this.gpsSubscriberStatus.StreetViewButton.Enabled = data.GPSUser.MostRecentPoint != null;
-                        GPSHandler.TimestampGPSPoint point = data.GPSUser.MostRecentPoint;
+                        this.gpsSubscriberStatus.CopyButton.Enabled = point != null;
+                        this.gpsSubscriberStatus.StreetViewButton.Enabled = point != null;
 
                         if (point != null)
                         {
