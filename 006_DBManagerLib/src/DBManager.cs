@@ -693,11 +693,23 @@ namespace DBManagerLib
 
                         catch (DatabaseException ex)
                         {
-
+                            // The item is retried on the next flush; the open transaction goes on.
+                            transactedItems.Remove(obj);
+                            offlineBuffer.AddFirst(obj);
+                            if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+                            {
+                                offlineBuffer.RemoveLast();
+                            }
                         }
                         catch (IOException ex)
                         {
-
+                            // As above: the day folder or file could not be reached.
+                            transactedItems.Remove(obj);
+                            offlineBuffer.AddFirst(obj);
+                            if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+                            {
+                                offlineBuffer.RemoveLast();
+                            }
                         }
                         catch (System.Exception ex)
                         {
@@ -710,14 +722,22 @@ namespace DBManagerLib
 
                             // We want to make sure the old database is shutdown. 
 
-                            dbFileCache.Remove(path);
-
                             // After a general failure the file is evicted and disposed, and the
-                            // next item opens a fresh accessor and transaction.
-                            if (newDB != null)
+                            // next item opens a fresh accessor and transaction. A failure to close
+                            // it is only logged, so the items are still buffered.
+                            try
                             {
-                                newDB.Dispose();
-                                newDB = null;
+                                dbFileCache.Remove(path);
+
+                                if (newDB != null)
+                                {
+                                    newDB.Dispose();
+                                    newDB = null;
+                                }
+                            }
+                            catch (System.Exception closeEx)
+                            {
+                                Console.WriteLine(closeEx);
                             }
 
                             // Buffered items are retried on the next flush; only the 200 newest
@@ -740,7 +760,8 @@ namespace DBManagerLib
 
                 }
 
-                // Commits the last open transaction; failures here are discarded.
+                // Commits the last open transaction. When that fails, its items are buffered for
+                // the next flush and the file is closed, which rolls back what it still holds.
                 try
                 {
                     if (db != null)
@@ -751,7 +772,22 @@ namespace DBManagerLib
 
                 catch (System.Exception ex)
                 {
-                    
+                    foreach (DBObject cachedObj in transactedItems)
+                    {
+                        offlineBuffer.AddFirst(cachedObj);
+                        if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+                        {
+                            offlineBuffer.RemoveLast();
+                        }
+                    }
+                    try
+                    {
+                        db.Close();
+                    }
+                    catch (System.Exception closeEx)
+                    {
+                        Console.WriteLine(closeEx);
+                    }
                 }
                 System.Threading.Monitor.Exit(this);
             }

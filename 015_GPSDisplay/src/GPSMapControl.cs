@@ -559,7 +559,11 @@ namespace GPSDisplay
 
         private void DispatchController_OnSelectedUserChanged(TurboVUi.User user, SharedClientProperties assignedChannel)
         {
-            this.SelectedUser = user;
+            // Marshalled to the UI thread, as control_OnSelectedUserChanged does.
+            UIHandler.Instance.Invoke(() =>
+            {
+                this.SelectedUser = user;
+            });
         }
 
         private void map_MouseUp(object sender, MouseEventArgs e)
@@ -1231,6 +1235,18 @@ namespace GPSDisplay
                     control.OnSelectedUserChanged -= control_OnSelectedUserChanged;
                     visibilityManager.OnGPSVisibilityChanged -= GPSVisibilityManager_OnGPSVisibilityChanged;
                     control.DispatchSubscriberList.OnStatusChange -= DispatchSubscriberList_OnStatusChange;
+                    // LoadGPSSettings below detaches from the new controller's GPS engine only.
+                    if (control.GPSController != null)
+                    {
+                        control.GPSController.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
+                        control.GPSController.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
+                        control.GPSController.OnRouteUpdate -= gpsManager_OnRouteUpdate;
+                        control.GPSController.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
+                        control.GPSController.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
+                        control.GPSController.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
+                        control.GPSController.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
+                        control.GPSController.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
+                    }
                 }
 
                 control = value;
@@ -2595,6 +2611,10 @@ namespace GPSDisplay
                 DispatchController.GPSController.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
                 DispatchController.GPSController.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
                 DispatchController.GPSController.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
+                DispatchController.GPSController.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
+                DispatchController.GPSController.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
+                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
+                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
             }
 
             lock (gpsUserMap)
@@ -2605,7 +2625,9 @@ namespace GPSDisplay
             if (DispatchController != null)
             {
                 DispatchController.OnSelectedUserChanged -= this.DispatchController_OnSelectedUserChanged;
+                DispatchController.OnSelectedUserChanged -= control_OnSelectedUserChanged;
                 DispatchController.DispatchSubscriberList.OnStatusChange -= DispatchSubscriberList_OnStatusChange;
+                visibilityManager.OnGPSVisibilityChanged -= GPSVisibilityManager_OnGPSVisibilityChanged;
             }
 
             this.animationGroup.Dispose();

@@ -132,6 +132,22 @@ public class StoreAndQueryTests
     }
 
     [Fact]
+    public void AnItemWhoseDayFolderCantBeMadeIsStoredAtTheNextFlush()
+    {
+        using (var archive = new Archive()) {
+            // A file stands where the year's folder goes.
+            string year = Path.GetDirectoryName(Path.GetDirectoryName(archive.Manager.GetDayDirectory(Day)));
+            File.WriteAllText(year, "");
+            archive.Manager.Insert(Day, new TestText { words = "kept" });
+            archive.Manager.FlushQueue();
+
+            File.Delete(year);
+            archive.Manager.FlushQueue();
+            Assert.Equal("kept", ((TestText)archive.Query(Day, Day.AddHours(1), false, false, new string[0], typeof(TestText)).Single().Data).words);
+        }
+    }
+
+    [Fact]
     public void RefusesLocalTimesAndMissingRoot()
     {
         using (var archive = new Archive()) {

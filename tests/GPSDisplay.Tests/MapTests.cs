@@ -103,6 +103,28 @@ public class MapTests : GuiTestBase
         Assert.Null(Field<User>(map, "hoveredUser"));
     }
 
+    /// <summary>Whether any event of the engine or of its status or visibility manager calls into the map.</summary>
+    static bool Listens(IGPSControl gps, GPSMapControl map)
+    {
+        return new object[] { gps, gps.SubscriberGPSStatusManager, gps.SubscriberGPSVisibilityManager }
+            .SelectMany(o => o.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(f => f.GetValue(o)).OfType<Delegate>())
+            .SelectMany(d => d.GetInvocationList()).Any(h => h.Target == map);
+    }
+
+    [Fact]
+    public void AMapLeavesAnEnginesEventsWhenGivenAnotherAndWhenDisposed()
+    {
+        Func<DefaultGPSControl> engine = () => new DefaultGPSControl(new GPSFileSettings(null, null, new GeoFenceData[0], new ImageOverlayData[0]), new DispatchSubscriberList(new GatewaySubscriberList()), new NullReverseGeocoder(), dir);
+        DefaultGPSControl first = engine(), second = engine();
+        var map = new GPSMapControl { DispatchController = new NullDispatchControl(first) };
+        Assert.True(Listens(first, map));
+        map.DispatchController = new NullDispatchControl(second);
+        Assert.False(Listens(first, map));
+        Assert.True(Listens(second, map));
+        map.Dispose();
+        Assert.False(Listens(second, map));
+    }
+
     /// <summary>Runs the action and pumps until a message box shows; closes it and returns its text.</summary>
     static string MessageOf(Action action)
     {

@@ -173,6 +173,16 @@ public class ControlTests
                 }
             Assert.True(partial);
         }
+        // ChrisMethod's faint copies (alpha 51 each for a kernel of 10) overlap to nearly full inside the strokes.
+        using (var g = Graphics.FromImage(new Bitmap(10, 10)))
+        using (var font = new Font(FontFamily.GenericSansSerif, 20))
+        using (Bitmap shadow = BoxBlur.ChrisMethod(g, "Hi", 60, font, Color.Black, 10)) {
+            int max = 0;
+            for (int x = 0; x < shadow.Width; x++)
+                for (int y = 0; y < shadow.Height; y++)
+                    max = Math.Max(max, shadow.GetPixel(x, y).A);
+            Assert.True(max > 200, max.ToString());
+        }
     }
 
     [Fact]

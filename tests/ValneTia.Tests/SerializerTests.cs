@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CustomSerializer;
 using ValneTia.Utils;
 using Xunit;
@@ -28,6 +29,9 @@ public class Msg
     public DateTime when;
     public long big;
     public bool flag;
+    public int[][] grid;
+    public List<int[]> rows;
+    public List<List<string>> lists;
 }
 
 public class NotRegistered
@@ -50,7 +54,8 @@ public class SerializerTests
         {
             id = -42, name = "héllo", mode = Mode.Busy, inner = new Inner { a = 0, s = "in" }, missing = null,
             values = new[] { 1, 0, 3 }, inners = new[] { new Inner { a = 9, s = "x" } },
-            names = new List<string> { "a", "b" }, when = new DateTime(2020, 1, 2, 3, 4, 5), big = 1L << 40, flag = true
+            names = new List<string> { "a", "b" }, when = new DateTime(2020, 1, 2, 3, 4, 5), big = 1L << 40, flag = true,
+            grid = new[] { new[] { 1, 2 }, new[] { 3 } }, rows = new List<int[]> { new[] { 4 } }, lists = new List<List<string>> { new List<string> { "z" } }
         };
 
         byte[] bytes = CompactSerializer.Serialize(msg);
@@ -69,6 +74,10 @@ public class SerializerTests
         Assert.Equal(msg.when, back.when);
         Assert.Equal(1L << 40, back.big);
         Assert.True(back.flag);
+        // Arrays and lists of arrays or lists read back as their declared types.
+        Assert.Equal(new[] { new[] { 1, 2 }, new[] { 3 } }, back.grid);
+        Assert.Equal(new[] { 4 }, back.rows.Single());
+        Assert.Equal("z", back.lists.Single().Single());
 
         // A top-level array is read back by its element id.
         Assert.Equal(new[] { "p", "q" }, (string[])CompactSerializer.Deserialize(CompactSerializer.Serialize(new[] { "p", "q" })));
@@ -80,6 +89,9 @@ public class SerializerTests
         var ex = Assert.Throws<Exception>(() => CompactSerializer.Serialize(new NotRegistered()));
         Assert.Contains("not registered", ex.Message);
         Assert.Null(CompactSerializer.Deserialize(new byte[] { 0xF0, 0xF0, 1 }));
+        // Data cut inside a field's string fails the read (id 2, flag 1, int 4, then 4 of 9 bytes).
+        byte[] cut = CompactSerializer.Serialize(new Msg { id = 1, name = "truncated" }).Take(13).ToArray();
+        Assert.Throws<Exception>(() => CompactSerializer.Deserialize(cut));
         Assert.Throws<Exception>(() => CompactSerializer.RegisterType(1001, typeof(NotRegistered)));
         Assert.Throws<Exception>(() => CompactSerializer.RegisterType(1003, typeof(Msg)));
     }

@@ -16,8 +16,8 @@ namespace Selravel.Util
         }
 
         /// <summary>
-        /// Draws the text repeatedly at offsets stepping by 20 across a kernelSize square, each
-        /// copy with low alpha, so the overlaps form a soft shadow.
+        /// Draws the text at every offset across a kernelSize square, each copy with low alpha
+        /// (20 times 1/kernelSize² of full), so the overlaps form a soft shadow.
         /// </summary>
         public static Bitmap ChrisMethod(Graphics g, string text, int clientAreaWidth, Font font, Color color, int kernelSize)
         {
@@ -45,9 +45,8 @@ namespace Selravel.Util
             imageSize = kernelSize / 2;
             Rectangle rect = new Rectangle(imageSize, imageSize, clientAreaWidth, (int)size1.Height);
 
-            // With a step of 20, a kernelSize of 20 or less draws exactly one copy.
-            for (int i = 0; i < kernelSize; i += blurFactor)
-                for (int j = 0; j < kernelSize; j += blurFactor)
+            for (int i = 0; i < kernelSize; i++)
+                for (int j = 0; j < kernelSize; j++)
                 {
                     Rectangle rect2 = rect;
                     // Offsets run from -kernelSize/2 upward, centring the copies around the text

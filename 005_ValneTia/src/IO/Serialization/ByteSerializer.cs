@@ -435,9 +435,10 @@ namespace ValneTia.IO.Serialization
                 {
                     ms.Read(tmp, 0, 2);
                     UInt16 id = BitConverter.ToUInt16(tmp, 0);
-                    // The element id is resolved through GetType, so id 12 becomes typeof(Array)
-                    // and id 13 becomes the enum placeholder.
-                    Type itemType = GetRegisteredType(id);
+                    // A declared array type gives its element type. Only a top-level array
+                    // resolves the element id through GetType, so there id 12 becomes
+                    // typeof(Array) and id 13 becomes the enum placeholder.
+                    Type itemType = type.IsArray ? type.GetElementType() : GetRegisteredType(id);
                     ms.Read(tmp, 0, 2);
                     UInt16 len = BitConverter.ToUInt16(tmp, 0);
                     if (itemType == typeof (byte))
@@ -460,8 +461,9 @@ namespace ValneTia.IO.Serialization
                 else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof (List<>))
                 {
                     ms.Read(tmp, 0, 2);
-                    UInt16 id = BitConverter.ToUInt16(tmp, 0);
-                    Type itemType = GetRegisteredType(id);
+                    // The element id is passed over for the declared element type, as the id of
+                    // an array or list element says only "Array".
+                    Type itemType = type.GetGenericArguments()[0];
                     ms.Read(tmp, 0, 2);
                     UInt16 len = BitConverter.ToUInt16(tmp, 0);
                     Type listType = typeof (List<>).MakeGenericType(new[] {itemType});
@@ -488,14 +490,15 @@ namespace ValneTia.IO.Serialization
                         }
                         try
                         {
-                            // A failure on one field is logged and that field keeps its default.
-                            // Reading then continues from wherever the stream position was left.
+                            // A failure on one field is logged and ends the read, as the fields
+                            // after it would be read from the wrong position.
                             info.SetValue(instance, ReadFromStream(ms, info.FieldType));
                         }
                         catch (Exception e)
                         {
                             Debug.WriteLine("Hidden Error: " + e.Message);
                             Debug.WriteLine(e.StackTrace);
+                            throw;
                         }
                     }
                     toReturn = instance;
