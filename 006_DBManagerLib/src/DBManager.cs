@@ -695,21 +695,13 @@ namespace DBManagerLib
                         {
                             // The item is retried on the next flush; the open transaction goes on.
                             transactedItems.Remove(obj);
-                            offlineBuffer.AddFirst(obj);
-                            if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                            {
-                                offlineBuffer.RemoveLast();
-                            }
+                            BufferForRetry(obj);
                         }
                         catch (IOException ex)
                         {
                             // As above: the day folder or file could not be reached.
                             transactedItems.Remove(obj);
-                            offlineBuffer.AddFirst(obj);
-                            if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                            {
-                                offlineBuffer.RemoveLast();
-                            }
+                            BufferForRetry(obj);
                         }
                         catch (System.Exception ex)
                         {
@@ -740,17 +732,9 @@ namespace DBManagerLib
                                 Console.WriteLine(closeEx);
                             }
 
-                            // Buffered items are retried on the next flush; only the 200 newest
-                            // remain.
                             foreach (DBObject cachedObj in transactedItems)
                             {
-                                offlineBuffer.AddFirst(cachedObj);
-
-
-                                if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                                {
-                                    offlineBuffer.RemoveLast();
-                                }
+                                BufferForRetry(cachedObj);
                             }
                             // Buffered once: a later failure in this flush buffers only its own
                             // transaction's items.
@@ -774,11 +758,7 @@ namespace DBManagerLib
                 {
                     foreach (DBObject cachedObj in transactedItems)
                     {
-                        offlineBuffer.AddFirst(cachedObj);
-                        if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
-                        {
-                            offlineBuffer.RemoveLast();
-                        }
+                        BufferForRetry(cachedObj);
                     }
                     try
                     {
@@ -792,6 +772,18 @@ namespace DBManagerLib
                 System.Threading.Monitor.Exit(this);
             }
 
+        }
+
+        /// <summary>
+        /// Buffered items are retried on the next flush; only the 200 newest remain.
+        /// </summary>
+        private void BufferForRetry(DBObject obj)
+        {
+            offlineBuffer.AddFirst(obj);
+            if (offlineBuffer.Count > OFFLINE_BUFFER_SIZE)
+            {
+                offlineBuffer.RemoveLast();
+            }
         }
 
         public void Insert(IEnumerable<DBObject> wrappers)

@@ -1238,14 +1238,7 @@ namespace GPSDisplay
                     // LoadGPSSettings below detaches from the new controller's GPS engine only.
                     if (control.GPSController != null)
                     {
-                        control.GPSController.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
-                        control.GPSController.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
-                        control.GPSController.OnRouteUpdate -= gpsManager_OnRouteUpdate;
-                        control.GPSController.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
-                        control.GPSController.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
-                        control.GPSController.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
-                        control.GPSController.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
-                        control.GPSController.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
+                        DetachGPSController(control.GPSController);
                     }
                 }
 
@@ -1536,20 +1529,28 @@ namespace GPSDisplay
             }
         }
 
+        /// <summary>
+        /// Removes this map's handlers from a GPS engine and its status manager.
+        /// </summary>
+        private void DetachGPSController(GPSHandler.IGPSControl gps)
+        {
+            gps.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
+            gps.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
+            gps.OnRouteUpdate -= gpsManager_OnRouteUpdate;
+            gps.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
+            gps.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
+            gps.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
+            gps.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
+            gps.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
+        }
+
         private void LoadGPSSettings()
         {
             if (DispatchController.GPSController != null)
             {
                 // Handlers are removed before being added again so that repeated loads never
                 // subscribe twice; removing a handler that was never added has no effect in .NET.
-                DispatchController.GPSController.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
-                DispatchController.GPSController.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
-                DispatchController.GPSController.OnRouteUpdate -= gpsManager_OnRouteUpdate;
-                DispatchController.GPSController.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
-                DispatchController.GPSController.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
-                DispatchController.GPSController.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
-                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
-                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
+                DetachGPSController(DispatchController.GPSController);
             }
 
             lock (gpsUserMap)
@@ -2607,14 +2608,7 @@ namespace GPSDisplay
         {
             if (DispatchController != null && DispatchController.GPSController != null)
             {
-                DispatchController.GPSController.OnRouteUpdate -= gpsManager_OnRouteUpdate;
-                DispatchController.GPSController.OnGPSUserAddDelete -= gpsManager_OnGPSUserUpdate;
-                DispatchController.GPSController.OnHistoryEventUpdate -= gpsManager_OnHistoryEventUpdate;
-                DispatchController.GPSController.OnGPSFrequencyStatusChanged -= gpsManager_OnGPSFrequencyStatusChanged;
-                DispatchController.GPSController.OnPlacemarkerRemoved -= GPSController_OnPlacemarkerRemoved;
-                DispatchController.GPSController.OnPlacemarkerAdded -= GPSController_OnPlacemarkerAdded;
-                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusChanged -= this.SubscriberGPSStatusManager_OnStatusChanged;
-                DispatchController.GPSController.SubscriberGPSStatusManager.OnStatusCleared -= this.SubscriberGPSStatusManager_OnStatusCleared;
+                DetachGPSController(DispatchController.GPSController);
             }
 
             lock (gpsUserMap)
